@@ -1,16 +1,12 @@
 using AutoMapper;
 using Prism.Ioc;
 using Prism.Modularity;
-using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
-using Sage.PL.FK.Api.ViewLayer.Views;
 using Sage.PL.Common.Application;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.FK.Api.ApplicationLayer.Factories;
 using Unity;
 using Unity.Lifetime;
 using Sage.PL.Subjects.Interfaces.Contractors.Repositories;
-using Sage.PL.FK.Api.BusinessLayer.UseCases.Contractors.Contracts;
-using Sage.PL.FK.Api.BusinessLayer.UseCases.Contractors;
 using Sage.PL.FK.Api.DAL;
 using Sage.PL.FK.Api.Interfaces.Repositories;
 

@@ -1015,6 +1015,10 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 			IProgress<int>,
 			IProgressChangeRequested
 		{
+			/// <summary>
+			/// Holds the last value reported and raises an event for the progress dialog on the
+			/// thread that reported it, which is the background task here.
+			/// </summary>
 			public int Progress { get; private set; }
 			public event ProgressChangeRequestedEventHandler ProgressChangeRequested;
 			public void Report(int value)

@@ -1,0 +1,12 @@
+// Stand-in for Prism's container abstractions (Prism.Ioc), which no registry here serves.
+namespace Prism.Ioc
+{
+    public interface IContainerRegistry
+    {
+        IContainerRegistry Register<TFrom, TTo>() where TTo : TFrom;
+    }
+
+    public interface IContainerProvider
+    {
+    }
+}
