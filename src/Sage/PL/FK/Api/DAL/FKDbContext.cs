@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.Database.Interfaces;
 
 namespace Sage.PL.FK.Api.DAL
@@ -14,6 +15,8 @@ namespace Sage.PL.FK.Api.DAL
         {
             _connectionString = connectionStringProvider.GetConnectionString();
         }
+
+        public DbSet<AccountsPlanEntry> AccountsPlan { get; set; }
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {

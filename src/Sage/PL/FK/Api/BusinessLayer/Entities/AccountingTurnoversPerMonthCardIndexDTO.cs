@@ -1,0 +1,12 @@
+namespace Sage.PL.FK.Api.BusinessLayer.Entities
+{
+    /// <summary>
+    /// A row of the accounting turnovers per month list: one account in one period.
+    /// </summary>
+    public class AccountingTurnoversPerMonthCardIndexDTO
+    {
+        public string Account { get; set; }
+
+        public string Period { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Sage.PL.FK.Api.DAL.Entities
+{
+    /// <summary>
+    /// An account of the accounts plan of one financial year.
+    /// </summary>
+    public class AccountsPlanEntry
+    {
+        public int id { get; set; }
+
+        public int rokId { get; set; }
+
+        public string konto { get; set; }
+
+        public string nazwa { get; set; }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the host's card-index contracts (Sage.PL.Common.Interfaces.CardIndex): the source a
+// card-index grid asks for its rows, and the card-index features switch.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace Sage.PL.Common.Interfaces.CardIndex
+{
+    /// <summary>
+    /// What the card-index grid asks of the source of its rows.
+    /// </summary>
+    public interface ICardIndexQueryableSource<T>
+    {
+        event EventHandler QueryChanged;
+
+        IQueryable Query { get; }
+
+        string FilterString { get; set; }
+
+        void Initialize();
+
+        void SetParams(IDictionary<string, object> dictParams);
+
+        DataTable GetDataTable(string[] columns, string where, string[] columnsToSort, bool[] columnsSortedDescending);
+    }
+
+    public interface ICardIndexFeaturesSwitch
+    {
+    }
+}
