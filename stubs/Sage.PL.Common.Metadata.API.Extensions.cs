@@ -13,5 +13,14 @@ namespace Sage.PL.Common.Metadata.API.Extensions
         {
             return dataXPath?.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
         }
+
+        /// <summary>
+        /// A data XPath from the data's root name and the elements below it ("Data", "Name" gives
+        /// "Data/Name").
+        /// </summary>
+        public static string JoinWithRoot(this string rootName, params string[] elements)
+        {
+            return string.Join("/", new[] { rootName }.Concat(elements));
+        }
     }
 }

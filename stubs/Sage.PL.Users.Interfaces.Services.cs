@@ -1,4 +1,5 @@
-// Stand-in for the host's user login service (Sage.PL.Users.Interfaces.Services).
+// Stand-in for the host's user login service and permissions manager (Sage.PL.Users.Interfaces.Services).
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace Sage.PL.Users.Interfaces.Services
@@ -20,6 +21,24 @@ namespace Sage.PL.Users.Interfaces.Services
             var args = new CancelEventArgs();
             UserLoggingOff?.Invoke(this, args);
             return !args.Cancel;
+        }
+    }
+
+    public interface IPermissionsManager
+    {
+        bool SafeVerifyAccess(string access);
+    }
+
+    /// <summary>
+    /// Grants exactly the access strings the host was told to grant.
+    /// </summary>
+    public class PermissionsManager : IPermissionsManager
+    {
+        public HashSet<string> Granted { get; } = new HashSet<string>();
+
+        public bool SafeVerifyAccess(string access)
+        {
+            return Granted.Contains(access);
         }
     }
 }

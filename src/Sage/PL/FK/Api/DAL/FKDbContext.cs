@@ -1,5 +1,8 @@
 using Microsoft.EntityFrameworkCore;
 using Sage.PL.Database.Interfaces;
+using Sage.PL.FK.Api.BusinessLayer.Entities;
+using Sage.PL.FK.Api.DAL.Entities;
+using Sage.PL.FK.Api.Interfaces.DTO;
 
 namespace Sage.PL.FK.Api.DAL
 {
@@ -15,9 +18,34 @@ namespace Sage.PL.FK.Api.DAL
             _connectionString = connectionStringProvider.GetConnectionString();
         }
 
+        public DbSet<NotesDTO> Notes { get; set; }
+
+        public DbSet<AccountMarkersRPDDTO> AccountsMarkersRPD { get; set; }
+
+        public DbSet<AccountMarkersExtDTO> AccountsMarkersExt { get; set; }
+
+        public DbSet<AccountJpkMarkerDTO> JpkMarkers { get; set; }
+
+        public DbSet<RPDMainPositionDTO> RPDMainPositions { get; set; }
+
+        public DbSet<AccountingRecord> AccountingRecords { get; set; }
+
+        public DbSet<Feature> Features { get; set; }
+
+        public DbSet<AccountingRecordFeature> AccountingRecordFeatures { get; set; }
+
+        public DbSet<NonTaxAccountsParamsSettings> NonTaxAccountsParamsSettings { get; set; }
+
+        public DbSet<EDPEntry> EDPEntries { get; set; }
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             optionsBuilder.UseSqlite(_connectionString);
+        }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<NotesDTO>().HasKey(n => n.id);
         }
     }
 }

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Linq;
+using Sage.PL.FK.Api.Interfaces;
+using Sage.PL.FK.Api.Interfaces.DTO;
+using Sage.PL.FK.Api.Interfaces.Repositories;
+using Sage.PL.FK.Api.Interfaces.Services;
+
+namespace Sage.PL.FK.Api.ApplicationLayer.Services
+{
+    /// <summary>
+    /// Kwoty i notatki rozliczenia podatku dochodowego (RPD) bieżącego roku obrachunkowego,
+    /// zapisywane po symbolu pozycji.
+    /// </summary>
+    public class AccountsMarkersRPDService : IAccountsMarkersRPDService
+    {
+        private readonly IGenericRepository<AccountMarkersRPDDTO> _markersRPDRepository;
+        private readonly IDateProvider _dateProvider;
+
+        public AccountsMarkersRPDService(IGenericRepository<AccountMarkersRPDDTO> markersRPDRepository, IDateProvider dateProvider)
+        {
+            _markersRPDRepository = markersRPDRepository;
+            _dateProvider = dateProvider;
+        }
+
+        public IEnumerable<AccountMarkersRPDDTO> GetRPDData()
+        {
+            var yearId = _dateProvider.GetCurrentYearId();
+            return _markersRPDRepository.Read(r => r.YearId == yearId);
+        }
+
+        /// <summary>
+        /// A position's final amount is its calculated amount plus its correction; a main row gets
+        /// the sums of its positions (symbols starting with its own symbol and "_").
+        /// </summary>
+        public void CalculateRPDAmounts(List<AccountMarkersRPDDTO> rows)
+        {
+            foreach (var row in rows.Where(r => !r.IsMain))
+            {
+                row.FinalAmount = (row.CalculatedAmount ?? 0) + (row.CorrectionAmount ?? 0);
+            }
+
+            foreach (var main in rows.Where(r => r.IsMain))
+            {
+                var positions = rows.Where(r => !r.IsMain && r.Symbol.StartsWith(main.Symbol + "_")).ToList();
+                main.CalculatedAmount = positions.Sum(r => r.CalculatedAmount ?? 0);
+                main.FinalAmount = positions.Sum(r => r.FinalAmount);
+            }
+        }
+
+        /// <summary>
+        /// Stores each row for the current year: a symbol already stored is updated, a new one
+        /// created.
+        /// </summary>
+        public void SaveRPDData(List<AccountMarkersRPDDTO> rows)
+        {
+            var yearId = _dateProvider.GetCurrentYearId();
+            var stored = _markersRPDRepository.Read(r => r.YearId == yearId).ToList();
+            foreach (var row in rows)
+            {
+                row.YearId = yearId;
+                var existing = stored.FirstOrDefault(s => s.Symbol == row.Symbol);
+                if (existing == null)
+                {
+                    _markersRPDRepository.Create(row);
+                }
+                else
+                {
+                    row.Id = existing.Id;
+                    _markersRPDRepository.Update(row);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sage.PL.FK.Api.BusinessLayer.Entities
+{
+    /// <summary>
+    /// Parametry sprawozdania finansowego.
+    /// </summary>
+    public class FinancialStatementsParameters
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Sage.PL.FK.Api.DAL.Entities
+{
+    /// <summary>
+    /// Zapis na koncie; Source zaczyna się od "b" dla bufora i od "k" dla ksiąg.
+    /// </summary>
+    public class AccountingRecord
+    {
+        public long Id { get; set; }
+
+        public string Source { get; set; }
+
+        public int ControlSettlement { get; set; }
+    }
+}

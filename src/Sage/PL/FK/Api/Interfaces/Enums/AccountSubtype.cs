@@ -1,0 +1,10 @@
+namespace Sage.PL.FK.Api.Interfaces.Enums
+{
+    /// <summary>
+    /// Podtyp konta.
+    /// </summary>
+    public enum AccountSubtype
+    {
+        Bilans,
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace Sage.PL.FK.Api.Interfaces.Repositories
+{
+    /// <summary>
+    /// Repozytorium wierszy typu <typeparamref name="T"/>.
+    /// </summary>
+    public interface IGenericRepository<T>
+    {
+        IEnumerable<T> Read(Expression<Func<T, bool>> predicate);
+
+        void Create(T entity);
+
+        void Update(T entity);
+    }
+}

@@ -1,0 +1,21 @@
+namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Services
+{
+    /// <summary>
+    /// Nawigator aplikacji FK: okna wyboru cech i rozliczania transakcji, które udostępnia host.
+    /// </summary>
+    public interface IFkNavigator
+    {
+        /// <summary>
+        /// Cechy wybrane przez użytkownika dla zaznaczonych zapisów; null, gdy nic nie wybrał.
+        /// isRowEdited mówi, że zmiana dotyczy tylko bieżącego wiersza.
+        /// </summary>
+        int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer, ref bool isRowEdited);
+
+        /// <summary>
+        /// Cechy wybrane przez użytkownika dla bieżącego zapisu; null, gdy nic nie wybrał.
+        /// </summary>
+        int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer);
+
+        bool OpenSubmitTransactions(long[] ids);
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AutoMapper;
+using Microsoft.EntityFrameworkCore;
+using Sage.PL.App.Interfaces;
+using Sage.PL.App.Interfaces.BasUpdate;
+using Sage.PL.Common.Interfaces;
+using Sage.PL.Common.Metadata.API.Services;
+using Sage.PL.Common.Metadata.ApplicationLayer.Server.Repositories;
+using Sage.PL.Common.Wpf.Interfaces;
+using Sage.PL.Database.Interfaces;
+using Sage.PL.FK.Api.ApplicationLayer.Factories;
+using Sage.PL.FK.Api.ApplicationLayer.Services;
+using Sage.PL.FK.Api.DAL;
+using Sage.PL.FK.Api.DAL.AutoMapper;
+using Sage.PL.FK.Api.DAL.Repositories;
+using Sage.PL.FK.Api.Interfaces;
+using Sage.PL.FK.Api.Interfaces.Factories;
+using Sage.PL.FK.Api.Interfaces.Repositories;
+using Sage.PL.FK.Api.Interfaces.Services;
+using Sage.PL.FK.Api.Module.UIServices;
+using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
+using Sage.PL.Navigation.Interfaces;
+using Sage.PL.Users.Interfaces.Services;
+using Unity;
+using Unity.Lifetime;
+
+namespace Sage.PL.FK.Api.Module.Tests
+{
+    /// <summary>
+    /// A Unity container with the host's stand-ins and the module's registrations of the UI
+    /// services, over a fresh SQLite database created from the model.
+    /// </summary>
+    internal sealed class TestHost : IConnectionStringProvider, IDateProvider, IDisposable
+    {
+        private readonly string _path = Path.Combine(Path.GetTempPath(), "fk-test-" + Guid.NewGuid() + ".db");
+
+        public TestHost()
+        {
+            using (var db = new FKDbContext(this))
+            {
+                db.Database.EnsureCreated();
+            }
+
+            Container.RegisterInstance<IConnectionStringProvider>(this);
+            Container.RegisterInstance<IDateProvider>(this);
+            Container.RegisterInstance<IPopupUIService>(Popup);
+            Container.RegisterInstance<IShellNavigator2>(Navigator);
+            Container.RegisterInstance<IShowMessage>(Messages);
+            Container.RegisterInstance<IPermissionsManager>(Permissions);
+            Container.RegisterInstance<IBasUpdateSubscription>(BasUpdate);
+            Container.RegisterInstance<IValidationInfoUIService>(ValidationInfo);
+            Container.RegisterInstance<IDataMetadataService>(DataMetadata);
+            Container.RegisterInstance<IUIMetadataRepository>(UIMetadata);
+            Container.RegisterType<IMetadataDTOFactory, MetadataDTOFactory>();
+            Container.RegisterType<IMetadataDTOGenericService, MetadataDTOGenericService>();
+            Container.RegisterType<IApplicationInfo, ApplicationInfo>();
+            Container.RegisterType<IControlsFactory, ControlsFactory>();
+            Container.RegisterType<Sage.PL.Common.Interfaces.IServiceFactory, ServiceFactory>();
+            Container.RegisterType<Sage.PL.Common.Metadata.API.Services.IServiceFactory, ServiceFactory>();
+
+            var mapper = new MapperConfiguration(cfg => cfg.AddProfile<AccountsMarkersAutoMapperProfile>()).CreateMapper();
+            Container.RegisterFactory<IFactory<IMapper>>(c => new Factory<IMapper>(() => mapper));
+
+            Container.RegisterType(typeof(IGenericRepository<>), typeof(GenericRepository<>));
+            Container.RegisterType<IAccountingRecordsRepository, AccountingRecordsRepository>();
+            Container.RegisterType<IAccountingRecordsRepositoryNote, AccountingRecordsRepositoryNote>();
+            Container.RegisterType<IDeclarationDataRepository, DeclarationDataRepository>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IAccountNoteNoteUIService, AccountNoteUIService>();
+            Container.RegisterType<IOSSProcedureDataService, OSSProcedureDataService>();
+            Container.RegisterType<INoteUIService, NoteUIService>();
+            Container.RegisterType<IECBCurrencyRatesRepository, ECBCurrencyRatesRepository>();
+            Container.RegisterType<INonTaxAccountsUIService, NonTaxAccountsUIService>();
+            Container.RegisterType<IAccountsMarkersRPDUIService, AccountsMarkersRPDUIService>();
+            Container.RegisterType<IAccountsMarkersRPDService, AccountsMarkersRPDService>();
+            Container.RegisterType<IAccountsMarkersExtService, AccountsMarkersExtService>();
+            Container.RegisterType<IAccountsMarkersExtViewUIService, AccountsMarkersExtViewUIService>();
+            Container.RegisterType<IAccountJpkMarkersRepository, AccountJpkMarkersRepository>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IAccountingRecordsCardIndexRepository, AccountingRecordsCardIndexRepository>();
+        }
+
+        public IUnityContainer Container { get; } = new UnityContainer();
+
+        public PopupUIService Popup { get; } = new PopupUIService();
+
+        public ShellNavigator Navigator { get; } = new ShellNavigator();
+
+        public ShowMessageService Messages { get; } = new ShowMessageService();
+
+        public PermissionsManager Permissions { get; } = new PermissionsManager();
+
+        public BasUpdateSubscription BasUpdate { get; } = new BasUpdateSubscription();
+
+        public ValidationInfoUIService ValidationInfo { get; } = new ValidationInfoUIService();
+
+        public DataMetadataService DataMetadata { get; } = new DataMetadataService();
+
+        public UIMetadataRepository UIMetadata { get; } = new UIMetadataRepository();
+
+        public short CurrentYearId { get; set; } = 5;
+
+        public string GetConnectionString()
+        {
+            return "Data Source=" + _path + ";Pooling=False";
+        }
+
+        public short GetCurrentYearId()
+        {
+            return CurrentYearId;
+        }
+
+        public void Add(params object[] rows)
+        {
+            using var db = new FKDbContext(this);
+            db.AddRange(rows);
+            db.SaveChanges();
+        }
+
+        public List<T> Rows<T>() where T : class
+        {
+            using var db = new FKDbContext(this);
+            return db.Set<T>().AsNoTracking().ToList();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(_path);
+        }
+    }
+}
