@@ -93,7 +93,7 @@ namespace Sage.PL.FK.Api.Module.UIServices {
     /// </summary>
     internal bool SubmitTransactionsOnSelectedAccountingRecords(Repositories.AccountingRecordsCardIndexRepositoryRequest request) {
       var innerRequest = new Repositories.AccountingRecordsCardIndexRepositoryRequest {
-        Subquery = request.Subquery + "AND ControlSettlement <> 2",
+        Subquery = request.Subquery + " AND ControlSettlement <> 2",
         RequestOwner = request.RequestOwner
       };
       var userData = accountingRecordsCardIndexRepository.ReadSettlementIdsFor(innerRequest);
