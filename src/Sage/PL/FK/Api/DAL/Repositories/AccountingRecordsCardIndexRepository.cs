@@ -21,8 +21,9 @@ namespace Sage.PL.FK.Api.DAL.Repositories
 
         public IEnumerable<long> ReadSettlementIdsFor(AccountingRecordsCardIndexRepositoryRequest request)
         {
+            var sql = "SELECT * FROM AccountingRecords WHERE " + request.Subquery;
             using var db = new FKDbContext(_connectionStringProvider);
-            return db.AccountingRecords.FromSqlRaw("SELECT * FROM AccountingRecords WHERE " + request.Subquery)
+            return db.AccountingRecords.FromSqlRaw(sql)
                 .Select(r => r.Id)
                 .ToList();
         }
