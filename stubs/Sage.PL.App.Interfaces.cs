@@ -1,4 +1,5 @@
-// Stand-in for the host shell's application contracts (Sage.PL.App.Interfaces).
+// Stand-in for the host application's contracts (Sage.PL.App.Interfaces): the running application's
+// information and the unique element that owns a request or a message.
 namespace Sage.PL.App.Interfaces
 {
     /// <summary>
@@ -7,5 +8,13 @@ namespace Sage.PL.App.Interfaces
     public interface IUniqueElement
     {
         string UniqueId { get; set; }
+    }
+
+    public interface IApplicationInfo
+    {
+    }
+
+    public class ApplicationInfo : IApplicationInfo
+    {
     }
 }

@@ -37,6 +37,7 @@ namespace Sage.PL.FK.Api.Module.Tests
             _container.RegisterInstance<IColumnDescriptionNavigator>(_navigator);
             _container.RegisterInstance<ICardIndexFeaturesSwitch>(new FeaturesSwitch());
             _container.RegisterInstance<IDateProvider>(_dateProvider);
+            _container.RegisterInstance<IConnectionStringProvider>(new ConnectionStringProvider(null));
 
             // As the module registers the sources and what they use.
             _container.RegisterType<IUniqueQueryableSource<AccountingRecordsCardIndexDTO>, AccountingRecordsCardIndexQueryableSource>();
@@ -257,7 +258,7 @@ namespace Sage.PL.FK.Api.Module.Tests
 
                 var rows = source.Query.Cast<OpeningTurnoversCardIndexDTO>().ToList();
 
-                Assert.Equal(0, _dynamicData.Parameters["YearId"]);
+                Assert.Equal((short)0, _dynamicData.Parameters["YearId"]);
                 Assert.Equal(8, rows.Count);
                 var subtotal201 = rows[6];
                 Assert.Equal((-3, "201", true, false, "Rozrachunki z odbiorcami", 150m, 10m),
@@ -305,7 +306,7 @@ namespace Sage.PL.FK.Api.Module.Tests
 
         private class DateProvider : IDateProvider
         {
-            public int GetCurrentYearId()
+            public short GetCurrentYearId()
             {
                 return 0;
             }

@@ -1,10 +1,10 @@
 namespace Sage.PL.FK.Api.Interfaces
 {
     /// <summary>
-    /// Gives the financial year the user works in.
+    /// Data programu: bieżący rok obrachunkowy.
     /// </summary>
     public interface IDateProvider
     {
-        int GetCurrentYearId();
+        short GetCurrentYearId();
     }
 }

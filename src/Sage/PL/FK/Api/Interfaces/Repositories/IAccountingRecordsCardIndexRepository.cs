@@ -9,5 +9,7 @@ namespace Sage.PL.FK.Api.Interfaces.Repositories
     public interface IAccountingRecordsCardIndexRepository
     {
         IDictionary<string, object> GetSqlFunctionParameters(IUniqueElement owner);
+
+        IEnumerable<long> ReadSettlementIdsFor(AccountingRecordsCardIndexRepositoryRequest request);
     }
 }
