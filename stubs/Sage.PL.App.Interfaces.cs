@@ -10,11 +10,28 @@ namespace Sage.PL.App.Interfaces
         string UniqueId { get; set; }
     }
 
-    public interface IApplicationInfo
+    /// <summary>
+    /// The product line the application runs as.
+    /// </summary>
+    public enum ProductLine
     {
+        FK,
     }
 
+    public interface IApplicationInfo
+    {
+        string ProductNameWithLine { get; }
+
+        ProductLine ProductLine { get; }
+    }
+
+    /// <summary>
+    /// What the host says of the running application.
+    /// </summary>
     public class ApplicationInfo : IApplicationInfo
     {
+        public string ProductNameWithLine { get; set; }
+
+        public ProductLine ProductLine { get; set; }
     }
 }

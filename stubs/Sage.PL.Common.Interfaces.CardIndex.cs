@@ -1,5 +1,6 @@
 // Stand-in for the host's card-index contracts (Sage.PL.Common.Interfaces.CardIndex): the source a
-// card-index grid asks for its rows, and the card-index features switch.
+// card-index grid asks for its rows, the card-index features switch and the card-index forms
+// navigator.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -26,6 +27,17 @@ namespace Sage.PL.Common.Interfaces.CardIndex
     }
 
     public interface ICardIndexFeaturesSwitch
+    {
+    }
+
+    public interface ICardIndexFormsNavigator
+    {
+    }
+
+    /// <summary>
+    /// The shell's navigator of card-index forms.
+    /// </summary>
+    public class CardIndexFormsNavigator : ICardIndexFormsNavigator
     {
     }
 }

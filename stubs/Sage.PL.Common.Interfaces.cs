@@ -1,5 +1,6 @@
 // Stand-in for the host shell's common contracts (Sage.PL.Common.Interfaces): the modules
 // container it keeps, its message box and its service factory over the container.
+using System;
 using System.Collections.Generic;
 using Prism.Modularity;
 using Sage.PL.App.Interfaces;
@@ -31,13 +32,15 @@ namespace Sage.PL.Common.Interfaces
     }
 
     /// <summary>
-    /// Buttons a popup offers. The shell knows both spellings of OK; they are the same value.
+    /// Buttons a popup offers. The shell knows three spellings of OK; they are the same value.
     /// </summary>
     public enum PossibleResults
     {
         OK,
         OkCancel,
+        YesNoButtons,
         Ok = OK,
+        OKButton = OK,
     }
 
     /// <summary>
@@ -49,18 +52,37 @@ namespace Sage.PL.Common.Interfaces
         None,
         OK,
         Cancel,
+        Yes,
+        No,
         Ok = OK,
+    }
+
+    /// <summary>
+    /// The icon of a message.
+    /// </summary>
+    public enum MessageType
+    {
+        Information,
+        Warning,
+        Error,
+        Question,
+        Asteriks,
     }
 
     public interface IShowMessage
     {
-        void ShowError(string message, string caption, IUniqueElement owner);
+        void ShowError(string message, string caption = null, IUniqueElement owner = null);
 
         void ShowMessage(string message, IUniqueElement owner);
+
+        MessageResult ShowMessage(string message, string title = null, PossibleResults buttons = PossibleResults.OK, MessageType icon = MessageType.Information);
+
+        MessageResult ShowQuestion(string message, string caption);
     }
 
     /// <summary>
-    /// Message box of the shell: keeps every error and message shown, in order.
+    /// Message box of the shell: keeps every error, message and question shown, in order; a
+    /// message or question answers what the host or a test sets in <see cref="Answer"/>.
     /// </summary>
     public class ShowMessageService : IShowMessage
     {
@@ -68,7 +90,14 @@ namespace Sage.PL.Common.Interfaces
 
         public List<string> Messages { get; } = new List<string>();
 
-        public void ShowError(string message, string caption, IUniqueElement owner)
+        public List<string> Questions { get; } = new List<string>();
+
+        /// <summary>
+        /// The button the user closes a message or question with; None when it is not set.
+        /// </summary>
+        public Func<string, MessageResult> Answer { get; set; }
+
+        public void ShowError(string message, string caption = null, IUniqueElement owner = null)
         {
             Errors.Add(message);
         }
@@ -76,6 +105,18 @@ namespace Sage.PL.Common.Interfaces
         public void ShowMessage(string message, IUniqueElement owner)
         {
             Messages.Add(message);
+        }
+
+        public MessageResult ShowMessage(string message, string title = null, PossibleResults buttons = PossibleResults.OK, MessageType icon = MessageType.Information)
+        {
+            Messages.Add(message);
+            return Answer?.Invoke(message) ?? MessageResult.None;
+        }
+
+        public MessageResult ShowQuestion(string message, string caption)
+        {
+            Questions.Add(message);
+            return Answer?.Invoke(message) ?? MessageResult.None;
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using Sage.PL.App.Interfaces.Links;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Services;
@@ -44,6 +45,18 @@ namespace Sage.PL.FK.Api.Module.Tests
             {
                 Submitted = ids;
                 return true;
+            }
+
+            public void ChooseDeclaration(ILinkClient client, Action<UseLinkData> useLink, LinkFilterCriteria criteria)
+            {
+            }
+
+            public void OpenDeclaration(int declarationType, int declarationId)
+            {
+            }
+
+            public void ViewEDetails(int declarationType, string eGuid)
+            {
             }
         }
 

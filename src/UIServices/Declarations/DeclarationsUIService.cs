@@ -14,34 +14,15 @@ using Sage.PL.DocumentsSystem.Services;
 using Sage.PL.Documents;
 using Sage.PL.DocumentsSystem.UI;
 using Sage.PL.JPK.ApplicationLayer.DTO;
-using Lorvomex.Common.Helpers;
-using Sage.PL.CommonDocuments.Client;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Database.Interfaces;
-using Sage.PL.DocumentsRepository.Definitions;
-using Sage.PL.Common.Tools;
-using Sage.PL.FK.Api.BusinessLayer.Helpers;
-using Sage.PL.Subjects.Interfaces.DTO;
-using IFile = Sage.PL.DocumentsRepository.Definitions.IFile;
 using Sage.PL.App.Interfaces;
-using Sage.PL.App.Interfaces.DTO;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Commands;
-using Sage.PL.CMNLibs.Interfaces;
-using Sage.PL.Users.Interfaces;
 using Sage.PL.Common.Controls.DynamicDialogs.Common;
-using Sage.PL.Common.Controls.DynamicDialogs;
 using Sage.PL.Common.Metadata.API.Extensions;
-using Sage.PL.JPK;
-using Sage.PL.JPK.ApplicationLayer.Interface;
-using Sage.PL.JPK.ApplicationLayer.Extensions;
-using Lorvomex.Common.Defs.UI;
-using Sage.PL.JPK.ApplicationLayer;
-using Sage.PL.Common.Module;
-using Lorvomex.PL.Common.eArchive.DTO;
 using Sage.PL.Common.Controls.DynamicDialogs.Extensions;
 using Sage.PL.FK.Api.Interfaces;
-using Lorvomex.Common.PDFCreator;
 using Sage.PL.Common.Styles.Generic.Behaviors;
 using Sage.PL.FK.Api.Interfaces.Results;
 using Sage.PL.FK.Api.Interfaces.Enums;
@@ -52,7 +33,6 @@ using System.Threading.Tasks;
 using System.Text;
 using System.Text.RegularExpressions;
 using IInputElement = System.Windows.IInputElement;
-using Sage.PL.Common.Interfaces.IoC;
 
 namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 {
@@ -475,12 +455,12 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 
 			int deleteCount = canDeleteResult.Count(r => r.DeleteStatus == DeclarationDeleteStatus.Deleted);
 			// Chooses a Polish ending by count: 1 takes e1; counts whose last digit is 2 to 4 take
-			// e2; all others, including 0, take e3. Example: 22 takes e2 and 25 takes e3. Counts
-			// 12 to 14 also take e2.
+			// e2, unless they end in 12 to 14; all others, including 0, take e3. Example: 22 takes
+			// e2, 12 and 25 take e3.
 			Func<int, string, string, string, string> grammar = (c, e1, e2, e3) =>
 			{
 				int div = c % 10;
-				bool vsOf5To21 = div >= 2 && !(div > 4);
+				bool vsOf5To21 = div >= 2 && !(div > 4) && !(c % 100 >= 5 && c % 100 <= 21);
 				if (c == 1)
 				{
 					return e1;

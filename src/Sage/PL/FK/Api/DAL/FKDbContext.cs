@@ -40,6 +40,8 @@ namespace Sage.PL.FK.Api.DAL
 
         public DbSet<EDPEntry> EDPEntries { get; set; }
 
+        public DbSet<Declaration> Declarations { get; set; }
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             optionsBuilder.UseSqlite(_connectionString);

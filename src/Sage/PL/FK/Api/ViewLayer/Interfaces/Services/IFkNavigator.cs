@@ -1,7 +1,11 @@
+using System;
+using Sage.PL.App.Interfaces.Links;
+
 namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Services
 {
     /// <summary>
-    /// Nawigator aplikacji FK: okna wyboru cech i rozliczania transakcji, które udostępnia host.
+    /// Nawigator aplikacji FK: okna wyboru cech, rozliczania transakcji i deklaracji, które
+    /// udostępnia host.
     /// </summary>
     public interface IFkNavigator
     {
@@ -17,5 +21,15 @@ namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Services
         int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer);
 
         bool OpenSubmitTransactions(long[] ids);
+
+        /// <summary>
+        /// Otwiera listę deklaracji z filtrem criteria; wiersz wybrany przez użytkownika trafia
+        /// przez client do useLink.
+        /// </summary>
+        void ChooseDeclaration(ILinkClient client, Action<UseLinkData> useLink, LinkFilterCriteria criteria);
+
+        void OpenDeclaration(int declarationType, int declarationId);
+
+        void ViewEDetails(int declarationType, string eGuid);
     }
 }
