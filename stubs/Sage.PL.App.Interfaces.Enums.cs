@@ -8,5 +8,8 @@ namespace Sage.PL.App.Interfaces.Enums
         Floating,
         AutoSize,
         ConfirmLayout10,
+        Flyout,
+        Child,
+        ChildUpperZIndex,
     }
 }

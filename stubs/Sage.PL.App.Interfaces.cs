@@ -1,5 +1,5 @@
 // Stand-in for the host application's contracts (Sage.PL.App.Interfaces): the running application's
-// information and the unique element that owns a request or a message.
+// information (module code, product name for captions) and the unique element that owns a request or a message.
 namespace Sage.PL.App.Interfaces
 {
     /// <summary>
@@ -12,9 +12,18 @@ namespace Sage.PL.App.Interfaces
 
     public interface IApplicationInfo
     {
+        string ModuleCode { get; }
+
+        string ProductNameWithLine { get; }
     }
 
+    /// <summary>
+    /// The running application's information, as the host sets it.
+    /// </summary>
     public class ApplicationInfo : IApplicationInfo
     {
+        public string ModuleCode { get; set; }
+
+        public string ProductNameWithLine { get; set; }
     }
 }

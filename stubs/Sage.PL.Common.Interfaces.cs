@@ -54,9 +54,11 @@ namespace Sage.PL.Common.Interfaces
 
     public interface IShowMessage
     {
-        void ShowError(string message, string caption, IUniqueElement owner);
+        void ShowError(string message, string caption, IUniqueElement owner = null);
 
         void ShowMessage(string message, IUniqueElement owner);
+
+        void ShowMessage(string message, string caption);
     }
 
     /// <summary>
@@ -68,12 +70,17 @@ namespace Sage.PL.Common.Interfaces
 
         public List<string> Messages { get; } = new List<string>();
 
-        public void ShowError(string message, string caption, IUniqueElement owner)
+        public void ShowError(string message, string caption, IUniqueElement owner = null)
         {
             Errors.Add(message);
         }
 
         public void ShowMessage(string message, IUniqueElement owner)
+        {
+            Messages.Add(message);
+        }
+
+        public void ShowMessage(string message, string caption)
         {
             Messages.Add(message);
         }

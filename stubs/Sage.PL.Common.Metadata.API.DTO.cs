@@ -11,6 +11,7 @@ using Sage.PL.App.Interfaces.Enums;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API.Enums;
 using Sage.PL.Common.Metadata.API.Services;
+using Sage.PL.Common.Metadata.ApplicationLayer.Server.Tools;
 
 namespace Sage.PL.Common.Metadata.API.DTO
 {
@@ -49,6 +50,16 @@ namespace Sage.PL.Common.Metadata.API.DTO
         public IDataOperationsService DataOperationsService { get; set; }
 
         public string InitialData { get; set; }
+
+        /// <summary>
+        /// Id of the record the popup reads and saves.
+        /// </summary>
+        public int? ObjectId { get; set; }
+
+        /// <summary>
+        /// Values handed to the popup's data operations.
+        /// </summary>
+        public Dictionary<string, object> ValuesDict { get; set; }
     }
 
     public class PopupServicePresentationArgs
@@ -96,7 +107,7 @@ namespace Sage.PL.Common.Metadata.API.DTO
     /// <summary>
     /// One field of a metadata DTO; its text form is what the XML data holds.
     /// </summary>
-    public class MetadataField<T> : IMetadataField
+    public class MetadataField<T> : IMetadataField, ISimpleTypeWrapper<T>
     {
         public T Value { get; set; }
 

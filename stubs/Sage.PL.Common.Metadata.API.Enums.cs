@@ -5,5 +5,6 @@ namespace Sage.PL.Common.Metadata.API.Enums
     {
         Dialog,
         Modal,
+        Normal,
     }
 }

@@ -1,11 +1,13 @@
 // Stand-in for the host's metadata services (Sage.PL.Common.Metadata.API.Services): metadata
-// popups, their data metadata and DTO factory, and the validation window. Nothing is drawn here;
-// a popup or the validation window answers what the example host or a test says the user chose.
+// popups, their data metadata and DTO factory, the DTO data the host keeps, and the validation
+// window. Nothing is drawn here; a popup or the validation window answers what the example host or
+// a test says the user chose.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Sage.PL.Common.Interfaces;
+using Sage.PL.Common.Interfaces.Validation;
 using Sage.PL.Common.Metadata.API.DTO;
 
 namespace Sage.PL.Common.Metadata.API.Services
@@ -32,10 +34,21 @@ namespace Sage.PL.Common.Metadata.API.Services
 
     public interface IMetadataDTOGenericService
     {
+        OperationResult Read<T>(out T dto, int id, Dictionary<string, object> args) where T : MetadataDTO, new();
     }
 
+    /// <summary>
+    /// Reads the data the host keeps for each data type (named like the DTO) and record id.
+    /// </summary>
     public class MetadataDTOGenericService : IMetadataDTOGenericService
     {
+        public Dictionary<(string DataName, int Id), string> Data { get; } = new Dictionary<(string DataName, int Id), string>();
+
+        public OperationResult Read<T>(out T dto, int id, Dictionary<string, object> args) where T : MetadataDTO, new()
+        {
+            dto = Data.TryGetValue((typeof(T).Name, id), out var data) ? new MetadataDTOFactory().CreateFromData<T>(data) : null;
+            return new OperationResult { IsError = dto == null };
+        }
     }
 
     public interface IDataMetadataService
@@ -84,6 +97,8 @@ namespace Sage.PL.Common.Metadata.API.Services
     public interface IValidationInfoUIService
     {
         bool? Show(IList<DataFieldMessage> result, Action togglingProc, Action closeProc, bool isDialog, string caption);
+
+        bool? Show(IList<DataFieldMessage> result);
     }
 
     public class ValidationInfoUIService : IValidationInfoUIService
@@ -94,6 +109,11 @@ namespace Sage.PL.Common.Metadata.API.Services
         public Func<IList<DataFieldMessage>, bool?> Answer { get; set; }
 
         public bool? Show(IList<DataFieldMessage> result, Action togglingProc, Action closeProc, bool isDialog, string caption)
+        {
+            return Answer?.Invoke(result);
+        }
+
+        public bool? Show(IList<DataFieldMessage> result)
         {
             return Answer?.Invoke(result);
         }

@@ -16,6 +16,11 @@ namespace Sage.PL.Navigation.Interfaces
         public WindowLayoutType WindowLayoutType { get; set; }
 
         public Size Size { get; set; }
+
+        /// <summary>
+        /// Key of the content shown, telling apart windows of the same view.
+        /// </summary>
+        public string ContentName { get; set; }
     }
 
     public interface IShellNavigator2

@@ -71,6 +71,8 @@ namespace Sage.PL.FK.Api.Module.Tests
             Container.RegisterType<IDeclarationDataRepository, DeclarationDataRepository>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IAccountNoteNoteUIService, AccountNoteUIService>();
             Container.RegisterType<IOSSProcedureDataService, OSSProcedureDataService>();
+            Container.RegisterType<IOSSProcedureRepository, OSSProcedureRepository>();
+            Container.RegisterType<IOssProcedureUIService, OssProcedureUIService>();
             Container.RegisterType<INoteUIService, NoteUIService>();
             Container.RegisterType<IECBCurrencyRatesRepository, ECBCurrencyRatesRepository>();
             Container.RegisterType<INonTaxAccountsUIService, NonTaxAccountsUIService>();
@@ -78,6 +80,8 @@ namespace Sage.PL.FK.Api.Module.Tests
             Container.RegisterType<IAccountsMarkersRPDService, AccountsMarkersRPDService>();
             Container.RegisterType<IAccountsMarkersExtService, AccountsMarkersExtService>();
             Container.RegisterType<IAccountsMarkersExtViewUIService, AccountsMarkersExtViewUIService>();
+            Container.RegisterType<IAccountsMarkersService, AccountsMarkersService>();
+            Container.RegisterType<IAccountsMarkersViewUIService, AccountsMarkersViewUIService>();
             Container.RegisterType<IAccountJpkMarkersRepository, AccountJpkMarkersRepository>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IAccountingRecordsCardIndexRepository, AccountingRecordsCardIndexRepository>();
         }

@@ -40,6 +40,14 @@ namespace Sage.PL.FK.Api.DAL
 
         public DbSet<EDPEntry> EDPEntries { get; set; }
 
+        public DbSet<AccountMarkersDTO> AccountsMarkers { get; set; }
+
+        public DbSet<OSSDocument> OSSDocuments { get; set; }
+
+        public DbSet<OSSDetailedDataDTO> OSSDetailedData { get; set; }
+
+        public DbSet<ECBCurrencyRateDTO> ECBCurrencyRates { get; set; }
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             optionsBuilder.UseSqlite(_connectionString);

@@ -1,4 +1,5 @@
 using AutoMapper;
+using Sage.PL.FK.Api.Interfaces.Args;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
 
@@ -9,6 +10,7 @@ namespace Sage.PL.FK.Api.DAL.AutoMapper
         public AccountsMarkersAutoMapperProfile()
         {
             CreateMap<AccountsMarkersRPDRow, AccountMarkersRPDDTO>();
+            CreateMap<AccountsMarkersTreeRow, AccountMarkersOperationArgs>();
         }
     }
 }

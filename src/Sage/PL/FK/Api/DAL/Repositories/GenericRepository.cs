@@ -20,10 +20,14 @@ namespace Sage.PL.FK.Api.DAL.Repositories
             _connectionStringProvider = connectionStringProvider;
         }
 
-        public IEnumerable<T> Read(Expression<Func<T, bool>> predicate)
+        /// <summary>
+        /// The rows matching the predicate, in the given order when there is one.
+        /// </summary>
+        public IEnumerable<T> Read(Expression<Func<T, bool>> predicate, Func<IQueryable<T>, IOrderedQueryable<T>> orderBy = null)
         {
             using var db = new FKDbContext(_connectionStringProvider);
-            return db.Set<T>().AsNoTracking().Where(predicate).ToList();
+            var rows = db.Set<T>().AsNoTracking().Where(predicate);
+            return (orderBy == null ? rows : orderBy(rows)).ToList();
         }
 
         public void Create(T entity)

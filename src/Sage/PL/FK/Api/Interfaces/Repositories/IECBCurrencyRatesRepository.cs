@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Sage.PL.FK.Api.Interfaces.DTO;
+
 namespace Sage.PL.FK.Api.Interfaces.Repositories
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace Sage.PL.FK.Api.Interfaces.Repositories
     /// </summary>
     public interface IECBCurrencyRatesRepository
     {
+        IEnumerable<ECBCurrencyRateDTO> ReadExchangeRates(short quarter, short year, IEnumerable<string> currencies);
     }
 }

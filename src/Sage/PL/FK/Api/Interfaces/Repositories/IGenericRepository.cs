@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 
 namespace Sage.PL.FK.Api.Interfaces.Repositories
@@ -9,7 +10,7 @@ namespace Sage.PL.FK.Api.Interfaces.Repositories
     /// </summary>
     public interface IGenericRepository<T>
     {
-        IEnumerable<T> Read(Expression<Func<T, bool>> predicate);
+        IEnumerable<T> Read(Expression<Func<T, bool>> predicate, Func<IQueryable<T>, IOrderedQueryable<T>> orderBy = null);
 
         void Create(T entity);
 

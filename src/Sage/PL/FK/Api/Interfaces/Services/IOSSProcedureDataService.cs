@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using Sage.PL.FK.Api.Interfaces.DTO;
+
 namespace Sage.PL.FK.Api.Interfaces.Services
 {
     /// <summary>
@@ -5,5 +9,10 @@ namespace Sage.PL.FK.Api.Interfaces.Services
     /// </summary>
     public interface IOSSProcedureDataService
     {
+        IEnumerable<string> GetCurrenciesInQuarterlyPeriod(short quarter, short year);
+
+        bool SaveOssDetailedData(short quarter, short year, bool includeDataFromBuffer, Dictionary<string, double> currencies, Guid guid);
+
+        IEnumerable<OSSDetailedDataDTO> GetOSSDetailedData(Guid guid);
     }
 }

@@ -12,5 +12,7 @@ namespace Sage.PL.FK.Api.Interfaces.Metadata.DTO
         public MetadataField<string> NoteDescription { get; set; }
 
         public MetadataField<bool> IsImportantNote { get; set; }
+
+        public MetadataField<int> RecordId { get; set; }
     }
 }

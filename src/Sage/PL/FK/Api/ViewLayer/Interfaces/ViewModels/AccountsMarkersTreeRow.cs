@@ -1,3 +1,5 @@
+using Sage.PL.FK.Api.BusinessLayer.Enums;
+
 namespace Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels
 {
     /// <summary>
@@ -10,5 +12,18 @@ namespace Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels
         public int AccountId { get; set; }
 
         public string Account { get; set; }
+
+        public string JpkMarkerKR1 { get; set; }
+
+        public string JpkMarkerKR2 { get; set; }
+
+        /// <summary>
+        /// Rodzaj analityki konta: słownik lub kartoteka, gdy różny od domyślnego.
+        /// </summary>
+        public AccountType IsDictionary { get; set; }
+
+        public bool IsDictionaryElement { get; set; }
+
+        public bool HasDictionaryAncestor { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+using Sage.PL.Common.Metadata.API.DTO;
+
+namespace Sage.PL.FK.Api.Interfaces.Metadata.DTO
+{
+    /// <summary>
+    /// Dane okna parametrów nadawania znaczników JPK_KR_PD.
+    /// </summary>
+    public class AccountsMarkersParameters : MetadataDTO
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Services
+{
+    public interface IDeclarationsFilterDialogUIService
+    {
+        void ShowCardIndexQuickPeriodFilterDialog();
+    }
+}
