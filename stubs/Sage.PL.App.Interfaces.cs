@@ -1,5 +1,6 @@
 // Stand-in for the host application's contracts (Sage.PL.App.Interfaces): the running application's
-// information (module code, product name for captions) and the unique element that owns a request or a message.
+// information (module code, product name for captions) and the unique element that owns a request or
+// a message.
 namespace Sage.PL.App.Interfaces
 {
     /// <summary>
