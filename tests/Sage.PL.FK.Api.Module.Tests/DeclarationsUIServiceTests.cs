@@ -47,47 +47,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             DocumentsActionManager.Documents.Clear();
         }
 
-        private class FkNavigator : IFkNavigator
-        {
-            public int PickedId { get; set; }
-
-            public LinkFilterCriteria Criteria { get; private set; }
-
-            public List<string> Opened { get; } = new List<string>();
-
-            public int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer, ref bool isRowEdited)
-            {
-                return null;
-            }
-
-            public int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer)
-            {
-                return null;
-            }
-
-            public bool OpenSubmitTransactions(long[] ids)
-            {
-                return false;
-            }
-
-            public void ChooseDeclaration(ILinkClient client, Action<UseLinkData> useLink, LinkFilterCriteria criteria)
-            {
-                Criteria = criteria;
-                client.Client_SetUseAction(useLink);
-                client.Client_UseLink(new UseLinkData { Id = PickedId });
-            }
-
-            public void OpenDeclaration(int declarationType, int declarationId)
-            {
-                Opened.Add($"deklaracja {declarationType}/{declarationId}");
-            }
-
-            public void ViewEDetails(int declarationType, string eGuid)
-            {
-                Opened.Add($"e-szczegóły {declarationType}/{eGuid}");
-            }
-        }
-
         /// <summary>
         /// The declarations service as the module registers it, with the host's stand-ins.
         /// </summary>

@@ -6,6 +6,7 @@ using AutoMapper;
 using Microsoft.EntityFrameworkCore;
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.BasUpdate;
+using Sage.PL.App.Interfaces.Links;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.Metadata.ApplicationLayer.Server.Repositories;
@@ -132,6 +133,59 @@ namespace Sage.PL.FK.Api.Module.Tests
         public void Dispose()
         {
             File.Delete(_path);
+        }
+    }
+
+    /// <summary>
+    /// The FK application's navigator, which the host hands in: answers with the features and
+    /// the declaration the test chose, and records what was opened or submitted.
+    /// </summary>
+    internal sealed class FkNavigator : IFkNavigator
+    {
+        public int[] Features { get; set; }
+
+        public bool RowEdited { get; set; }
+
+        public int PickedId { get; set; }
+
+        public long[] Submitted { get; private set; }
+
+        public LinkFilterCriteria Criteria { get; private set; }
+
+        public List<string> Opened { get; } = new List<string>();
+
+        public int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer, ref bool isRowEdited)
+        {
+            isRowEdited = RowEdited;
+            return Features;
+        }
+
+        public int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer)
+        {
+            return Features;
+        }
+
+        public bool OpenSubmitTransactions(long[] ids)
+        {
+            Submitted = ids;
+            return true;
+        }
+
+        public void ChooseDeclaration(ILinkClient client, Action<UseLinkData> useLink, LinkFilterCriteria criteria)
+        {
+            Criteria = criteria;
+            client.Client_SetUseAction(useLink);
+            client.Client_UseLink(new UseLinkData { Id = PickedId });
+        }
+
+        public void OpenDeclaration(int declarationType, int declarationId)
+        {
+            Opened.Add($"deklaracja {declarationType}/{declarationId}");
+        }
+
+        public void ViewEDetails(int declarationType, string eGuid)
+        {
+            Opened.Add($"e-szczegóły {declarationType}/{eGuid}");
         }
     }
 }

@@ -22,44 +22,6 @@ namespace Sage.PL.FK.Api.Module.Tests
 {
     public class UIServicesTests
     {
-        private class FkNavigator : IFkNavigator
-        {
-            public int[] Features { get; set; }
-
-            public bool RowEdited { get; set; }
-
-            public long[] Submitted { get; private set; }
-
-            public int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer, ref bool isRowEdited)
-            {
-                isRowEdited = RowEdited;
-                return Features;
-            }
-
-            public int[] GetFeaturesIds(long currentRowId, bool currentRowBuffer)
-            {
-                return Features;
-            }
-
-            public bool OpenSubmitTransactions(long[] ids)
-            {
-                Submitted = ids;
-                return true;
-            }
-
-            public void ChooseDeclaration(ILinkClient client, Action<UseLinkData> useLink, LinkFilterCriteria criteria)
-            {
-            }
-
-            public void OpenDeclaration(int declarationType, int declarationId)
-            {
-            }
-
-            public void ViewEDetails(int declarationType, string eGuid)
-            {
-            }
-        }
-
         private static AccountingRecordsOperationsUIService RecordsOperations(TestHost host, FkNavigator navigator)
         {
             return new AccountingRecordsOperationsUIService(navigator, host.Container.Resolve<IAccountingRecordsCardIndexRepository>(),
