@@ -1,6 +1,8 @@
 using AutoMapper;
 using Prism.Ioc;
 using Prism.Modularity;
+using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
+using Sage.PL.FK.Api.ViewLayer.Views;
 using Sage.PL.Common.Application;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.FK.Api.ApplicationLayer.Factories;

@@ -41,7 +41,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
             {
                 return new[]
                 {
-                    "AccountingTurnoversParameters".JoinWithRoot()
+                    "AccountingTurnoverParameters".JoinWithRoot()
                 };
             }
         }

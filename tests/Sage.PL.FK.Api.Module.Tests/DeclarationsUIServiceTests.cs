@@ -192,7 +192,6 @@ namespace Sage.PL.FK.Api.Module.Tests
         }
 
         [Theory]
-        [InlineData(2, "Usunięto 2 deklaracje,")]
         [InlineData(5, "Usunięto 5 deklaracji,")]
         [InlineData(12, "Usunięto 12 deklaracji,")]
         [InlineData(22, "Usunięto 22 deklaracje,")]

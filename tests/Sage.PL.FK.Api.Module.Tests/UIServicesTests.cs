@@ -41,7 +41,7 @@ namespace Sage.PL.FK.Api.Module.Tests
 
         [Theory]
         [InlineData(typeof(AccountingRecordsUIService), "AccountingRecordParameters")]
-        [InlineData(typeof(AccountingTurnoversUIService), "AccountingTurnoversParameters")]
+        [InlineData(typeof(AccountingTurnoversUIService), "AccountingTurnoverParameters")]
         [InlineData(typeof(AccountingTurnoversPerMonthUIService), "AccountingTurnoverPerMonthParameters")]
         public void MetadataServices_LeaveBothMetadataToCaller_ForTheirRootPath(Type serviceType, string dataXPath)
         {
@@ -226,22 +226,32 @@ namespace Sage.PL.FK.Api.Module.Tests
         }
 
         [Fact]
-        public void RPD_Calculate_FinalIsCalculatedPlusCorrection_MainRowsSumTheirPositions()
+        public void RPD_Calculate_BalancesTheYearsRecordsOnAccountsWithTheRowsMarkers_PlusCorrection_MainRowsSumTheirPositions()
         {
             using var host = new TestHost();
+            host.Add(
+                new AccountMarkersDTO { YearId = 5, AccountId = 1, Account = "700", JpkMarkerPD = "PD1_1" },
+                new AccountMarkersDTO { YearId = 5, AccountId = 2, Account = "750", JpkMarkerPD = "PD1_PB_1" },
+                new AccountMarkersDTO { YearId = 4, AccountId = 3, Account = "760", JpkMarkerPD = "PD1_1" },
+                new AccountMarkersDTO { YearId = 5, AccountId = 4, Account = "400", JpkMarkerPD = "PD2_1" },
+                new AccountingRecord { Id = 1, YearId = 5, Account = "700", DebitAmount = 10, CreditAmount = 110 },
+                new AccountingRecord { Id = 2, YearId = 5, Account = "750", CreditAmount = 20 },
+                new AccountingRecord { Id = 3, YearId = 4, Account = "700", CreditAmount = 1000 },
+                new AccountingRecord { Id = 4, YearId = 5, Account = "760", CreditAmount = 1000 },
+                new AccountingRecord { Id = 5, YearId = 5, Account = "400", DebitAmount = 30 });
             var rows = new List<AccountsMarkersRPDRow>
             {
                 new AccountsMarkersRPDRow { Symbol = "K_1", IsMain = true },
-                new AccountsMarkersRPDRow { Symbol = "K_1_1", CalculatedAmount = 100, CorrectionAmount = 10 },
-                new AccountsMarkersRPDRow { Symbol = "K_1_2", CalculatedAmount = 50 },
+                new AccountsMarkersRPDRow { Symbol = "K_1_1", JpkMarkerPD = "PD1_1", JpkMarkerPDPB = "PD1_PB_1", CalculatedAmount = 999, CorrectionAmount = 10 },
+                new AccountsMarkersRPDRow { Symbol = "K_1_2", JpkMarkerPD = "PD2_1", JpkMarkerPDPB = "PD2_PB_1" },
                 new AccountsMarkersRPDRow { Symbol = "K_10", IsMain = true },
                 new AccountsMarkersRPDRow { Symbol = "K_10_1", CorrectionAmount = -5 },
             };
 
             host.Container.Resolve<IAccountsMarkersRPDUIService>().CalculateRPDAmounts(rows);
 
-            Assert.Equal(new decimal?[] { 150, 100, 50, 0, null }, rows.Select(r => r.CalculatedAmount));
-            Assert.Equal(new decimal?[] { 160, 110, 50, -5, -5 }, rows.Select(r => r.FinalAmount));
+            Assert.Equal(new decimal?[] { -90, -120, 30, 0, 0 }, rows.Select(r => r.CalculatedAmount));
+            Assert.Equal(new decimal?[] { -80, -110, 30, -5, -5 }, rows.Select(r => r.FinalAmount));
         }
 
         [Fact]

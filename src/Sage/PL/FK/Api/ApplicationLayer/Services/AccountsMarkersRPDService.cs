@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Repositories;
@@ -14,11 +15,16 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
     public class AccountsMarkersRPDService : IAccountsMarkersRPDService
     {
         private readonly IGenericRepository<AccountMarkersRPDDTO> _markersRPDRepository;
+        private readonly IGenericRepository<AccountMarkersDTO> _accountsMarkersRepository;
+        private readonly IGenericRepository<AccountingRecord> _recordsRepository;
         private readonly IDateProvider _dateProvider;
 
-        public AccountsMarkersRPDService(IGenericRepository<AccountMarkersRPDDTO> markersRPDRepository, IDateProvider dateProvider)
+        public AccountsMarkersRPDService(IGenericRepository<AccountMarkersRPDDTO> markersRPDRepository, IGenericRepository<AccountMarkersDTO> accountsMarkersRepository,
+            IGenericRepository<AccountingRecord> recordsRepository, IDateProvider dateProvider)
         {
             _markersRPDRepository = markersRPDRepository;
+            _accountsMarkersRepository = accountsMarkersRepository;
+            _recordsRepository = recordsRepository;
             _dateProvider = dateProvider;
         }
 
@@ -29,14 +35,28 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
         }
 
         /// <summary>
-        /// A position's final amount is its calculated amount plus its correction; a main row gets
-        /// the sums of its positions (symbols starting with its own symbol and "_").
+        /// A position's calculated amount is the balance (debit less credit) of the current year's
+        /// records on the accounts whose PD marker that year is one of the position's two markers;
+        /// its final amount is the calculated amount plus its correction. A main row gets the sums
+        /// of its positions (symbols starting with its own symbol and "_").
         /// </summary>
         public void CalculateRPDAmounts(List<AccountMarkersRPDDTO> rows)
         {
+            var yearId = _dateProvider.GetCurrentYearId();
+            var markedAccounts = _accountsMarkersRepository.Read(m => m.YearId == yearId && m.JpkMarkerPD != null).ToList();
+            var balances = _recordsRepository.Read(r => r.YearId == yearId)
+                .GroupBy(r => r.Account)
+                .ToDictionary(g => g.Key ?? string.Empty, g => g.Sum(r => r.DebitAmount - r.CreditAmount));
+
             foreach (var row in rows.Where(r => !r.IsMain))
             {
-                row.FinalAmount = (row.CalculatedAmount ?? 0) + (row.CorrectionAmount ?? 0);
+                var markers = new[] { row.JpkMarkerPD, row.JpkMarkerPDPB }.Where(m => !string.IsNullOrEmpty(m)).ToList();
+                row.CalculatedAmount = markedAccounts
+                    .Where(m => markers.Contains(m.JpkMarkerPD))
+                    .Select(m => m.Account)
+                    .Distinct()
+                    .Sum(account => balances.TryGetValue(account ?? string.Empty, out var balance) ? balance : 0);
+                row.FinalAmount = row.CalculatedAmount + (row.CorrectionAmount ?? 0);
             }
 
             foreach (var main in rows.Where(r => r.IsMain))

@@ -10,5 +10,13 @@ namespace Sage.PL.FK.Api.DAL.Entities
         public string Source { get; set; }
 
         public int ControlSettlement { get; set; }
+
+        public short YearId { get; set; }
+
+        public string Account { get; set; }
+
+        public decimal DebitAmount { get; set; }
+
+        public decimal CreditAmount { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations.Schema;
+
 namespace Sage.PL.FK.Api.Interfaces.DTO
 {
     /// <summary>
@@ -12,6 +14,12 @@ namespace Sage.PL.FK.Api.Interfaces.DTO
         public string Symbol { get; set; }
 
         public bool IsMain { get; set; }
+
+        [NotMapped]
+        public string JpkMarkerPD { get; set; }
+
+        [NotMapped]
+        public string JpkMarkerPDPB { get; set; }
 
         public decimal? CalculatedAmount { get; set; }
 
