@@ -5,14 +5,9 @@ using Sage.PL.App.Interfaces.DTO;
 using Sage.PL.Common.Controls;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Tools;
-using Sage.PL.FK.Api.ApplicationLayer.VisionNet;
 using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.FK.Api.Interfaces.Args;
-using Sage.PL.FK.Api.Interfaces.Lines;
 using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
-using Sage.PL.FK.Api.Interfaces.Metadata.Entities;
-using Sage.PL.FK.Api.Interfaces.Parameters;
-using Sage.PL.FK.Api.Interfaces.Parameters.Configuration;
 using Sage.PL.FK.Api.Interfaces.Repositories;
 using Sage.PL.FK.Api.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
@@ -26,7 +21,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Unity;
-using static Sage.PL.Common.Constants;
 
 namespace Sage.PL.FK.Api.Module
 {

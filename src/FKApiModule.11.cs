@@ -1,7 +1,6 @@
 namespace Sage.PL.FK.Api.Module
 {
     using DevExpress.Data.Async.Helpers;
-    using global::Symfonia.Business.Cloud.Interfaces.DTO;
     using global::Symfonia.Business.Cloud.Interfaces.Repositories;
     using global::Symfonia.Business.Cloud.Interfaces.Services;
     using global::Symfonia.Business.Cloud.Interfaces.Services.Permissions;
@@ -40,8 +39,6 @@ namespace Sage.PL.FK.Api.Module
     using Sage.PL.FK.Api.ViewLayer.Services;
     using Sage.PL.FK.Api.ViewLayer.ViewModels;
     using Sage.PL.FK.Api.ViewLayer.Views;
-    using Sage.PL.Forte.Common.DAL;
-    using Sage.PL.JPK_SF.Interfaces.Views.Deklaracje;
     using Sage.PL.JPK.ApplicationLayer.Services;
     using Sage.PL.JPK.Infrastructure.SQL;
     using Sage.PL.JPK.ViewLayer;

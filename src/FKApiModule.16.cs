@@ -10,7 +10,6 @@ using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Interfaces.Data;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.Module.Helpers;
-using Sage.PL.FK.Api.ApplicationLayer.Contractors.Queries;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.DAL.Repositories;
 using Sage.PL.FK.Api.Interfaces.DTO;

@@ -6,7 +6,6 @@ using Sage.PL.Common.Business.Interfaces.ChargingInterest;
 using Sage.PL.Common.Controls.Views;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.CardIndex;
-using Sage.PL.Common.Interfaces.Enums;
 using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.Metadata.ApplicationLayer.Server.Repositories;

@@ -52,8 +52,9 @@ using Sage.PL.App.Interfaces.Commands;
 using Sage.PL.CMNLibs.Interfaces;
 using Sage.PL.OnlineLicencing.Interfaces;
 using Sage.PL.Users.Interfaces.Services;
-using Lorvomex.Business.Cloud.Interfaces.Services.Permissions;
 using Lorvomex.Business.Cloud.ViewLayer.Interfaces.Services;
+using Symfonia.Business.Cloud.Interfaces.Services.Permissions;
+using Symfonia.Business.Cloud.ViewLayer.Interfaces.Services;
 using Lorvomex.Business.Cloud.ViewLayer.Views.KSeF;
 
 namespace Sage.PL.FK.Api.Module

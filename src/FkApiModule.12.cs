@@ -20,17 +20,12 @@ using Sage.PL.FK.Api.Interfaces.Services;
 using Sage.PL.FK.Api.Module.Sources;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Commands;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
-using Sage.PL.FK.Api.ViewLayer.Statements.Command;
 using Sage.PL.FK.Api.ViewLayer.ViewModel;
-using Sage.PL.FK.Api.ViewLayer.ViewModel.CardIndex;
 using Sage.PL.FK.Api.ViewLayer.ViewModel.Items;
 using Sage.PL.FK.Api.ViewLayer.ViewModel.Plugins;
 using Sage.PL.FK.Api.ViewLayer.Views;
 using Sage.PL.FK.Api.DAL.Repositories;
 using Sage.PL.Navigation.Interfaces;
-using Lorvomex.Business.Cloud.Interfaces.DTO;
-using Lorvomex.Business.Cloud.Interfaces.Model.Enums;
-using Lorvomex.Business.Cloud.ViewLayer.Interfaces.Views;
 using Lorvomex.Business.Cloud.ViewLayer.Views;
 using System;
 using System.Collections.Generic;
@@ -43,7 +38,6 @@ using Unity;
 using Unity.Lifetime;
 using Unity.Resolution;
 
-using Lorvomex.Business.Cloud.Interfaces.Model.Statements;
 
 #endregion
 

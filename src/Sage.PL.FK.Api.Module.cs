@@ -16,7 +16,6 @@ using Sage.PL.Common.Controls.Helpers;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Interfaces.UserSettings;
-using Sage.PL.Common.Metadata.API.Repositories;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.SQL.DAL.DynamicDataAccess;
 using Sage.PL.Company.ViewLayer.Controls;

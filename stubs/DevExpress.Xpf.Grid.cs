@@ -16,4 +16,20 @@ namespace DevExpress.Xpf.Grid
             get { return ParentNode == null ? 0 : ParentNode.ActualLevel + 1; }
         }
     }
+
+    public class DataControlBase
+    {
+    }
+
+    public class GridControl
+    {
+    }
+
+    public class GridFixedNone
+    {
+    }
+
+    public class TreeListControl
+    {
+    }
 }

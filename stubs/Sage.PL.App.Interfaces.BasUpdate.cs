@@ -23,4 +23,12 @@ namespace Sage.PL.App.Interfaces.BasUpdate
             Published?.Invoke(typeName, id, operationType);
         }
     }
+
+    public class BasUpdateHelper : IBasUpdateHelper
+    {
+    }
+
+    public interface IBasUpdateHelper
+    {
+    }
 }

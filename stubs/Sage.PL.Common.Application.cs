@@ -24,4 +24,16 @@ namespace Sage.PL.Common.Application
             Current = _previous;
         }
     }
+
+    public class CardIndexNavigator<T> : ICardIndexNavigator<T>
+    {
+    }
+
+    public class CommonRegistration
+    {
+    }
+
+    public interface ICardIndexNavigator<T>
+    {
+    }
 }

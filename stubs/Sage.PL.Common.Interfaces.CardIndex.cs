@@ -40,4 +40,40 @@ namespace Sage.PL.Common.Interfaces.CardIndex
     public class CardIndexFormsNavigator : ICardIndexFormsNavigator
     {
     }
+
+    public class CardIndexMenuOperation
+    {
+    }
+
+    public class CardIndexOperationCommandParam
+    {
+    }
+
+    public class CardIndexViewOpenResult
+    {
+    }
+
+    public class FormState
+    {
+    }
+
+    public interface ICardIndexMenuOperationsRegister
+    {
+    }
+
+    public interface ICardIndexPlugin<T>
+    {
+    }
+
+    public interface IExport
+    {
+    }
+
+    public class MenuOperationsNeededEventArgs
+    {
+    }
+
+    public class OpenEditFormArgs
+    {
+    }
 }

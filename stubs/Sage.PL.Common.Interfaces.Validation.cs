@@ -1,5 +1,5 @@
 // Stand-in for the host's validation results (Sage.PL.Common.Interfaces.Validation): the errors a
-// check found and the outcome of a data operation.
+// check found.
 using System.Collections.Generic;
 
 namespace Sage.PL.Common.Interfaces.Validation
@@ -7,10 +7,5 @@ namespace Sage.PL.Common.Interfaces.Validation
     public class ValidationResult
     {
         public List<string> Errors { get; } = new List<string>();
-    }
-
-    public class OperationResult
-    {
-        public bool IsError { get; set; }
     }
 }

@@ -142,4 +142,36 @@ namespace Sage.PL.Common.Interfaces
             return _container.Resolve<T>();
         }
     }
+
+    public interface IAppBusyUIService
+    {
+    }
+
+    public interface IContractorsUIService
+    {
+    }
+
+    public interface IQueryTimeoutTarget
+    {
+    }
+
+    public interface ITelemetryLimitedService
+    {
+    }
+
+    public interface ITelemetryServiceParameters
+    {
+    }
+
+    public class MessageWithHyperLink
+    {
+    }
+
+    public class TelemetryPageViewDataType
+    {
+    }
+
+    public class TelemetryParameterLimit
+    {
+    }
 }

@@ -136,4 +136,33 @@ namespace Sage.PL.Common.Metadata.API.DTO
             get { return GetType().GetProperties().Where(p => typeof(IMetadataField).IsAssignableFrom(p.PropertyType)); }
         }
     }
+
+    public class ExecuteOperationArgs
+    {
+    }
+
+    /// <summary>
+    /// The outcome of a data operation: whether it failed, its messages, and the values it hands
+    /// back to the operation that asked for it.
+    /// </summary>
+    public class OperationResult
+    {
+        public OperationResult()
+        {
+        }
+
+        public OperationResult(ExecuteOperationArgs args, Dictionary<string, object> values)
+        {
+            Args = args;
+            Values = values;
+        }
+
+        public bool IsError { get; set; }
+
+        public List<string> Messages { get; } = new List<string>();
+
+        public ExecuteOperationArgs Args { get; }
+
+        public Dictionary<string, object> Values { get; }
+    }
 }

@@ -173,4 +173,20 @@ namespace Sage.PL.Common.Metadata.API.Services
             return dto;
         }
     }
+
+    public interface IMainDataOperationsService
+    {
+    }
+
+    public interface IMainUIMetadataService
+    {
+    }
+
+    public interface IMetadataViewPool
+    {
+    }
+
+    public class PreallocateKind
+    {
+    }
 }

@@ -153,4 +153,8 @@ namespace Sage.PL.Common.SQL.DAL
             QueryChanged?.Invoke(this, EventArgs.Empty);
         }
     }
+
+    public class EntityFrameworkFunctionsTypesProvider
+    {
+    }
 }

@@ -59,4 +59,12 @@ namespace Sage.PL.Navigation.Interfaces
             return Answer?.Invoke(view, openViewParams);
         }
     }
+
+    public interface IInternalNavigationService
+    {
+    }
+
+    public class InternalNavigationItem
+    {
+    }
 }

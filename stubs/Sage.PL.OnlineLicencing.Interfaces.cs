@@ -30,4 +30,16 @@ namespace Sage.PL.OnlineLicencing.Interfaces
             return null;
         }
     }
+
+    public interface IFunctionalitiesService
+    {
+    }
+
+    public interface IModuleLicenceCodeProvider
+    {
+    }
+
+    public interface ITargetInfoProvider
+    {
+    }
 }

@@ -41,4 +41,8 @@ namespace Sage.PL.Users.Interfaces.Services
             return Granted.Contains(access);
         }
     }
+
+    public interface ILogoutService
+    {
+    }
 }

@@ -9,7 +9,6 @@ using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Extensions;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
-using Sage.PL.FK.Api.ViewLayer.Interfaces.UIServices;
 
 namespace Sage.PL.FK.Api.Module.UIServices
 {

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.Module.Properties
+{
+    public class Element
+    {
+    }
+}

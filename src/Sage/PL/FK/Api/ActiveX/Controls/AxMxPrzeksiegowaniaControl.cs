@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ActiveX.Controls
+{
+    public class AxMxPrzeksiegowaniaControl
+    {
+    }
+}

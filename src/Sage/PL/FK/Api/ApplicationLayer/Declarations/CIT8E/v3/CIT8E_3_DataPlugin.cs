@@ -1,0 +1,8 @@
+using Sage.PL.FK.Api.ApplicationLayer.Declarations.Interfaces;
+
+namespace Sage.PL.FK.Api.ApplicationLayer.Declarations.CIT8E.v3
+{
+    public class CIT8E_3_DataPlugin : IDeclarationDataPlugin
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Sage.PL.JPK.ApplicationLayer.Interface;
+
+namespace Sage.PL.FK.Api.ApplicationLayer.Declarations.JPK
+{
+    public class JpkFinancialYearProvider : IJpkFinancialYearProvider
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Sage.PL.FK.Api.ApplicationLayer.Declarations.Interfaces;
+
+namespace Sage.PL.FK.Api.ApplicationLayer.Declarations.Services
+{
+    public class DataPluginForDeclarationProvider : IDataPluginForDeclarationProvider
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ApplicationLayer.Metadata.Services
+{
+    public class CIT8_Section_E_DeclarationDataOperationsService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ApplicationLayer.Providers
+{
+    public class FKCloudDocumentRootNameProvider
+    {
+    }
+}

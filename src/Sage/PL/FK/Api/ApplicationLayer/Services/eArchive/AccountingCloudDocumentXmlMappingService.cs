@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ApplicationLayer.Services.eArchive
+{
+    public class AccountingCloudDocumentXmlMappingService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Symfonia.Business.Cloud.Interfaces.Services;
+
+namespace Sage.PL.FK.Api.ApplicationLayer.Services.eArchive
+{
+    public class KSeFInvoicesImportToBufferService : IKSeFInvoicesImportToBufferService
+    {
+    }
+}

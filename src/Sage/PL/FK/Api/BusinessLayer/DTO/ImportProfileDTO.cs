@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.BusinessLayer.DTO
+{
+    public class ImportProfileDTO
+    {
+    }
+}

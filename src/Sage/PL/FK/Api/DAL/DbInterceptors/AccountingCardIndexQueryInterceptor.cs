@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.DAL.DbInterceptors
+{
+    public class AccountingCardIndexQueryInterceptor
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.DAL.Entities
+{
+    public class DaneKontrahenta
+    {
+    }
+}

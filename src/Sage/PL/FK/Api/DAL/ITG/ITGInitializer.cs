@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.DAL.ITG
+{
+    public class ITGInitializer
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Symfonia.Business.Cloud.Interfaces.Repositories;
+
+namespace Sage.PL.FK.Api.DAL.Repositories
+{
+    public class BookingTemplateRepository : IBookingTemplateRepository
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Sage.PL.FK.Api.Interfaces.Repositories;
+
+namespace Sage.PL.FK.Api.DAL.Repositories
+{
+    public class JpkKrPdReportDataRepository : IJpkKrPdReportDataRepository
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Sage.PL.JPK_SF.Interfaces.Repositories;
+
+namespace Sage.PL.FK.Api.DAL.Repositories
+{
+    public class SpecialFieldsRepository : ISpecialFieldsRepository
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.DAL.Sage50.ITG
+{
+    public class ITGInitializer
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.Interfaces.Metadata.DTO
+{
+    public class AccountingTurnoversLastAnalyticalLevelParameters
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.Interfaces.Services
+{
+    public interface IAccountsMaskValidationService
+    {
+    }
+}

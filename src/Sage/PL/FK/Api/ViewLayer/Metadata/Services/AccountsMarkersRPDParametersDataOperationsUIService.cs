@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
+{
+    public class AccountsMarkersRPDParametersDataOperationsUIService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Sage.PL.FK.Api.ViewLayer.Interfaces.Reports;
+
+namespace Sage.PL.FK.Api.ViewLayer.Reports
+{
+    public class AdvancePaymentReport : IAdvancePaymentReport
+    {
+    }
+}

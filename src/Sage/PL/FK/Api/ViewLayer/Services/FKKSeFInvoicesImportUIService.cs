@@ -1,0 +1,8 @@
+using Symfonia.Business.Cloud.ViewLayer.Interfaces.Services;
+
+namespace Sage.PL.FK.Api.ViewLayer.Services
+{
+    public class FKKSeFInvoicesImportUIService : IKSeFInvoicesImportUIService
+    {
+    }
+}

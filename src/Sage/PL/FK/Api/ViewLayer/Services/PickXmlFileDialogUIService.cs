@@ -1,0 +1,8 @@
+using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
+
+namespace Sage.PL.FK.Api.ViewLayer.Services
+{
+    public class PickXmlFileDialogUIService : IPickXmlFileDialogUIService
+    {
+    }
+}

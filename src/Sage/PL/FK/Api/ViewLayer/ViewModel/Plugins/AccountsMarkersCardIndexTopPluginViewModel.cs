@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ViewLayer.ViewModel.Plugins
+{
+    public class AccountsMarkersCardIndexTopPluginViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sage.PL.FK.Api.ViewLayer.Views
+{
+    public class AccountingTurnoversPerMonthCardIndexView
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host's Sage.PL.Common.Interfaces.Data contracts.
+namespace Sage.PL.Common.Interfaces.Data
+{
+    public class Contractor
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host's Symfonia.Business.Cloud.Interfaces.Providers contracts.
+namespace Symfonia.Business.Cloud.Interfaces.Providers
+{
+    public interface ICloudDocumentRootNameProvider
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host's Symfonia.Business.Cloud.Interfaces.Services.Permissions contracts.
+namespace Symfonia.Business.Cloud.Interfaces.Services.Permissions
+{
+    public interface IOperationPermissionCheckerService
+    {
+    }
+}
