@@ -137,8 +137,19 @@ namespace Sage.PL.Common.Metadata.API.DTO
         }
     }
 
+    /// <summary>
+    /// What a data operation runs on: the data path, the popup's XML data, the record id and the
+    /// values the popup was opened with.
+    /// </summary>
     public class ExecuteOperationArgs
     {
+        public string DataXPath { get; set; }
+
+        public string Data { get; set; }
+
+        public int? ObjectId { get; set; }
+
+        public Dictionary<string, object> Values { get; set; }
     }
 
     /// <summary>

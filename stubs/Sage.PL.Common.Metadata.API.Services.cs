@@ -9,6 +9,7 @@ using System.Xml.Linq;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Interfaces.Validation;
 using Sage.PL.Common.Metadata.API.DTO;
+using Unity;
 
 namespace Sage.PL.Common.Metadata.API.Services
 {
@@ -24,8 +25,16 @@ namespace Sage.PL.Common.Metadata.API.Services
         UIOperationResult GetUIMetadata(ExecuteUIOperationArgs args);
     }
 
+    /// <summary>
+    /// The data operations of a popup's data path. The host runs <see cref="Save"/> when the user
+    /// confirms a popup of that path; a service with nothing to store keeps the default.
+    /// </summary>
     public interface IDataOperationsService
     {
+        OperationResult Save(ExecuteOperationArgs args)
+        {
+            return new OperationResult();
+        }
     }
 
     public interface IServiceFactory
@@ -76,8 +85,24 @@ namespace Sage.PL.Common.Metadata.API.Services
         PopupServiceResult Show(string name, PopupServicePresentationArgs presentationArgs, PopupServiceArgs args);
     }
 
+    /// <summary>
+    /// The shell's popup: it answers what the host or a test says the user chose, and when the user
+    /// confirms, it runs the data operations registered for the popup's data path on the data the
+    /// popup returns, as the host does.
+    /// </summary>
     public class PopupUIService : IPopupUIService
     {
+        private readonly MainDataOperationsService _dataOperations;
+
+        public PopupUIService()
+        {
+        }
+
+        public PopupUIService(MainDataOperationsService dataOperations)
+        {
+            _dataOperations = dataOperations;
+        }
+
         /// <summary>
         /// The user's answer to a popup; a popup closed without one counts as cancelled.
         /// </summary>
@@ -85,7 +110,17 @@ namespace Sage.PL.Common.Metadata.API.Services
 
         public PopupServiceResult Show(PopupServiceArgs args, PopupServicePresentationArgs presentationArgs)
         {
-            return Answer?.Invoke(args, presentationArgs) ?? new PopupServiceResult { OperationResult = MessageResult.Cancel };
+            var result = Answer?.Invoke(args, presentationArgs) ?? new PopupServiceResult { OperationResult = MessageResult.Cancel };
+            if (_dataOperations != null && result.OperationResult == MessageResult.OK && !string.IsNullOrEmpty(result.ResultData))
+            {
+                var dataXPath = XElement.Parse(result.ResultData).Name.LocalName;
+                foreach (var service in _dataOperations.GetServices(dataXPath))
+                {
+                    service.Save(new ExecuteOperationArgs { DataXPath = dataXPath, Data = result.ResultData, ObjectId = args.ObjectId, Values = args.ValuesDict });
+                }
+            }
+
+            return result;
         }
 
         public PopupServiceResult Show(string name, PopupServicePresentationArgs presentationArgs, PopupServiceArgs args)
@@ -176,17 +211,91 @@ namespace Sage.PL.Common.Metadata.API.Services
 
     public interface IMainDataOperationsService
     {
+        void RegisterDataOperationsService<T>(IEnumerable<string> dataXPaths) where T : IDataOperationsService;
+    }
+
+    /// <summary>
+    /// Keeps the data operations service types registered for each data path and builds them from
+    /// the container when a popup of that path is confirmed.
+    /// </summary>
+    public class MainDataOperationsService : IMainDataOperationsService
+    {
+        private readonly IUnityContainer _container;
+        private readonly List<(string DataXPath, Type Type)> _services = new List<(string DataXPath, Type Type)>();
+
+        public MainDataOperationsService(IUnityContainer container)
+        {
+            _container = container;
+        }
+
+        public void RegisterDataOperationsService<T>(IEnumerable<string> dataXPaths) where T : IDataOperationsService
+        {
+            _services.AddRange(dataXPaths.Select(p => (p, typeof(T))));
+        }
+
+        public IEnumerable<IDataOperationsService> GetServices(string dataXPath)
+        {
+            return _services.Where(s => s.DataXPath == dataXPath).Select(s => (IDataOperationsService)_container.Resolve(s.Type)).ToList();
+        }
     }
 
     public interface IMainUIMetadataService
     {
+        void RegisterUIMetadataService<T>(IEnumerable<string> dataXPaths) where T : IUIMetadataService;
+    }
+
+    /// <summary>
+    /// Keeps the UI metadata service types registered for each data path.
+    /// </summary>
+    public class MainUIMetadataService : IMainUIMetadataService
+    {
+        public List<(string DataXPath, Type Type)> Services { get; } = new List<(string DataXPath, Type Type)>();
+
+        public void RegisterUIMetadataService<T>(IEnumerable<string> dataXPaths) where T : IUIMetadataService
+        {
+            Services.AddRange(dataXPaths.Select(p => (p, typeof(T))));
+        }
     }
 
     public interface IMetadataViewPool
     {
+        void RegisterDataName(string dataName, PreallocateKind preallocateKind, int preallocateCount, int maxPoolSize);
+
+        void Clear(string dataName);
     }
 
-    public class PreallocateKind
+    /// <summary>
+    /// Keeps the data names whose popup views the host pools, with how it pools them; clearing
+    /// with an empty name forgets them all.
+    /// </summary>
+    public class MetadataViewPool : IMetadataViewPool
     {
+        public Dictionary<string, (PreallocateKind Kind, int PreallocateCount, int MaxPoolSize)> DataNames { get; } = new Dictionary<string, (PreallocateKind Kind, int PreallocateCount, int MaxPoolSize)>();
+
+        public void RegisterDataName(string dataName, PreallocateKind preallocateKind, int preallocateCount, int maxPoolSize)
+        {
+            DataNames[dataName] = (preallocateKind, preallocateCount, maxPoolSize);
+        }
+
+        public void Clear(string dataName)
+        {
+            if (string.IsNullOrEmpty(dataName))
+            {
+                DataNames.Clear();
+            }
+            else
+            {
+                DataNames.Remove(dataName);
+            }
+        }
+    }
+
+    [Flags]
+    public enum PreallocateKind
+    {
+        None = 0,
+        OnLogon = 1,
+        OnCardIndexOpen = 2,
+        RevertOnClose = 4,
     }
 }

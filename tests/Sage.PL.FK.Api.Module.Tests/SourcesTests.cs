@@ -310,6 +310,11 @@ namespace Sage.PL.FK.Api.Module.Tests
             {
                 return 0;
             }
+
+            public DateTime? GetCurrentPostingDate()
+            {
+                return null;
+            }
         }
 
         private class ConnectionStringProvider : IConnectionStringProvider

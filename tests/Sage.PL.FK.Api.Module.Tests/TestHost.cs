@@ -40,6 +40,8 @@ namespace Sage.PL.FK.Api.Module.Tests
 
         public TestHost()
         {
+            DataOperations = new MainDataOperationsService(Container);
+            Popup = new PopupUIService(DataOperations);
             using (var db = new FKDbContext(this))
             {
                 db.Database.EnsureCreated();
@@ -48,6 +50,7 @@ namespace Sage.PL.FK.Api.Module.Tests
             Container.RegisterInstance<IConnectionStringProvider>(this);
             Container.RegisterInstance<IDateProvider>(this);
             Container.RegisterInstance<IPopupUIService>(Popup);
+            Container.RegisterInstance<IMainDataOperationsService>(DataOperations);
             Container.RegisterInstance<IShellNavigator2>(Navigator);
             Container.RegisterInstance<IShowMessage>(Messages);
             Container.RegisterInstance<IPermissionsManager>(Permissions);
@@ -89,7 +92,9 @@ namespace Sage.PL.FK.Api.Module.Tests
 
         public IUnityContainer Container { get; } = new UnityContainer();
 
-        public PopupUIService Popup { get; } = new PopupUIService();
+        public MainDataOperationsService DataOperations { get; }
+
+        public PopupUIService Popup { get; }
 
         public ShellNavigator Navigator { get; } = new ShellNavigator();
 
@@ -115,6 +120,11 @@ namespace Sage.PL.FK.Api.Module.Tests
         public short GetCurrentYearId()
         {
             return CurrentYearId;
+        }
+
+        public DateTime? GetCurrentPostingDate()
+        {
+            return new DateTime(2024, 6, 30);
         }
 
         public void Add(params object[] rows)
@@ -186,6 +196,36 @@ namespace Sage.PL.FK.Api.Module.Tests
         public void ViewEDetails(int declarationType, string eGuid)
         {
             Opened.Add($"e-szczegóły {declarationType}/{eGuid}");
+        }
+
+        public void ChooseAccountsFromPlan(object owner, Action<int, List<string>> picked, Action cancelled)
+        {
+            Opened.Add("plan kont");
+        }
+
+        public void ChooseAccountFromPlan(object owner, string account, Action<int, string> picked, Action cancelled)
+        {
+            Opened.Add("plan kont");
+        }
+
+        public void NewDeclaration(int declarationType)
+        {
+            Opened.Add($"nowa deklaracja {declarationType}");
+        }
+
+        public void OpenDocument(int yearId, int source, int documentId, int idForSettlement = 0)
+        {
+            Opened.Add($"dokument {yearId}/{source}/{documentId}/{idForSettlement}");
+        }
+
+        public void ShowJPKList()
+        {
+            Opened.Add("lista JPK");
+        }
+
+        public void ShowEDeclarationsList()
+        {
+            Opened.Add("lista e-deklaracji");
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Sage.PL.App.Interfaces.Links;
 
 namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Services
@@ -31,5 +32,27 @@ namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Services
         void OpenDeclaration(int declarationType, int declarationId);
 
         void ViewEDetails(int declarationType, string eGuid);
+
+        /// <summary>
+        /// Otwiera plan kont do wyboru wielu kont; wybrane trafiają do picked, rezygnacja do
+        /// cancelled.
+        /// </summary>
+        void ChooseAccountsFromPlan(object owner, Action<int, List<string>> picked, Action cancelled);
+
+        /// <summary>
+        /// Otwiera plan kont do wyboru jednego konta.
+        /// </summary>
+        void ChooseAccountFromPlan(object owner, string account, Action<int, string> picked, Action cancelled);
+
+        void NewDeclaration(int declarationType);
+
+        /// <summary>
+        /// Otwiera dokument roku yearId z bufora (source 1) albo z ksiąg (source 0).
+        /// </summary>
+        void OpenDocument(int yearId, int source, int documentId, int idForSettlement = 0);
+
+        void ShowJPKList();
+
+        void ShowEDeclarationsList();
     }
 }
