@@ -1,7 +1,11 @@
-// Stand-in for the host's DevExpress.Utils contracts.
+// Stand-in for DevExpress's utilities (DevExpress.Utils): a three-state flag whose default leaves
+// the choice to the control.
 namespace DevExpress.Utils
 {
-    public class DefaultBoolean
+    public enum DefaultBoolean
     {
+        True,
+        False,
+        Default,
     }
 }

@@ -1,7 +1,10 @@
-// Stand-in for the host's Lorvomex.Business.Cloud.ViewLayer.Views.KSeF contracts.
+// Stand-in for the host's KSeF views (Lorvomex.Business.Cloud.ViewLayer.Views.KSeF): the list of
+// KSeF invoices.
+using System.Windows.Controls;
+
 namespace Lorvomex.Business.Cloud.ViewLayer.Views.KSeF
 {
-    public class KSeFCardIndexView
+    public class KSeFCardIndexView : UserControl
     {
     }
 }

@@ -65,8 +65,14 @@ namespace Sage.PL.Common.Interfaces.CardIndex
     {
     }
 
+    /// <summary>
+    /// Export of a card-index grid's rows.
+    /// </summary>
     public interface IExport
     {
+        void ExportGridDataToExcel(string fileName = null, bool onlySelectedRows = false);
+
+        void ExportGridDataToPdf(bool separateFile = false);
     }
 
     public class MenuOperationsNeededEventArgs

@@ -1,7 +1,10 @@
-// Stand-in for the host's Sage.PL.Subjects.ViewLayer.Contractors contracts.
+// Stand-in for the host's contractor views (Sage.PL.Subjects.ViewLayer.Contractors): the archive of
+// contractor checks.
+using System.Windows.Controls;
+
 namespace Sage.PL.Subjects.ViewLayer.Contractors
 {
-    public class ChecksArchiveMainView
+    public class ChecksArchiveMainView : UserControl
     {
     }
 }

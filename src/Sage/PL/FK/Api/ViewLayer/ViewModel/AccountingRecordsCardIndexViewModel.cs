@@ -1,6 +1,8 @@
+using Sage.PL.Common.Application.ViewModels.CardIndex;
+
 namespace Sage.PL.FK.Api.ViewLayer.ViewModel
 {
-    public class AccountingRecordsCardIndexViewModel
+    public class AccountingRecordsCardIndexViewModel : CardIndexViewModel
     {
     }
 }

@@ -7,5 +7,9 @@ namespace Sage.PL.FK.Api.Interfaces.Metadata.DTO
     /// </summary>
     public class AccountsMarkersParameters : MetadataDTO
     {
+        /// <summary>
+        /// Pokazuj tylko konta z nadanymi znacznikami.
+        /// </summary>
+        public MetadataField<bool> ShowOnlyAssignedPositions { get; set; }
     }
 }

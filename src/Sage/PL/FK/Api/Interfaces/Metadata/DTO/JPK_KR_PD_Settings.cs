@@ -10,5 +10,10 @@ namespace Sage.PL.FK.Api.Interfaces.Metadata.DTO
         public MetadataField<int> BalanceArrangement { get; set; }
 
         public MetadataField<int> ProfitAndLossArrangement { get; set; }
+
+        /// <summary>
+        /// Typ jednostki: nazwa wartości JPK_KR_PD_UnitType.
+        /// </summary>
+        public MetadataField<string> UnitType { get; set; }
     }
 }
