@@ -7,7 +7,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -18,6 +20,7 @@ using System.Windows.Input;
 using DevExpress.Data;
 using DevExpress.Data.Async.Helpers;
 using DevExpress.Utils;
+using Microsoft.Win32;
 using MiniExcelLibs;
 using PdfSharp.Drawing;
 using PdfSharp.Fonts;
@@ -404,7 +407,13 @@ namespace DevExpress.Xpf.Grid
         public TreeListControl()
         {
             View = new TreeListView();
-            View.Nodes.CollectionChanged += (s, e) => RefreshData();
+            View.Nodes.CollectionChanged += (s, e) =>
+            {
+                if (!IsUpdateLocked)
+                {
+                    RefreshData();
+                }
+            };
         }
 
         public new TreeListView View
@@ -506,6 +515,12 @@ namespace DevExpress.Xpf.Grid
 
         public DataControlBase DataControl { get; internal set; }
 
+        public bool AllowEditing
+        {
+            get { return !DataControl.Table.IsReadOnly; }
+            set { DataControl.Table.IsReadOnly = !value; }
+        }
+
         public bool AllowColumnMoving
         {
             get { return DataControl.Table.CanUserReorderColumns; }
@@ -605,6 +620,49 @@ namespace DevExpress.Xpf.Grid
                 graphics.Dispose();
                 document.Save(filePath);
             }
+        }
+
+        /// <summary>
+        /// Asks where to save the rows (or the rows with the given handles) as xlsx, offering the
+        /// file name, and saves them there; false when the user gives up.
+        /// </summary>
+        public bool ExportToXlsxFile(string fileName, IList<int> rowHandles = null)
+        {
+            var dialog = new SaveFileDialog { FileName = fileName ?? string.Empty, DefaultExt = ".xlsx", Filter = "Skoroszyt programu Excel (*.xlsx)|*.xlsx" };
+            if (dialog.ShowDialog() != true)
+            {
+                return false;
+            }
+
+            ExportToXlsx(dialog.FileName, rowHandles);
+            return true;
+        }
+
+        /// <summary>
+        /// Asks where to save the rows as pdf, offering the file name, and saves them there; false
+        /// when the user gives up.
+        /// </summary>
+        public bool ExportToPdfFile(string fileName, bool landscape, params string[] headerLines)
+        {
+            var dialog = new SaveFileDialog { FileName = fileName ?? string.Empty, DefaultExt = ".pdf", Filter = "Dokument PDF (*.pdf)|*.pdf" };
+            if (dialog.ShowDialog() != true)
+            {
+                return false;
+            }
+
+            ExportToPdf(dialog.FileName, landscape, headerLines);
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the rows as pdf to a new temporary file and opens it, as a printout to look at
+        /// and print.
+        /// </summary>
+        public void ShowPdf(bool landscape, params string[] headerLines)
+        {
+            var filePath = Path.Combine(Path.GetTempPath(), "Wydruk_" + Guid.NewGuid().ToString("N") + ".pdf");
+            ExportToPdf(filePath, landscape, headerLines);
+            Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
         }
 
         /// <summary>

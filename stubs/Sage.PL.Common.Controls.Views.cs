@@ -2,11 +2,9 @@
 // around its grid, which exports the grid's rows to Excel and pdf, prints them and copies them; the
 // table view of a card-index grid; the view of the user operations history settings.
 using System;
-using System.Diagnostics;
-using System.IO;
+using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Microsoft.Win32;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Controls;
 using Sage.PL.Common.Controls.Commands;
@@ -51,14 +49,8 @@ namespace Sage.PL.Common.Controls.Views
         /// </summary>
         public void ExportGridDataToExcel(string fileName = null, bool onlySelectedRows = false)
         {
-            var dialog = new SaveFileDialog { FileName = fileName ?? string.Empty, DefaultExt = ".xlsx", Filter = "Skoroszyt programu Excel (*.xlsx)|*.xlsx" };
-            if (dialog.ShowDialog() != true)
-            {
-                return;
-            }
-
             var selected = CardIndexGrid.GetSelectedRowHandles();
-            CardIndexGrid.View.ExportToXlsx(dialog.FileName, onlySelectedRows && selected.Length > 0 ? selected : null);
+            CardIndexGrid.View.ExportToXlsxFile(fileName, onlySelectedRows && selected.Length > 0 ? selected : null);
         }
 
         /// <summary>
@@ -76,29 +68,14 @@ namespace Sage.PL.Common.Controls.Views
         /// </summary>
         public void ExportGridDataToPdf(string[] headerLines, bool separateFile, bool landscape, DateTime? date)
         {
-            var filePath = Path.Combine(Path.GetTempPath(), "Wydruk_" + Guid.NewGuid().ToString("N") + ".pdf");
+            var lines = date.HasValue ? headerLines.Append("Data wydruku: " + date.Value.ToShortDateString()).ToArray() : headerLines;
             if (separateFile)
             {
-                var dialog = new SaveFileDialog { DefaultExt = ".pdf", Filter = "Dokument PDF (*.pdf)|*.pdf" };
-                if (dialog.ShowDialog() != true)
-                {
-                    return;
-                }
-
-                filePath = dialog.FileName;
+                CardIndexGrid.View.ExportToPdfFile(null, landscape, lines);
             }
-
-            var lines = new string[headerLines.Length + (date.HasValue ? 1 : 0)];
-            headerLines.CopyTo(lines, 0);
-            if (date.HasValue)
+            else
             {
-                lines[lines.Length - 1] = "Data wydruku: " + date.Value.ToShortDateString();
-            }
-
-            CardIndexGrid.View.ExportToPdf(filePath, landscape, lines);
-            if (!separateFile)
-            {
-                Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
+                CardIndexGrid.View.ShowPdf(landscape, lines);
             }
         }
     }

@@ -1,6 +1,8 @@
+using System.Windows.Controls;
+
 namespace Sage.PL.FK.Api.ActiveX.Controls
 {
-    public class AxMxPrzeksiegowaniaControl
+    public class AxMxPrzeksiegowaniaControl : UserControl
     {
     }
 }

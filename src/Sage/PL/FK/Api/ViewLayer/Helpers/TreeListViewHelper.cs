@@ -73,12 +73,28 @@ namespace Sage.PL.FK.Api.ViewLayer.Helpers
         }
 
         /// <summary>
-        /// Expands the nodes a batch at a time in the background of the tree's dispatcher, so the
-        /// window keeps answering; the batches not yet expanded are kept in pending.
+        /// Shows the rows in the tree as a tree of accounts (see <see cref="CreateAccountNodes"/>).
         /// </summary>
-        public static void ExpandInBackground(TreeListControl tree, IEnumerable<TreeListNode> nodes, List<DispatcherOperation> pending)
+        public static void ShowAccountNodes<T>(TreeListControl tree, IEnumerable<T> rows, Func<T, string> account)
         {
-            foreach (var batch in nodes.Chunk(100))
+            tree.BeginDataUpdate();
+            tree.View.Nodes.Clear();
+            foreach (var node in CreateAccountNodes(rows, account))
+            {
+                tree.View.Nodes.Add(node);
+            }
+
+            tree.EndDataUpdate();
+        }
+
+        /// <summary>
+        /// Expands the tree's selected nodes downwards (see <see cref="GetNodesToExpand"/>) a batch
+        /// at a time in the background of the tree's dispatcher, so the window keeps answering; the
+        /// batches not yet expanded are kept in pending.
+        /// </summary>
+        public static void ExpandSelectedNodes(TreeListControl tree, Func<TreeListNode, bool> stopAt, List<DispatcherOperation> pending)
+        {
+            foreach (var batch in GetNodesToExpand(tree.View.GetSelectedNodes(), stopAt).Chunk(100))
             {
                 pending.Add(tree.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
                 {

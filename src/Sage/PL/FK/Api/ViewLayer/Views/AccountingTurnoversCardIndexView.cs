@@ -1,6 +1,8 @@
+using System.Windows.Controls;
+
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
-    public class AccountingTurnoversCardIndexView
+    public class AccountingTurnoversCardIndexView : UserControl
     {
     }
 }

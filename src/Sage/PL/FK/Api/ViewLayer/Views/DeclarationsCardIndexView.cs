@@ -1,6 +1,21 @@
+using System.Windows.Controls;
+using Sage.PL.Common.Controls.Views;
+using Sage.PL.Common.Interfaces.CardIndex;
+using Sage.PL.FK.Api.BusinessLayer.Entities;
+
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
-    public class DeclarationsCardIndexView
+    /// <summary>
+    /// Lista deklaracji.
+    /// </summary>
+    public class DeclarationsCardIndexView : UserControl
     {
+        public DeclarationsCardIndexView(ICardIndexQueryableSource<DeclarationsCardIndexDTO> source)
+        {
+            var cardIndexControl = new CardIndexControl();
+            cardIndexControl.CardIndexGrid.SetSource(source);
+            cardIndexControl.CardIndexGrid.Refresh();
+            Content = new Grid { Children = { cardIndexControl } };
+        }
     }
 }

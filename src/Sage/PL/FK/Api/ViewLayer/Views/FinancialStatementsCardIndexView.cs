@@ -1,6 +1,38 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Grid;
+using Sage.PL.FK.Api.BusinessLayer.Entities;
+using Sage.PL.FK.Api.ViewLayer.Helpers;
+using Sage.PL.FK.Api.ViewLayer.ViewModel;
+
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
-    public class FinancialStatementsCardIndexView
+    /// <summary>
+    /// Sprawozdania finansowe: obroty i salda kont jako drzewo kont, dostępne pod nazwą
+    /// treeListControl.
+    /// </summary>
+    public class FinancialStatementsCardIndexView : UserControl
     {
+        private readonly TreeListControl _treeList = new TreeListControl();
+
+        public FinancialStatementsCardIndexView(FinancialStatementsCardIndexViewModel viewModel)
+        {
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.Account), Header = "Konto" });
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.DebitAmount), Header = "Obroty Wn" });
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.CreditAmount), Header = "Obroty Ma" });
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.Balance), Header = "Saldo" });
+            NameScope.SetNameScope(this, new NameScope());
+            RegisterName("treeListControl", _treeList);
+            Content = _treeList;
+            DataContext = viewModel;
+            viewModel.PropertyChanged += (s, e) => Dispatcher.BeginInvoke(() =>
+                TreeListViewHelper.ShowAccountNodes(_treeList, viewModel.Rows, r => r.Account));
+            _ = viewModel.RefreshDataAsync();
+        }
+
+        public void CopyToClipboard()
+        {
+            _treeList.CopySelectedItemsToClipboard();
+        }
     }
 }
