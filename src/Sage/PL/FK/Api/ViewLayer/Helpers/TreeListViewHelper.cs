@@ -49,20 +49,21 @@ namespace Sage.PL.FK.Api.ViewLayer.Helpers
 
         /// <summary>
         /// The nodes to expand to open the given nodes downwards: each node with children, going
-        /// down from the given nodes, but not into or at a node where the expansion stops.
+        /// down from the given nodes, but not into or at a node where the expansion stops; parents
+        /// before their children.
         /// </summary>
         public static List<TreeListNode> GetNodesToExpand(IEnumerable<TreeListNode> nodes, Func<TreeListNode, bool> stopAt)
         {
             var result = new List<TreeListNode>();
             var seen = new HashSet<TreeListNode>();
-            var pending = new Stack<TreeListNode>(nodes);
+            var pending = new Stack<TreeListNode>(nodes.Reverse());
             while (pending.Count > 0)
             {
                 var node = pending.Pop();
                 if (node.HasChildren && !stopAt(node) && seen.Add(node))
                 {
                     result.Add(node);
-                    foreach (var child in node.Nodes)
+                    foreach (var child in node.Nodes.Reverse())
                     {
                         pending.Push(child);
                     }
