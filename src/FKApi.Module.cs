@@ -274,7 +274,7 @@ namespace Sage.PL.FK.Api.Module
                 var dataMetadataService = _container.Resolve<IDataMetadataService>();
 
                 // Metoda ConstructService() obsługuje mechanizm wstrzykiwania zależności za pomocą kontenera Unity
-                var serviceFactory = _container.Resolve<IServiceFactory>();
+                var serviceFactory = _container.Resolve<Common.Metadata.API.Services.IServiceFactory>();
                 var metadataName = nameof(AccountingTurnoversLastAnalyticalLevelParameters);
                 var uiMetadataRepository = _container.Resolve<IUIMetadataRepository>();
                 var popupService = (AccountingTurnoversLastAnalyticalLevelParametersDataOperationsUIService)serviceFactory

@@ -7,6 +7,7 @@ using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Tools;
 using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.FK.Api.Interfaces.Args;
+using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
 using Sage.PL.FK.Api.Interfaces.Repositories;
 using Sage.PL.FK.Api.Interfaces.Services;
@@ -417,10 +418,10 @@ namespace Sage.PL.FK.Api.Module
         private bool HasDictionaryAncestor(TreeListNode node)
         {
             // Walks every ancestor up to the root, not just the direct parent. Only parents whose
-            // content is a tree row with IsDictionary equal to 1 count.
+            // content is a tree row with IsDictionary equal to AccountType.Dictionary count.
             for (var parent = node.ParentNode; parent != null; parent = parent.ParentNode)
             {
-                if (parent.Content is AccountsMarkersTreeRow row && row.IsDictionary == 1)
+                if (parent.Content is AccountsMarkersTreeRow row && row.IsDictionary == AccountType.Dictionary)
                     return true;
             }
 

@@ -171,7 +171,7 @@ namespace Sage.PL.FK.Api.Module
             {
                 var popupUiService = _container.Resolve<IPopupUIService>();
                 var dataMetadataService = _container.Resolve<IDataMetadataService>();
-                var serviceFactory = _container.Resolve<IServiceFactory>();
+                var serviceFactory = _container.Resolve<Common.Interfaces.IServiceFactory>();
 
                 // The same name selects both the data and UI metadata and names the window. All
                 // three must stay in step.

@@ -19,6 +19,7 @@ using Sage.PL.FK.Api.Interfaces.CardIndex;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Repositories;
 using Sage.PL.FK.Api.Interfaces.Services;
+using Sage.PL.FK.Api.Module.Sources;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Commands;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Manager;

@@ -33,11 +33,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Unity;
 
-using App = Sage.PL.App.Interfaces;
 using DTO = Sage.PL.FK.Api.Interfaces.DTO;
 
 namespace Sage.PL.FK.Api.Module
 {
+    using App = Sage.PL.App.Interfaces;
+
     public partial class FKApiModule : IModule, IPostInitializableModule
     {
         private void EDPEntriesRegisterRoutedUICommands()

@@ -274,7 +274,7 @@ public partial class FKApiModule : IModule, IPostInitializableModule
             var popupService = _container.Resolve<IPopupUIService>();
 
             var dataMetadataService = _container.Resolve<IDataMetadataService>();
-            var serviceFactory = _container.Resolve<IServiceFactory>();
+            var serviceFactory = _container.Resolve<Common.Metadata.API.Services.IServiceFactory>();
 
             const string MetadataName = "DeclarationParameters";
 

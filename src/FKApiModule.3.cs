@@ -149,7 +149,7 @@ namespace Sage.PL.FK.Api.Module
             {
                 var popupUIService = _container.Resolve<IPopupUIService>();
                 var dataMetadataService = _container.Resolve<IDataMetadataService>();
-                var serviceFactory = _container.Resolve<IServiceFactory>();
+                var serviceFactory = _container.Resolve<Common.Interfaces.IServiceFactory>();
                 var name = "AccountingRecordParameters";
                 var uiMetadataRepository = _container.Resolve<IUIMetadataRepository>();
                 var dataOperationsService = (AccountingRecordParametersDataOperationsUIService)serviceFactory.Resolve(typeof(AccountingRecordParametersDataOperationsUIService));

@@ -273,7 +273,7 @@ public partial class FKApiModule
                 values.Append(characterOfOperation);
 
                 var accountNoteNoteUIService = _container.Resolve<IAccountNoteNoteUIService>();
-                var result = accountNoteNoteUIService.ShowNoteDialog(accountingRecordsCardIndexDTO.Id, values.ToString());
+                var result = accountNoteNoteUIService.ShowNoteDialog((int)accountingRecordsCardIndexDTO.Id, values.ToString());
                 // The grid refreshes only when the dialog returns OK, so a cancelled note leaves
                 // the grid as it is.
                 if (result.OperationResult == MessageResult.OK)

@@ -67,7 +67,7 @@ namespace Sage.PL.FK.Api.Module
                 // for the calling view, so the dialog opens with that view's parameters.
                 var popupUiService = _container.Resolve<IPopupUIService>();
                 var dataMetadataService = _container.Resolve<IDataMetadataService>();
-                var serviceFactory = _container.Resolve<IServiceFactory>();
+                var serviceFactory = _container.Resolve<Common.Interfaces.IServiceFactory>();
 
                 var dataMaintenanceUIMetadataName = "AccountingTurnoverPerMonthParameters";
 

@@ -4,6 +4,10 @@ namespace Prism.Ioc
     public interface IContainerRegistry
     {
         IContainerRegistry Register<TFrom, TTo>() where TTo : TFrom;
+
+        IContainerRegistry Register<TFrom, TTo>(string name) where TTo : TFrom;
+
+        IContainerRegistry RegisterSingleton<TFrom, TTo>() where TTo : TFrom;
     }
 
     public interface IContainerProvider

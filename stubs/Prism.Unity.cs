@@ -19,5 +19,17 @@ namespace Prism.Unity
             Instance.RegisterType<TFrom, TTo>();
             return this;
         }
+
+        public IContainerRegistry Register<TFrom, TTo>(string name) where TTo : TFrom
+        {
+            Instance.RegisterType<TFrom, TTo>(name);
+            return this;
+        }
+
+        public IContainerRegistry RegisterSingleton<TFrom, TTo>() where TTo : TFrom
+        {
+            Instance.RegisterSingleton<TFrom, TTo>();
+            return this;
+        }
     }
 }

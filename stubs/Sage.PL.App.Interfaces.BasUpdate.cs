@@ -7,6 +7,7 @@ namespace Sage.PL.App.Interfaces.BasUpdate
     public enum OperationType
     {
         Modify,
+        Delete,
     }
 
     public interface IBasUpdateSubscription

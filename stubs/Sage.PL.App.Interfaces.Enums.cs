@@ -11,5 +11,12 @@ namespace Sage.PL.App.Interfaces.Enums
         Flyout,
         Child,
         ChildUpperZIndex,
+        Popup,
+        Selection,
+        Form,
+        ModalWindow,
+        MultipleFilters,
+        OnlyDataEnter,
+        FloatingChatWindow,
     }
 }

@@ -1,8 +1,9 @@
 // Stand-in for the host's Sage.PL.App.Interfaces.Lists contracts.
 namespace Sage.PL.App.Interfaces.Lists
 {
-    public interface ICardIndexGrid
+    public interface ICardIndexGrid : IUniqueElement
     {
+        void UseSelectedRows(System.Action<int, System.Collections.Generic.IEnumerable<object>> action);
     }
 
     public interface ICardIndexGridLoadingPanel

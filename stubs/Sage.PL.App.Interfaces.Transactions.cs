@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.App.Interfaces.Transactions contracts.
+// Stand-in for the host application's database transactions (Sage.PL.App.Interfaces.Transactions).
 namespace Sage.PL.App.Interfaces.Transactions
 {
     public interface IDbTransactionFactory

@@ -17,6 +17,7 @@ namespace Sage.PL.App.Interfaces
     public enum ProductLine
     {
         FK,
+        LorvomexFinanseSage50c,
     }
 
     public interface IApplicationInfo

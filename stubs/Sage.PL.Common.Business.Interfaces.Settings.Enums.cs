@@ -1,11 +1,14 @@
-// Stand-in for the host's Sage.PL.Common.Business.Interfaces.Settings.Enums contracts.
+// Stand-in for the host's settings enumerations (Sage.PL.Common.Business.Interfaces.Settings.Enums).
 namespace Sage.PL.Common.Business.Interfaces.Settings.Enums
 {
-    public class ChargingInterestSubject
+    public enum ChargingInterestSubject
     {
+        Company,
+        Contractor,
     }
 
-    public class ShowAdditionalSettings
+    public enum ShowAdditionalSettings
     {
+        Popup,
     }
 }

@@ -42,6 +42,8 @@ namespace Sage.PL.Common.Interfaces.DynamicDialogs
 
         IDynamicDialogBuilder SetMessage(MessageType messageType, string message);
 
+        IDynamicDialogBuilder SetMessage(MessageType messageType, MessageWithHyperLink message);
+
         IDynamicDialogBuilder AddButtons(params DialogButton[] buttons);
 
         IDynamicDialogBuilder AddAdditionalButtons(params DialogButton[] buttons);
@@ -59,6 +61,11 @@ namespace Sage.PL.Common.Interfaces.DynamicDialogs
         /// The button the dialog was closed with; null when it was closed otherwise.
         /// </summary>
         DialogButton ShowDialog();
+
+        /// <summary>
+        /// Shows the dialog kept above the other windows when topMost is set.
+        /// </summary>
+        DialogButton ShowDialog(bool topMost);
     }
 
     public interface IDynamicDialogProvider
@@ -128,6 +135,11 @@ namespace Sage.PL.Common.Interfaces.DynamicDialogs
             return this;
         }
 
+        public IDynamicDialogBuilder SetMessage(MessageType messageType, MessageWithHyperLink message)
+        {
+            return SetMessage(messageType, message.ToString());
+        }
+
         public IDynamicDialogBuilder AddButtons(params DialogButton[] buttons)
         {
             Buttons.AddRange(buttons);
@@ -180,6 +192,11 @@ namespace Sage.PL.Common.Interfaces.DynamicDialogs
             var button = Buttons.Concat(AdditionalButtons).FirstOrDefault(b => b.ButtonType == answer);
             button?.Click();
             return button;
+        }
+
+        public DialogButton ShowDialog(bool topMost)
+        {
+            return ShowDialog();
         }
     }
 }

@@ -170,7 +170,7 @@ namespace Sage.PL.Common.Metadata.API.DTO
 
         public bool IsError { get; set; }
 
-        public List<string> Messages { get; } = new List<string>();
+        public List<DataFieldMessage> Messages { get; } = new List<DataFieldMessage>();
 
         public ExecuteOperationArgs Args { get; }
 

@@ -6,5 +6,8 @@ namespace Sage.PL.Common.Metadata.API.Enums
         Dialog,
         Modal,
         Normal,
+        ForReport,
+        ModalDialogTekst,
+        PopupControl,
     }
 }

@@ -1,6 +1,8 @@
-// Stand-in for the host's metadata extensions (Sage.PL.Common.Metadata.API.Extensions).
+// Stand-in for the host's metadata extensions (Sage.PL.Common.Metadata.API.Extensions): data paths
+// and the XML of a popup's data.
 using System;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Sage.PL.Common.Metadata.API.Extensions
 {
@@ -21,6 +23,25 @@ namespace Sage.PL.Common.Metadata.API.Extensions
         public static string JoinWithRoot(this string rootName, params string[] elements)
         {
             return string.Join("/", new[] { rootName }.Concat(elements));
+        }
+    }
+
+    public static class XmlExtensions
+    {
+        /// <summary>
+        /// The XML document a popup's data text holds.
+        /// </summary>
+        public static XDocument GetXDocument(this string data)
+        {
+            return XDocument.Parse(data);
+        }
+
+        /// <summary>
+        /// The child element of that name; throws when there is none, naming the element.
+        /// </summary>
+        public static XElement GetElement(this XContainer container, string name)
+        {
+            return container.Element(name) ?? throw new InvalidOperationException("Brak elementu " + name + ".");
         }
     }
 }

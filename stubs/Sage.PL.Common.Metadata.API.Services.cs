@@ -39,6 +39,7 @@ namespace Sage.PL.Common.Metadata.API.Services
 
     public interface IServiceFactory
     {
+        object ConstructService(Type serviceType);
     }
 
     public interface IMetadataDTOGenericService

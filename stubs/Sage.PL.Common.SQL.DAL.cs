@@ -154,7 +154,14 @@ namespace Sage.PL.Common.SQL.DAL
         }
     }
 
-    public class EntityFrameworkFunctionsTypesProvider
+    /// <summary>
+    /// The classes of functions the data layer's queries may call: the provider-independent ones
+    /// and those of the SQL provider in use (SQLite here).
+    /// </summary>
+    public static class EntityFrameworkFunctionsTypesProvider
     {
+        public static Type DbFunctionsType { get; } = typeof(Microsoft.EntityFrameworkCore.DbFunctions);
+
+        public static Type SqlFunctionsType { get; } = typeof(Microsoft.EntityFrameworkCore.SqliteDbFunctionsExtensions);
     }
 }

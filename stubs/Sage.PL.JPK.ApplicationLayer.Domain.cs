@@ -5,5 +5,6 @@ namespace Sage.PL.JPK.ApplicationLayer.Domain
     {
         Jpk_V7M,
         Jpk_V7K,
+        COIT8E_DEKLARACJA11,
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host's Symfonia.Business.Cloud.Interfaces.Providers contracts.
+// Stand-in for the host's cloud providers (Symfonia.Business.Cloud.Interfaces.Providers).
 namespace Symfonia.Business.Cloud.Interfaces.Providers
 {
     public interface ICloudDocumentRootNameProvider

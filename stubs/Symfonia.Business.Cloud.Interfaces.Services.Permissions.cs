@@ -1,4 +1,4 @@
-// Stand-in for the host's Symfonia.Business.Cloud.Interfaces.Services.Permissions contracts.
+// Stand-in for the host's cloud permissions (Symfonia.Business.Cloud.Interfaces.Services.Permissions).
 namespace Symfonia.Business.Cloud.Interfaces.Services.Permissions
 {
     public interface IOperationPermissionCheckerService

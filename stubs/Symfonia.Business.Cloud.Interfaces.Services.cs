@@ -1,8 +1,10 @@
-// Stand-in for the host's Symfonia.Business.Cloud.Interfaces.Services contracts.
+// Stand-in for the host's cloud services (Symfonia.Business.Cloud.Interfaces.Services): KSeF
+// invoices, their booking templates and automatic posting, which the cloud part of the host runs.
 namespace Symfonia.Business.Cloud.Interfaces.Services
 {
     public interface IAutoPostingService
     {
+        bool IsServiceAvailable { get; }
     }
 
     public interface ICloudDocumentXmlMappingService

@@ -1,5 +1,6 @@
-// Stand-in for the host's Symfonia.Business.Cloud.ViewLayer.Commands contracts.
+// Stand-in for the host's KSeF list commands (Symfonia.Business.Cloud.ViewLayer.Commands).
 using System.Windows.Input;
+
 namespace Symfonia.Business.Cloud.ViewLayer.Commands
 {
     public static class KSeFCardIndexUICommands

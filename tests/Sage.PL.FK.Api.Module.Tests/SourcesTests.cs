@@ -302,6 +302,10 @@ namespace Sage.PL.FK.Api.Module.Tests
 
         private class FeaturesSwitch : ICardIndexFeaturesSwitch
         {
+            public bool NewFormsCardIndexAvailable
+            {
+                get { return true; }
+            }
         }
 
         private class DateProvider : IDateProvider

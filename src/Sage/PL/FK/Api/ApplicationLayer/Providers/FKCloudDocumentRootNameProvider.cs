@@ -1,6 +1,8 @@
+using Symfonia.Business.Cloud.Interfaces.Providers;
+
 namespace Sage.PL.FK.Api.ApplicationLayer.Providers
 {
-    public class FKCloudDocumentRootNameProvider
+    public class FKCloudDocumentRootNameProvider : ICloudDocumentRootNameProvider
     {
     }
 }

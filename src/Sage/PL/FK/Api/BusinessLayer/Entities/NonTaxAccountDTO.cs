@@ -1,6 +1,10 @@
 namespace Sage.PL.FK.Api.BusinessLayer.Entities
 {
+    /// <summary>
+    /// Konto niepodatkowe.
+    /// </summary>
     public class NonTaxAccountDTO
     {
+        public string Account { get; set; }
     }
 }

@@ -3,13 +3,14 @@ using Microsoft.EntityFrameworkCore;
 using Sage.PL.Database.Interfaces;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.Interfaces;
+using Sage.PL.JPK_SF.Interfaces.Repositories;
 
 namespace Sage.PL.FK.Api.DAL.Repositories
 {
     /// <summary>
     /// Deklaracje w tabeli Declarations.
     /// </summary>
-    public class DeclarationsRepository : IDeclarationRepository
+    public class DeclarationsRepository : IDeclarationRepository, IDeclarationsRepository
     {
         private readonly IConnectionStringProvider _connectionStringProvider;
 

@@ -10,5 +10,10 @@ namespace Sage.PL.FK.Api.Interfaces.DTO
         public bool OpenNewIfExists { get; set; }
 
         public bool CanMinimize { get; set; }
+
+        /// <summary>
+        /// Po ilu milisekundach pokazać postęp otwierania widoku.
+        /// </summary>
+        public int ProgressDelay { get; set; }
     }
 }

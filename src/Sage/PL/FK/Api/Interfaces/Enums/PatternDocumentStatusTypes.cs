@@ -1,6 +1,10 @@
 namespace Sage.PL.FK.Api.Interfaces.Enums
 {
-    public class PatternDocumentStatusTypes
+    /// <summary>
+    /// Stan dokumentu: niezatwierdzony (w buforze).
+    /// </summary>
+    public enum PatternDocumentStatusTypes : byte
     {
+        Unconfirmed = 1,
     }
 }

@@ -1,6 +1,11 @@
+using Prism.Events;
+
 namespace Sage.PL.FK.Api.Interfaces.Events
 {
-    public class AccountingTurnoversTreeViewEvent
+    /// <summary>
+    /// Otwarcie obrotów miesięcznych konta wskazanego w drzewie obrotów.
+    /// </summary>
+    public class AccountingTurnoversTreeViewEvent : PubSubEvent<AccountingTurnoversTreeViewEventArgs>
     {
     }
 }

@@ -1,6 +1,8 @@
+using Symfonia.Business.Cloud.Interfaces.Services;
+
 namespace Sage.PL.FK.Api.ApplicationLayer.Services.eArchive
 {
-    public class AccountingCloudDocumentXmlMappingService
+    public class AccountingCloudDocumentXmlMappingService : ICloudDocumentXmlMappingService
     {
     }
 }

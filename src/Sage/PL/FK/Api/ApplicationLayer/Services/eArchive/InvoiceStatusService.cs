@@ -1,6 +1,8 @@
+using Symfonia.PL.Common.eArchive.API.Interfaces;
+
 namespace Sage.PL.FK.Api.ApplicationLayer.Services.eArchive
 {
-    public class InvoiceStatusService
+    public class InvoiceStatusService : IInvoiceStatusService
     {
     }
 }

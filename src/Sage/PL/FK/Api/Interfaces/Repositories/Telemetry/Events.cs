@@ -1,6 +1,10 @@
 namespace Sage.PL.FK.Api.Interfaces.Repositories.Telemetry
 {
-    public class Events
+    /// <summary>
+    /// Ile razy telemetria odnotowuje zdarzenie danego rodzaju.
+    /// </summary>
+    public static class Events
     {
+        public const int FinancialStatementsView = 100;
     }
 }

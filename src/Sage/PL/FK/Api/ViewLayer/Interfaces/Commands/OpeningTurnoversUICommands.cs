@@ -4,7 +4,7 @@ namespace Sage.PL.FK.Api.ViewLayer.Interfaces.Commands
 {
     public static class OpeningTurnoversUICommands
     {
-        public static readonly RoutedUICommand ExportToExcelOpeningTurnovers = new RoutedUICommand("ExportToExcelOpeningTurnovers", "ExportToExcelOpeningTurnovers", typeof(OpeningTurnoversUICommands));
-        public static readonly RoutedUICommand PrintPdfOpeningTurnovers = new RoutedUICommand("PrintPdfOpeningTurnovers", "PrintPdfOpeningTurnovers", typeof(OpeningTurnoversUICommands));
+        public static readonly RoutedUICommand ExportToExcelOpeningTurnovers = new RoutedUICommand("Eksport do Excela", "ExportToExcelOpeningTurnovers", typeof(OpeningTurnoversUICommands));
+        public static readonly RoutedUICommand PrintPdfOpeningTurnovers = new RoutedUICommand("Wydruk PDF", "PrintPdfOpeningTurnovers", typeof(OpeningTurnoversUICommands));
     }
 }
