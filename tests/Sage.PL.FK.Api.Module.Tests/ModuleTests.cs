@@ -3,6 +3,7 @@ using AutoMapper;
 using Prism.Unity;
 using Sage.PL.Common.Application.LifetimeManagement;
 using Sage.PL.Common.Interfaces;
+using Sage.PL.Database.Interfaces;
 using Sage.PL.FK.Api.DAL.Repositories;
 using Sage.PL.FK.Api.Interfaces.Factories;
 using Sage.PL.FK.Api.Interfaces.Repositories;
@@ -58,6 +59,8 @@ namespace Sage.PL.FK.Api.Module.Tests
             var container = new UnityContainer();
             var modules = new ModulesContainer();
             container.RegisterInstance<IModulesContainer>(modules);
+            using var host = new TestHost();
+            container.RegisterInstance<IConnectionStringProvider>(host);
 
             var module = container.Resolve<FKApi4ItgModule>();
             module.RegisterTypes(new UnityContainerExtension(container));

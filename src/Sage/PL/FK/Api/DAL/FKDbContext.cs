@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Concurrent;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Sage.PL.Database.Interfaces;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.DAL.Entities;
@@ -11,6 +14,8 @@ namespace Sage.PL.FK.Api.DAL
     /// </summary>
     public class FKDbContext : DbContext
     {
+        private static readonly ConcurrentDictionary<Type, IInterceptor> _interceptors = new ConcurrentDictionary<Type, IInterceptor>();
+
         private readonly string _connectionString;
 
         public FKDbContext(IConnectionStringProvider connectionStringProvider)
@@ -50,14 +55,34 @@ namespace Sage.PL.FK.Api.DAL
 
         public DbSet<ECBCurrencyRateDTO> ECBCurrencyRates { get; set; }
 
+        public DbSet<AccountingYearDTO> AccountingYears { get; set; }
+
+        public DbSet<DocumentDTO> Documents { get; set; }
+
+        public DbSet<AccountingRecordParametersSettings> AccountingRecordParametersSettings { get; set; }
+
+        public DbSet<AccountBOOR> AccountsBOOR { get; set; }
+
+        public DbSet<AccountingRecordBOORComponent> AccountingRecordBOORComponents { get; set; }
+
+        /// <summary>
+        /// Installs an interceptor in every context created from now on; one of each type.
+        /// </summary>
+        public static void AddInterceptor(IInterceptor interceptor)
+        {
+            _interceptors.TryAdd(interceptor.GetType(), interceptor);
+        }
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
-            optionsBuilder.UseSqlite(_connectionString);
+            optionsBuilder.UseSqlite(_connectionString).AddInterceptors(_interceptors.Values);
         }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             modelBuilder.Entity<NotesDTO>().HasKey(n => n.id);
+            modelBuilder.Entity<AccountingRecordParametersSettings>().HasKey(s => s.Uid);
+            modelBuilder.Entity<AccountingRecordBOORComponent>().HasKey(c => new { c.Uid, c.Id });
         }
     }
 }

@@ -61,6 +61,11 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
             return _permissionsManager.SafeVerifyAccess(JPKAccess);
         }
 
+        public bool CheckUserHasJPKReportsAccess()
+        {
+            return CheckPermissionToJPKAccess();
+        }
+
         public bool CheckPermissionToJPKDelete()
         {
             return _permissionsManager.SafeVerifyAccess(JPKDeleteAccess);

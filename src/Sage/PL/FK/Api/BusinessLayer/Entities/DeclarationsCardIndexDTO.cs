@@ -1,3 +1,5 @@
+using System;
+
 namespace Sage.PL.FK.Api.BusinessLayer.Entities
 {
     /// <summary>
@@ -12,5 +14,7 @@ namespace Sage.PL.FK.Api.BusinessLayer.Entities
         public string PatternDeclarationName { get; set; }
 
         public string Period { get; set; }
+
+        public Guid? EDeclarationGuid { get; set; }
     }
 }

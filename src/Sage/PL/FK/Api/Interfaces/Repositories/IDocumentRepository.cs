@@ -1,3 +1,6 @@
+using System;
+using Sage.PL.FK.Api.Interfaces.DTO;
+
 namespace Sage.PL.FK.Api.Interfaces.Repositories
 {
     /// <summary>
@@ -5,5 +8,9 @@ namespace Sage.PL.FK.Api.Interfaces.Repositories
     /// </summary>
     public interface IDocumentRepository
     {
+        /// <summary>
+        /// Dokument zaksięgowany z faktury KSeF o identyfikatorze ksefGuid; null, gdy go nie ma.
+        /// </summary>
+        DocumentDTO ReadDocumentByKsefGuid(Guid ksefGuid);
     }
 }

@@ -22,6 +22,11 @@ namespace Sage.PL.FK.Api.Interfaces.Services
 
         bool CheckPermissionToJPKAccess();
 
+        /// <summary>
+        /// Czy użytkownik ma dostęp do raportów JPK (prawo do JPK).
+        /// </summary>
+        bool CheckUserHasJPKReportsAccess();
+
         bool CheckPermissionToJPKDelete();
 
         Declaration GetDeclaration(int declarationId);

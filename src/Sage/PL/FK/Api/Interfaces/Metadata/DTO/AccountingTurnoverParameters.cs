@@ -1,6 +1,11 @@
+using Sage.PL.Common.Metadata.API.DTO;
+
 namespace Sage.PL.FK.Api.Interfaces.Metadata.DTO
 {
-    public class AccountingTurnoverParameters
+    /// <summary>
+    /// Dane okna parametrów obrotów na kontach.
+    /// </summary>
+    public class AccountingTurnoverParameters : MetadataDTO
     {
     }
 }
