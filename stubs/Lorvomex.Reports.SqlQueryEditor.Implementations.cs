@@ -1,4 +1,5 @@
-// Stand-in for the host's Lorvomex.Reports.SqlQueryEditor.Implementations contracts.
+// Stand-in for the SQL reports editor's report repository and visualisation
+// (Lorvomex.Reports.SqlQueryEditor.Implementations), which the module only registers.
 using Lorvomex.Reports.SqlQueryEditor.Interfaces;
 namespace Lorvomex.Reports.SqlQueryEditor.Implementations
 {

@@ -1,4 +1,4 @@
-// Stand-in for the host's Lorvomex.Reports.SqlQueryEditor.Interfaces contracts.
+// Stand-in for the SQL reports editor's contracts (Lorvomex.Reports.SqlQueryEditor.Interfaces).
 namespace Lorvomex.Reports.SqlQueryEditor.Interfaces
 {
     public interface IConnectionContainer

@@ -1,4 +1,5 @@
-// Stand-in for the host's Sage.PL.Common.Business.Interfaces.Metadata.Repositories contracts.
+// Stand-in for the host's metadata parameters repository
+// (Sage.PL.Common.Business.Interfaces.Metadata.Repositories).
 namespace Sage.PL.Common.Business.Interfaces.Metadata.Repositories
 {
     public interface IParametersRepository

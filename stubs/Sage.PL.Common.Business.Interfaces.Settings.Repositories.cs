@@ -1,4 +1,5 @@
-// Stand-in for the host's Sage.PL.Common.Business.Interfaces.Settings.Repositories contracts.
+// Stand-in for the host's settings repositories
+// (Sage.PL.Common.Business.Interfaces.Settings.Repositories).
 namespace Sage.PL.Common.Business.Interfaces.Settings.Repositories
 {
     public interface IDefaultContractorParameters

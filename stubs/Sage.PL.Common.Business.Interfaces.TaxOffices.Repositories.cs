@@ -1,4 +1,5 @@
-// Stand-in for the host's Sage.PL.Common.Business.Interfaces.TaxOffices.Repositories contracts.
+// Stand-in for the host's tax offices repository
+// (Sage.PL.Common.Business.Interfaces.TaxOffices.Repositories).
 namespace Sage.PL.Common.Business.Interfaces.TaxOffices.Repositories
 {
     public interface ITaxOfficesRepository

@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.Common.Interfaces.Data contracts.
+// Stand-in for the host's common data types (Sage.PL.Common.Interfaces.Data).
 namespace Sage.PL.Common.Interfaces.Data
 {
     public class Contractor

@@ -1,4 +1,5 @@
-// Stand-in for the host's Sage.PL.Common.Interfaces.UserOperationsHistory contracts.
+// Stand-in for the host's user operations history
+// (Sage.PL.Common.Interfaces.UserOperationsHistory).
 namespace Sage.PL.Common.Interfaces.UserOperationsHistory
 {
     public interface IUserOperationsHistoryObjectDetailsUIService

@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.Common.Interfaces.UserSettings contracts.
+// Stand-in for the host's user settings (Sage.PL.Common.Interfaces.UserSettings).
 namespace Sage.PL.Common.Interfaces.UserSettings
 {
     public interface IApplicationRootUserSettings

@@ -1,4 +1,5 @@
-// Stand-in for the host's Sage.PL.CommonDocuments.Client contracts.
+// Stand-in for the host's common documents client (Sage.PL.CommonDocuments.Client): its work
+// results log.
 using Sage.PL.JPK_SF.Interfaces;
 namespace Sage.PL.CommonDocuments.Client
 {

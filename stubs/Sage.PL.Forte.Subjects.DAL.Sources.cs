@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.Forte.Subjects.DAL.Sources contracts.
+// Stand-in for the contractors module's list source (Sage.PL.Forte.Subjects.DAL.Sources).
 using Sage.PL.Common.SQL.DAL.DynamicDataAccess;
 namespace Sage.PL.Forte.Subjects.DAL.Sources
 {

@@ -1,4 +1,5 @@
-// Stand-in for the host's Sage.PL.JPK.ApplicationLayer.Interface contracts.
+// Stand-in for the JPK module's contracts (Sage.PL.JPK.ApplicationLayer.Interface): JPK exports and
+// their plug-ins, which the module only registers.
 namespace Sage.PL.JPK.ApplicationLayer.Interface
 {
     public interface IJpkExportUIService

@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.JPK.ApplicationLayer.Services contracts.
+// Stand-in for the JPK module's export services (Sage.PL.JPK.ApplicationLayer.Services).
 using Sage.PL.JPK.ApplicationLayer.Interface;
 namespace Sage.PL.JPK.ApplicationLayer.Services
 {

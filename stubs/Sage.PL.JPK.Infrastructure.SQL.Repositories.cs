@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.JPK.Infrastructure.SQL.Repositories contracts.
+// Stand-in for the JPK module's subject repository (Sage.PL.JPK.Infrastructure.SQL.Repositories).
 using Sage.PL.JPK.ApplicationLayer.Interface;
 namespace Sage.PL.JPK.Infrastructure.SQL.Repositories
 {

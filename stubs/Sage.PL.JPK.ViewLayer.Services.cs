@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.JPK.ViewLayer.Services contracts.
+// Stand-in for the JPK module's UI services (Sage.PL.JPK.ViewLayer.Services).
 using Sage.PL.JPK.ApplicationLayer.Interface;
 namespace Sage.PL.JPK.ViewLayer.Services
 {

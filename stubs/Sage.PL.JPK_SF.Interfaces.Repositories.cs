@@ -1,4 +1,4 @@
-// Stand-in for the host's Sage.PL.JPK_SF.Interfaces.Repositories contracts.
+// Stand-in for the JPK and declarations module's repositories (Sage.PL.JPK_SF.Interfaces.Repositories).
 namespace Sage.PL.JPK_SF.Interfaces.Repositories
 {
     public interface IDeclarationsRepository

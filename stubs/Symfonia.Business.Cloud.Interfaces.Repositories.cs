@@ -1,4 +1,5 @@
-// Stand-in for the host's Symfonia.Business.Cloud.Interfaces.Repositories contracts.
+// Stand-in for the host's cloud repositories (Symfonia.Business.Cloud.Interfaces.Repositories):
+// KSeF data and booking templates.
 namespace Symfonia.Business.Cloud.Interfaces.Repositories
 {
     public interface IBookingTemplateRepository
