@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Metadata.API.DTO;
+using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.FK.Api.Interfaces.Args;
 using Sage.PL.FK.Api.Interfaces.DTO;
+using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
 using Sage.PL.FK.Api.Interfaces.Repositories;
 using Sage.PL.FK.Api.Interfaces.Services;
 
@@ -17,10 +20,14 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
         private const string AccountNotAvailable = "Konto {0}: znaczniki KR w słownikach można nadpisać tylko na kontach na ostatnim poziomie analityki zawierających elementy słownika lub kartoteki.";
 
         private readonly IGenericRepository<AccountMarkersExtDTO> _markersExtRepository;
+        private readonly IMetadataDTOGenericService _metadataDTOService;
+        private readonly IApplicationInfo _applicationInfo;
 
-        public AccountsMarkersExtService(IGenericRepository<AccountMarkersExtDTO> markersExtRepository)
+        public AccountsMarkersExtService(IGenericRepository<AccountMarkersExtDTO> markersExtRepository, IMetadataDTOGenericService metadataDTOService, IApplicationInfo applicationInfo)
         {
             _markersExtRepository = markersExtRepository;
+            _metadataDTOService = metadataDTOService;
+            _applicationInfo = applicationInfo;
         }
 
         /// <summary>
@@ -62,6 +69,16 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
             }
 
             return result;
+        }
+    
+        /// <summary>
+        /// KR markers can be overridden in a year whose JPK_KR_PD settings choose a balance or a
+        /// profit and loss arrangement.
+        /// </summary>
+        public bool IsJpkKRMarkersOverridingEnabled(int yearId)
+        {
+            var operationResult = _metadataDTOService.Read(out JPK_KR_PD_Settings settings, yearId, new Dictionary<string, object> { { "ModuleCode", _applicationInfo.ModuleCode } });
+            return settings != null && !operationResult.IsError && (settings.BalanceArrangement.Value > 0 || settings.ProfitAndLossArrangement.Value > 0);
         }
     }
 }

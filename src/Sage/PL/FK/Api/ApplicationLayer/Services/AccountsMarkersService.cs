@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sage.PL.Common.Metadata.API.DTO;
@@ -64,7 +65,7 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
 
                 foreach (var (accountId, account) in targets.Where(t => !result.Any(r => r.AccountId == t.AccountId)))
                 {
-                    var row = _markersRepository.Read(m => m.YearId == yearId && m.Account == account).SingleOrDefault();
+                    var row = ReadMarkers(yearId, account);
                     var isUpdate = row != null;
                     row = row ?? new AccountMarkersDTO { YearId = yearId, AccountId = accountId, Account = account };
                     row.JpkMarkerKR1 = Change(row.JpkMarkerKR1, selectedMarkers.KR);
@@ -84,6 +85,79 @@ namespace Sage.PL.FK.Api.ApplicationLayer.Services
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Throws with the reasons when the KR markers of the accounts cannot be copied: no
+        /// accounts, an account without its data, accounts of different years, or none of them
+        /// with a KR marker.
+        /// </summary>
+        public void ValidateCanCopyKRMarkersToAccountsInBranches(List<AccountMarkersOperationArgs> accounts)
+        {
+            var errors = new List<string>();
+            if (accounts == null || accounts.Count == 0)
+            {
+                errors.Add("Nie wybrano kont.");
+            }
+            else if (accounts.Any(a => a.AccountId <= 0 || string.IsNullOrEmpty(a.Account)))
+            {
+                errors.Add("Brak danych konta.");
+            }
+            else
+            {
+                if (accounts.Any(a => a.YearId != accounts[0].YearId))
+                {
+                    errors.Add("Wybrano konta z różnych lat obrachunkowych.");
+                }
+
+                if (!accounts.Any(a => HasKRMarker(ReadMarkers((short)a.YearId, a.Account))))
+                {
+                    errors.Add("Nie wybrano kont posiadających znacznik KR.");
+                }
+            }
+
+            if (errors.Count > 0)
+            {
+                throw new ArgumentException(string.Join(Environment.NewLine, errors));
+            }
+        }
+
+        /// <summary>
+        /// Gives every account below each account with a KR marker, down to the last analytic
+        /// level, the KR markers of that account (a missing one removed); accounts without a KR
+        /// marker are skipped. An account selected below another one keeps its own markers for its
+        /// branch. Returns every account changed with its markers.
+        /// </summary>
+        public List<(int AccountId, string Text, string markerKR1Text, string markerKR2Text, string PDMarkerText)> CopyKRMarkersToAccountsInBranches(
+            List<AccountMarkersOperationArgs> accounts,
+            int balanceArrangementId,
+            int profitAndLossArrangementId)
+        {
+            var result = new List<(int AccountId, string Text, string markerKR1Text, string markerKR2Text, string PDMarkerText)>();
+            var sources = accounts
+                .OrderBy(a => a.Account, StringComparer.Ordinal)
+                .Select(a => (Args: a, Markers: ReadMarkers((short)a.YearId, a.Account)))
+                .Where(s => HasKRMarker(s.Markers))
+                .ToList();
+            foreach (var (args, markers) in sources)
+            {
+                var copied = AssignMarkersToAccounts(new List<AccountMarkersOperationArgs> { args }, balanceArrangementId, profitAndLossArrangementId,
+                    (markers.JpkMarkerKR1 ?? string.Empty, markers.JpkMarkerKR2 ?? string.Empty, null), true);
+                result.RemoveAll(r => copied.Any(c => c.AccountId == r.AccountId));
+                result.AddRange(copied);
+            }
+
+            return result;
+        }
+
+        private AccountMarkersDTO ReadMarkers(short yearId, string account)
+        {
+            return _markersRepository.Read(m => m.YearId == yearId && m.Account == account).SingleOrDefault();
+        }
+
+        private static bool HasKRMarker(AccountMarkersDTO markers)
+        {
+            return !string.IsNullOrEmpty(markers?.JpkMarkerKR1) || !string.IsNullOrEmpty(markers?.JpkMarkerKR2);
         }
 
         private static string Change(string marker, string selected)

@@ -12,5 +12,7 @@ namespace Sage.PL.FK.Api.Interfaces.Services
         List<DataFieldMessage> CanAssignMarkersToAccounts(IList<AccountMarkersAvailabilityArgs> accountsToCheck);
 
         List<(int, string, string, string)> SaveAccountsMarkersExt(List<(int AccountId, string Account)> accounts, int yearId, string jpkMarkerKR1, string jpkMarkerKR2);
+
+        bool IsJpkKRMarkersOverridingEnabled(int yearId);
     }
 }

@@ -18,5 +18,12 @@ namespace Sage.PL.FK.Api.Interfaces.Services
             int profitAndLossArrangementId,
             (string KR, string KR2, string PD) selectedMarkers,
             bool recursiveOperation);
+
+        void ValidateCanCopyKRMarkersToAccountsInBranches(List<AccountMarkersOperationArgs> accounts);
+
+        List<(int AccountId, string Text, string markerKR1Text, string markerKR2Text, string PDMarkerText)> CopyKRMarkersToAccountsInBranches(
+            List<AccountMarkersOperationArgs> accounts,
+            int balanceArrangementId,
+            int profitAndLossArrangementId);
     }
 }

@@ -1,6 +1,26 @@
+using System.Collections.Generic;
+using Sage.PL.Common.Metadata.API.Extensions;
+using Sage.PL.Common.Metadata.API.Services;
+
 namespace Sage.PL.FK.Api.ApplicationLayer.Metadata.Services
 {
-    public class JPK_KR_PD_SettingsDataOperationsService
+    /// <summary>
+    /// Operacje na danych okna parametrów JPK_KR_PD.
+    /// </summary>
+    public class JPK_KR_PD_SettingsDataOperationsService : IDataOperationsService
     {
+        /// <summary>
+        /// A new array is built on every read, so callers may change it without affecting others.
+        /// </summary>
+        public static IList<string> DataXPaths
+        {
+            get
+            {
+                return new[]
+                {
+                    "JPK_KR_PD_Settings".JoinWithRoot()
+                };
+            }
+        }
     }
 }

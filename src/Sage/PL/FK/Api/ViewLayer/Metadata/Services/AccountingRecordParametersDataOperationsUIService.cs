@@ -1,6 +1,26 @@
+using System.Collections.Generic;
+using Sage.PL.Common.Metadata.API.Extensions;
+using Sage.PL.Common.Metadata.API.Services;
+
 namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
 {
-    public class AccountingRecordParametersDataOperationsUIService
+    /// <summary>
+    /// Operacje na danych okna parametrów zapisów na kontach.
+    /// </summary>
+    public class AccountingRecordParametersDataOperationsUIService : IDataOperationsService
     {
+        /// <summary>
+        /// A new array is built on every read, so callers may change it without affecting others.
+        /// </summary>
+        public static IList<string> DataXPaths
+        {
+            get
+            {
+                return new[]
+                {
+                    "AccountingRecordParameters".JoinWithRoot()
+                };
+            }
+        }
     }
 }
