@@ -1,5 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Sage.PL.Database.Interfaces;
+using Sage.PL.FK.Api.BusinessLayer.DTO;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.Interfaces.DTO;
@@ -49,6 +50,8 @@ namespace Sage.PL.FK.Api.DAL
         public DbSet<OSSDetailedDataDTO> OSSDetailedData { get; set; }
 
         public DbSet<ECBCurrencyRateDTO> ECBCurrencyRates { get; set; }
+
+        public DbSet<KsefReconciliationTemplateDTO> KsefReconciliationTemplates { get; set; }
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using AutoMapper;
+using Sage.PL.Common.Interfaces;
+using Sage.PL.Common.Metadata.API.DTO;
+using Sage.PL.Common.Metadata.API.Services;
+using Sage.PL.FK.Api.ApplicationLayer.Services;
+using Sage.PL.FK.Api.BusinessLayer.DTO;
+using Sage.PL.FK.Api.BusinessLayer.Entities;
+using Sage.PL.FK.Api.DAL.Entities;
+using Sage.PL.FK.Api.Interfaces.Args;
+using Sage.PL.FK.Api.Interfaces.DTO;
+using Sage.PL.FK.Api.Interfaces.Factories;
+using Sage.PL.FK.Api.Interfaces.Services;
+using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
+using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
+using Sage.PL.FK.Api.ViewLayer.Metadata.Services;
+using Unity;
+using Xunit;
+
+namespace Sage.PL.FK.Api.Module.Tests
+{
+    public class MarkersKsefAndNotesTests
+    {
+        private static List<AccountMarkersOperationArgs> Selected(TestHost host, params (int Id, string Account)[] accounts)
+        {
+            var mapper = host.Container.Resolve<IFactory<IMapper>>().Get();
+            return accounts.Select(a => mapper.Map<AccountMarkersOperationArgs>(new AccountsMarkersTreeRow { YearId = 5, AccountId = a.Id, Account = a.Account })).ToList();
+        }
+
+        [Fact]
+        public void CopyKRMarkers_GivesEachBranchTheMarkersOfItsNearestSelectedAccount_SkippingAccountsWithoutThem()
+        {
+            using var host = new TestHost();
+            host.Add(
+                new AccountsPlanEntry { id = 1, rokId = 5, konto = "201" },
+                new AccountsPlanEntry { id = 2, rokId = 5, konto = "201-1" },
+                new AccountsPlanEntry { id = 3, rokId = 5, konto = "201-1-5" },
+                new AccountsPlanEntry { id = 4, rokId = 5, konto = "201-2" },
+                new AccountsPlanEntry { id = 5, rokId = 5, konto = "202" },
+                new AccountsPlanEntry { id = 6, rokId = 5, konto = "202-1" },
+                new AccountMarkersDTO { YearId = 5, AccountId = 1, Account = "201", JpkMarkerKR1 = "A" },
+                new AccountMarkersDTO { YearId = 5, AccountId = 2, Account = "201-1", JpkMarkerKR1 = "B", JpkMarkerKR2 = "C" },
+                new AccountMarkersDTO { YearId = 5, AccountId = 4, Account = "201-2", JpkMarkerKR2 = "X", JpkMarkerPD = "P" });
+            var service = host.Container.Resolve<IAccountsMarkersService>();
+            var selected = Selected(host, (2, "201-1"), (1, "201"), (5, "202"));
+
+            service.ValidateCanCopyKRMarkersToAccountsInBranches(selected);
+            var result = service.CopyKRMarkersToAccountsInBranches(selected, 1, 2);
+
+            var expected = new[]
+            {
+                (1, "201", "A", (string)null, (string)null),
+                (2, "201-1", "B", "C", null),
+                (3, "201-1-5", "B", "C", null),
+                (4, "201-2", "A", null, "P"),
+            };
+            Assert.Equal(expected, result.OrderBy(r => r.AccountId));
+            Assert.Equal(expected, host.Rows<AccountMarkersDTO>().OrderBy(r => r.AccountId).Select(r => (r.AccountId, r.Account, r.JpkMarkerKR1, r.JpkMarkerKR2, r.JpkMarkerPD)));
+        }
+
+        [Theory]
+        [InlineData("", "Nie wybrano kont.")]
+        [InlineData("5:1:201,5:0:202", "Brak danych konta.")]
+        [InlineData("6:1:201,5:2:202", "Wybrano konta z różnych lat obrachunkowych.|Nie wybrano kont posiadających znacznik KR.")]
+        [InlineData("5:2:202,5:1:201", null)]
+        public void ValidateCopyKRMarkers_ThrowsTheReasons_UnlessAccountsOfOneYearHaveAKRMarkerStored(string accounts, string errors)
+        {
+            using var host = new TestHost();
+            host.Add(new AccountMarkersDTO { YearId = 5, AccountId = 1, Account = "201", JpkMarkerKR2 = "A" }, new AccountMarkersDTO { YearId = 6, AccountId = 1, Account = "201", JpkMarkerPD = "P" });
+            var selected = accounts.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(a => a.Split(':'))
+                .Select(a => new AccountMarkersOperationArgs { YearId = int.Parse(a[0]), AccountId = int.Parse(a[1]), Account = a[2] }).ToList();
+
+            var thrown = Record.Exception(() => host.Container.Resolve<IAccountsMarkersService>().ValidateCanCopyKRMarkersToAccountsInBranches(selected));
+
+            Assert.Equal(errors, (thrown as ArgumentException)?.Message.Replace(Environment.NewLine, "|"));
+        }
+
+        [Theory]
+        [InlineData(null, false)]
+        [InlineData("<BalanceArrangement>0</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement>", false)]
+        [InlineData("<BalanceArrangement>4</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement>", true)]
+        public void KRMarkersOverriding_IsEnabledInAYearWhoseJpkSettingsChooseAnArrangement(string settings, bool enabled)
+        {
+            using var host = new TestHost();
+            var metadata = new MetadataDTOGenericService();
+            if (settings != null)
+            {
+                metadata.Data[("JPK_KR_PD_Settings", 5)] = "<JPK_KR_PD_Settings>" + settings + "</JPK_KR_PD_Settings>";
+            }
+
+            host.Container.RegisterInstance<IMetadataDTOGenericService>(metadata);
+
+            Assert.Equal(enabled, host.Container.Resolve<IAccountsMarkersExtService>().IsJpkKRMarkersOverridingEnabled(host.GetCurrentYearId()));
+        }
+
+        [Fact]
+        public void AssignBookingTemplate_StoresEachInvoicesChosenTemplate_ThenChangesIt()
+        {
+            using var host = new TestHost();
+            var first = Guid.NewGuid();
+            var second = Guid.NewGuid();
+            var service = host.Container.Resolve<KSeFInvoiceBookingTemplateAssignmentUIService>();
+
+            service.SaveSelectedTemplateForInvoices(new List<KSeFCardIndexDTO> { new KSeFCardIndexDTO { Guid = first, TemplateId = 7 }, null, new KSeFCardIndexDTO { TemplateId = 3 } });
+            service.SaveSelectedTemplateForInvoices(new List<KSeFCardIndexDTO> { new KSeFCardIndexDTO { Guid = second, TemplateId = 4 }, new KSeFCardIndexDTO { Guid = first } });
+
+            var stored = host.Rows<KsefReconciliationTemplateDTO>().Select(t => (t.InvoiceGuid, t.TemplateId)).ToList();
+            Assert.Equal(2, stored.Count);
+            Assert.Contains((first, (int?)null), stored);
+            Assert.Contains((second, (int?)4), stored);
+        }
+
+        [Fact]
+        public void AccountNotePopup_StoresTheRecordsNoteOnConfirm_UpdatesIt_AndRemovesItWhenEmptied()
+        {
+            using var host = new TestHost();
+            host.DataOperations.RegisterDataOperationsService<AccountNoteDataOperationsUIService>(AccountNoteDataOperationsUIService.DataXPaths);
+            var answer = ("pierwsza", true);
+            host.Popup.Answer = (args, presentation) =>
+            {
+                var data = XElement.Parse(args.InitialData);
+                data.Element("NoteDescription").Value = answer.Item1;
+                data.Element("IsImportantNote").Value = answer.Item2.ToString();
+                return new PopupServiceResult { OperationResult = MessageResult.OK, ResultData = data.ToString() };
+            };
+            var service = host.Container.Resolve<IAccountNoteNoteUIService>();
+
+            service.ShowNoteDialog(7, "Zapis: 201");
+            var note = Assert.Single(host.Rows<NotesDTO>());
+            Assert.Equal((15, 7, "pierwsza", 2), (note.typ, note.idExt, note.dane, note.pole));
+
+            answer = ("druga", false);
+            service.ShowNoteDialog(7, "Zapis: 201");
+            note = Assert.Single(host.Rows<NotesDTO>());
+            Assert.Equal(("druga", 1), (note.dane, note.pole));
+
+            answer = (" ", true);
+            service.ShowNoteDialog(7, "Zapis: 201");
+            Assert.Empty(host.Rows<NotesDTO>());
+        }
+
+        [Fact]
+        public void AccountNotePopupWithoutARecord_IsLeftToItsDialog()
+        {
+            using var host = new TestHost();
+            host.DataOperations.RegisterDataOperationsService<AccountNoteDataOperationsUIService>(AccountNoteDataOperationsUIService.DataXPaths);
+            host.Popup.Answer = (args, presentation) =>
+            {
+                var data = XElement.Parse(args.InitialData);
+                data.Element("NoteDescription").Value = "RPD";
+                return new PopupServiceResult { OperationResult = MessageResult.OK, ResultData = data.ToString() };
+            };
+
+            Assert.True(host.Container.Resolve<IAccountsMarkersRPDUIService>().ShowRPDNoteDialog(5, "K_1", "Przychody").result);
+
+            Assert.Empty(host.Rows<NotesDTO>());
+            Assert.Equal("RPD", Assert.Single(host.Rows<AccountMarkersRPDDTO>()).Note);
+        }
+    }
+}
