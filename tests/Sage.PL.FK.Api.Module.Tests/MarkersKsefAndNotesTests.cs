@@ -3,20 +3,25 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using AutoMapper;
+using Sage.PL.Common.Application.LifetimeManagement;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.FK.Api.ApplicationLayer.Services;
 using Sage.PL.FK.Api.BusinessLayer.DTO;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
+using Sage.PL.FK.Api.BusinessLayer.Services;
 using Sage.PL.FK.Api.DAL.Entities;
+using Sage.PL.FK.Api.DAL.Repositories.Telemetry;
 using Sage.PL.FK.Api.Interfaces.Args;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Factories;
+using Sage.PL.FK.Api.Interfaces.Repositories.Telemetry;
 using Sage.PL.FK.Api.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
 using Sage.PL.FK.Api.ViewLayer.Metadata.Services;
+using Sage.PL.Users.Interfaces.Services;
 using Unity;
 using Xunit;
 
@@ -158,6 +163,27 @@ namespace Sage.PL.FK.Api.Module.Tests
 
             Assert.Empty(host.Rows<NotesDTO>());
             Assert.Equal("RPD", Assert.Single(host.Rows<AccountMarkersRPDDTO>()).Note);
+        }
+
+        [Fact]
+        public void Telemetry_SendsHowManyRowsEachOfTheModulesOwnDataSetsKeeps()
+        {
+            using var host = new TestHost();
+            var telemetry = new TelemetryLimitedService();
+            host.Container.RegisterInstance<ITelemetryLimitedService>(telemetry);
+            host.Container.RegisterInstance<ILoginService>(new LoginService());
+            var mediator = host.Container.Resolve<TelemetryCacheResetOnLogoff>();
+            host.Container.RegisterType<IFKFTelemetryService, FKFTelemetryService>(new ExplicitLifetimeManager(mediator));
+            host.Container.RegisterType<ITelemetryDataRepository, TelemetryDataRepository>();
+            host.Add(
+                new AccountMarkersDTO { YearId = 5, AccountId = 1, Account = "201" },
+                new AccountMarkersDTO { YearId = 5, AccountId = 2, Account = "202" },
+                new KsefReconciliationTemplateDTO { InvoiceGuid = Guid.NewGuid(), TemplateId = 1 });
+
+            host.Container.Resolve<IFKFTelemetryService>().CollectAndSendTelemetry();
+
+            var sent = Assert.Single(telemetry.PageViews).Properties;
+            Assert.Equal(("2", "1", "0"), (sent["AccountsMarkers"], sent["KsefReconciliationTemplates"], sent["Declarations"]));
         }
     }
 }
