@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Sage.PL.Database.Interfaces;
+using Sage.PL.FK.Api.BusinessLayer.DTO;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.Interfaces.DTO;
@@ -64,6 +65,8 @@ namespace Sage.PL.FK.Api.DAL
         public DbSet<AccountBOOR> AccountsBOOR { get; set; }
 
         public DbSet<AccountingRecordBOORComponent> AccountingRecordBOORComponents { get; set; }
+
+        public DbSet<KsefReconciliationTemplateDTO> KsefReconciliationTemplates { get; set; }
 
         /// <summary>
         /// Installs an interceptor in every context created from now on; one of each type.
