@@ -87,9 +87,10 @@ namespace Sage.PL.Common.Metadata.API.Services
     }
 
     /// <summary>
-    /// The shell's popup: it answers what the host or a test says the user chose, and when the user
-    /// confirms, it runs the data operations registered for the popup's data path on the data the
-    /// popup returns, as the host does.
+    /// The shell's popup: it answers what the host or a test says the user chose. When the user
+    /// confirms a popup that was given its data metadata, it runs the data operations registered
+    /// for the popup's data path on the data the popup returns; the data of a popup shown without
+    /// data metadata is left to its caller.
     /// </summary>
     public class PopupUIService : IPopupUIService
     {
@@ -112,7 +113,7 @@ namespace Sage.PL.Common.Metadata.API.Services
         public PopupServiceResult Show(PopupServiceArgs args, PopupServicePresentationArgs presentationArgs)
         {
             var result = Answer?.Invoke(args, presentationArgs) ?? new PopupServiceResult { OperationResult = MessageResult.Cancel };
-            if (_dataOperations != null && result.OperationResult == MessageResult.OK && !string.IsNullOrEmpty(result.ResultData))
+            if (_dataOperations != null && result.OperationResult == MessageResult.OK && !string.IsNullOrEmpty(args.DataMetadata) && !string.IsNullOrEmpty(result.ResultData))
             {
                 var dataXPath = XElement.Parse(result.ResultData).Name.LocalName;
                 foreach (var service in _dataOperations.GetServices(dataXPath))

@@ -123,6 +123,7 @@ namespace Sage.PL.FK.Api.Module.Tests
         {
             using var host = new TestHost();
             host.DataOperations.RegisterDataOperationsService<AccountNoteDataOperationsUIService>(AccountNoteDataOperationsUIService.DataXPaths);
+            host.DataMetadata.DataMetadata["AccountNote"] = "<AccountNote><Field Name=\"NoteDescription\" /><Field Name=\"IsImportantNote\" /></AccountNote>";
             var answer = ("pierwsza", true);
             host.Popup.Answer = (args, presentation) =>
             {
@@ -148,21 +149,22 @@ namespace Sage.PL.FK.Api.Module.Tests
         }
 
         [Fact]
-        public void AccountNotePopupWithoutARecord_IsLeftToItsDialog()
+        public void AccountNotePopupShownWithoutDataMetadata_IsLeftToItsCaller()
         {
             using var host = new TestHost();
             host.DataOperations.RegisterDataOperationsService<AccountNoteDataOperationsUIService>(AccountNoteDataOperationsUIService.DataXPaths);
+            host.DataMetadata.DataMetadata["AccountNote"] = "<AccountNote />";
             host.Popup.Answer = (args, presentation) =>
             {
                 var data = XElement.Parse(args.InitialData);
-                data.Element("NoteDescription").Value = "RPD";
+                data.Element("NoteDescription").Value = "konto";
                 return new PopupServiceResult { OperationResult = MessageResult.OK, ResultData = data.ToString() };
             };
 
-            Assert.True(host.Container.Resolve<IAccountsMarkersRPDUIService>().ShowRPDNoteDialog(5, "K_1", "Przychody").result);
+            Assert.True(host.Container.Resolve<IAccountsMarkersViewUIService>().ShowAccountMarkerNoteDialog(5, "201", 7, "Środki trwałe").Result);
 
             Assert.Empty(host.Rows<NotesDTO>());
-            Assert.Equal("RPD", Assert.Single(host.Rows<AccountMarkersRPDDTO>()).Note);
+            Assert.Equal("konto", Assert.Single(host.Rows<AccountMarkersDTO>()).Note);
         }
 
         [Fact]

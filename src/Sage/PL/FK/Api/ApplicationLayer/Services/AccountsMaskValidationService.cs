@@ -1,6 +1,8 @@
+using Sage.PL.FK.Api.Interfaces.Services;
+
 namespace Sage.PL.FK.Api.ApplicationLayer.Services
 {
-    public class AccountsMaskValidationService
+    public class AccountsMaskValidationService : IAccountsMaskValidationService
     {
     }
 }
