@@ -211,6 +211,10 @@ namespace Sage.PL.FK.Api.Module.Tests
 
         private class FeaturesSwitch : ICardIndexFeaturesSwitch
         {
+            public bool NewFormsCardIndexAvailable
+            {
+                get { return true; }
+            }
         }
 
         private class TurnoversList : Sage.PL.App.Interfaces.IUniqueElement
