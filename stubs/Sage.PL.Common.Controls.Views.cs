@@ -2,31 +2,79 @@
 // around its grid, which exports the grid's rows to Excel and pdf, prints them and copies them; the
 // table view of a card-index grid; the view of the user operations history settings.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Prism.Events;
 using Sage.PL.App.Interfaces;
+using Sage.PL.App.Interfaces.DTO;
+using Sage.PL.App.Interfaces.Events;
 using Sage.PL.Common.Controls;
 using Sage.PL.Common.Controls.Commands;
 using Sage.PL.Common.Interfaces.CardIndex;
+using Sage.PL.Common.Module.Helpers;
+using Sage.PL.Navigation.Interfaces;
+using Unity;
 
 namespace Sage.PL.Common.Controls.Views
 {
     public class CardIndexControl : UserControl, IUniqueElement, IExport
     {
+        private readonly CardIndexToolBar _toolBar = new CardIndexToolBar();
+
         public CardIndexControl()
         {
             CardIndexGrid = new CardIndexGridControl();
-            Content = CardIndexGrid;
+            DockPanel.SetDock(_toolBar, Dock.Top);
+            Content = new DockPanel { Children = { _toolBar, CardIndexGrid } };
             CommandBindings.Add(new CommandBinding(CardIndexGridControlCommands.Refresh, CardIndexGridControlCommands.RefreshExecuted));
+            CardIndexGrid.Table.SelectionChanged += (s, e) => SetCommandParameters();
+            CardIndexGrid.Table.CurrentCellChanged += (s, e) => SetCommandParameters();
+            Loaded += (s, e) => SetCommandParameters();
         }
 
         public CardIndexGridControl CardIndexGrid { get; }
+
+        /// <summary>
+        /// The links of the card index's links panel.
+        /// </summary>
+        public List<CardIndexLink> CardIndexLinks { get; } = new List<CardIndexLink>();
 
         public string UniqueId
         {
             get { return CardIndexGrid.UniqueId; }
             set { CardIndexGrid.UniqueId = value; }
+        }
+
+        /// <summary>
+        /// Shows the rows of the source in the grid, with the card index's buttons (the command
+        /// plug-ins registered for its rows) and the shell's command handlers; a filter published
+        /// for the card index's id filters the grid.
+        /// </summary>
+        public void SetSource<T>(ICardIndexQueryableSource<T> source, IUnityContainer container)
+            where T : new()
+        {
+            CardIndexGrid.SetSource(source);
+            if (container.IsRegistered<IEventAggregator>())
+            {
+                container.Resolve<IEventAggregator>().GetEvent<PubSubEvent<UniqueFilterAppliedEvent<T>>>().Subscribe(e =>
+                {
+                    if (e.UniqueElement?.UniqueId == UniqueId)
+                    {
+                        SetActiveFilter(e.FilterString);
+                    }
+                });
+            }
+
+            if (container.IsRegistered<IShellNavigator2>() && container.Resolve<IShellNavigator2>() is ShellNavigator shell)
+            {
+                CommandBindings.AddRange(shell.CommandBindings.OfType<CommandBinding>().ToList());
+            }
+
+            _toolBar.ShowCommandPlugins<T>(container, this);
+            SetCommandParameters();
         }
 
         /// <summary>
@@ -77,6 +125,133 @@ namespace Sage.PL.Common.Controls.Views
             {
                 CardIndexGrid.View.ShowPdf(landscape, lines);
             }
+        }
+
+        /// <summary>
+        /// Gives the buttons and keys the command parameter of the focused row: the row, the grid,
+        /// this control, its data context and the elements it lies in (the view among them).
+        /// </summary>
+        private void SetCommandParameters()
+        {
+            var parameter = new CardIndexCommandParam
+            {
+                CurrentItem = CardIndexGrid.CurrentItem,
+                CurrentItemId = CardIndexGrid.CurrentItem == null ? (long?)null : CardIndexGrid.CurrentRowId,
+                Parent = CardIndexGrid,
+            };
+            parameter.Sources.Add(CardIndexGrid);
+            parameter.Sources.Add(this);
+            if (DataContext != null)
+            {
+                parameter.Sources.Add(DataContext);
+            }
+
+            for (var parent = Parent; parent != null; parent = LogicalTreeHelper.GetParent(parent))
+            {
+                parameter.Sources.Add(parent);
+            }
+
+            _toolBar.SetCommandParameter(parameter);
+        }
+    }
+
+    /// <summary>
+    /// A link of a card index's links panel: its caption and the command it runs.
+    /// </summary>
+    public class CardIndexLink
+    {
+        public string Caption { get; set; }
+
+        public ICommand Command { get; set; }
+
+        /// <summary>
+        /// The caption, equal to a text that differs from it only in letter case.
+        /// </summary>
+        public IgnoreCaseText CaptionIGNORECASE
+        {
+            get { return new IgnoreCaseText(Caption); }
+        }
+    }
+
+    public readonly struct IgnoreCaseText : IEquatable<IgnoreCaseText>
+    {
+        private readonly string _text;
+
+        public IgnoreCaseText(string text)
+        {
+            _text = text;
+        }
+
+        public static bool operator ==(IgnoreCaseText left, IgnoreCaseText right)
+        {
+            return left.Equals(right);
+        }
+
+        public static bool operator !=(IgnoreCaseText left, IgnoreCaseText right)
+        {
+            return !left.Equals(right);
+        }
+
+        public static implicit operator IgnoreCaseText(string text)
+        {
+            return new IgnoreCaseText(text);
+        }
+
+        public bool Equals(IgnoreCaseText other)
+        {
+            return string.Equals(_text, other._text, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is IgnoreCaseText other && Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(_text ?? string.Empty);
+        }
+
+        public override string ToString()
+        {
+            return _text;
+        }
+    }
+
+    /// <summary>
+    /// The buttons of a card index: one for each command plug-in registered for its rows that is
+    /// shown on the toolbar, and the plug-ins' keys on the element the toolbar serves; all run
+    /// their commands with the card index's current command parameter.
+    /// </summary>
+    public class CardIndexToolBar : ToolBar
+    {
+        private readonly List<Button> _buttons = new List<Button>();
+        private readonly List<InputBinding> _inputBindings = new List<InputBinding>();
+
+        public void ShowCommandPlugins<T>(IUnityContainer container, UIElement target)
+        {
+            foreach (var plugin in container.ResolveAll<CommandPlugin<T>>().Where(p => p.Command != null))
+            {
+                if (!plugin.IsSeparator && plugin.IsVisibleOnToolbar?.Invoke() == true)
+                {
+                    var button = new Button { Content = plugin.Header, Command = plugin.Command, ToolTip = plugin.Tooltip };
+                    Items.Add(button);
+                    _buttons.Add(button);
+                }
+
+                foreach (var gesture in plugin.Gestures ?? new InputGesture[0])
+                {
+                    var binding = new InputBinding(plugin.Command, gesture);
+                    target.InputBindings.Add(binding);
+                    _inputBindings.Add(binding);
+                }
+            }
+        }
+
+        public void SetCommandParameter(object parameter)
+        {
+            _buttons.ForEach(b => b.CommandParameter = parameter);
+            _inputBindings.ForEach(b => b.CommandParameter = parameter);
         }
     }
 

@@ -189,7 +189,7 @@ namespace Sage.PL.FK.Api.Module.Tests
         public void CanCopyKRMarkers_NeedsAccountsOfOneYearWithAKRMarker(string yearsAndIds, string krMarkers, string errors)
         {
             using var host = new TestHost();
-            var years = yearsAndIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+            var years = yearsAndIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(short.Parse).ToList();
             var markers = krMarkers.Split(',');
             var rows = years.Select((y, i) => new AccountsMarkersTreeRow { YearId = y, AccountId = y == 0 ? 0 : i + 1, Account = "20" + i, JpkMarkerKR1 = markers[i] }).ToList();
 

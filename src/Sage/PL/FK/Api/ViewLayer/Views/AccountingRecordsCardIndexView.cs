@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Controls;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Controls;
@@ -6,6 +7,7 @@ using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
 using Sage.PL.FK.Api.ViewLayer.ViewModel;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -17,9 +19,9 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         private readonly CardIndexControl _cardIndexControl = new CardIndexControl();
         private IInstancesRegistry _instancesRegistry;
 
-        public AccountingRecordsCardIndexView(IUniqueQueryableSource<AccountingRecordsCardIndexDTO> source, AccountingRecordsCardIndexViewModel viewModel)
+        public AccountingRecordsCardIndexView(IUniqueQueryableSource<AccountingRecordsCardIndexDTO> source, AccountingRecordsCardIndexViewModel viewModel, IUnityContainer container)
         {
-            _cardIndexControl.CardIndexGrid.SetSource(source);
+            _cardIndexControl.SetSource(source, container);
             DataContext = viewModel;
             Content = new Grid { Children = { _cardIndexControl } };
         }
@@ -45,6 +47,11 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         public CardIndexGridControl CardIndexGrid
         {
             get { return _cardIndexControl.CardIndexGrid; }
+        }
+
+        public List<CardIndexLink> CardIndexLinks
+        {
+            get { return _cardIndexControl.CardIndexLinks; }
         }
 
         public string UniqueId

@@ -3,6 +3,7 @@ using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -13,10 +14,10 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
     {
         private IInstancesRegistry _instancesRegistry;
 
-        public AccountingTurnoversLastAnalyticalLevelCardIndexView(IUniqueQueryableSource<AccountingTurnoversLastAnalyticalLevelCardIndexDTO> source)
+        public AccountingTurnoversLastAnalyticalLevelCardIndexView(IUniqueQueryableSource<AccountingTurnoversLastAnalyticalLevelCardIndexDTO> source, IUnityContainer container)
         {
             var cardIndexControl = new CardIndexControl();
-            cardIndexControl.CardIndexGrid.SetSource(source);
+            cardIndexControl.SetSource(source, container);
             Content = new Grid { Children = { cardIndexControl } };
         }
 

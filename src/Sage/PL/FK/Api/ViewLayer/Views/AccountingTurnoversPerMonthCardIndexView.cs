@@ -5,6 +5,7 @@ using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -17,10 +18,10 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         private readonly CardIndexControl _cardIndexControl = new CardIndexControl();
         private IInstancesRegistry _instancesRegistry;
 
-        public AccountingTurnoversPerMonthCardIndexView(IUniqueQueryableSource<AccountingTurnoversPerMonthCardIndexDTO> source)
+        public AccountingTurnoversPerMonthCardIndexView(IUniqueQueryableSource<AccountingTurnoversPerMonthCardIndexDTO> source, IUnityContainer container)
         {
             cardIndexGrid = _cardIndexControl.CardIndexGrid;
-            cardIndexGrid.SetSource(source);
+            _cardIndexControl.SetSource(source, container);
             Content = new Grid { Children = { _cardIndexControl } };
         }
 

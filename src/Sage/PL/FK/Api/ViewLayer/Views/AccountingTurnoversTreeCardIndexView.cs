@@ -4,12 +4,17 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
+using Prism.Events;
 using Sage.PL.App.Interfaces;
+using Sage.PL.App.Interfaces.DTO;
+using Sage.PL.App.Interfaces.Events;
+using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.ViewLayer.Helpers;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -23,11 +28,27 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         private readonly List<DispatcherOperation> _pendingExpansions = new List<DispatcherOperation>();
         private IInstancesRegistry _instancesRegistry;
 
-        public AccountingTurnoversTreeCardIndexView(IAccountingTurnoversTreeViewModel viewModel)
+        public AccountingTurnoversTreeCardIndexView(IAccountingTurnoversTreeViewModel viewModel, IUnityContainer container)
         {
             _viewModel = viewModel;
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountingTurnoversTreeRow.Account), Header = "Konto" });
-            Content = _treeList;
+            var toolBar = new CardIndexToolBar();
+            toolBar.ShowCommandPlugins<AccountingTurnoversTreeRow>(container, this);
+            var commandParameter = new CardIndexCommandParam();
+            commandParameter.Sources.Add(this);
+            toolBar.SetCommandParameter(commandParameter);
+            DockPanel.SetDock(toolBar, Dock.Top);
+            Content = new DockPanel { Children = { toolBar, _treeList } };
+            if (container.IsRegistered<IEventAggregator>())
+            {
+                container.Resolve<IEventAggregator>().GetEvent<PubSubEvent<UniqueFilterAppliedEvent<AccountingTurnoversTreeRow>>>().Subscribe(e =>
+                {
+                    if (e.UniqueElement?.UniqueId == UniqueId)
+                    {
+                        ApplyFilter(e.FilterString);
+                    }
+                });
+            }
         }
 
         /// <summary>

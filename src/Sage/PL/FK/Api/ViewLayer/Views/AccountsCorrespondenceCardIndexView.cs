@@ -8,6 +8,7 @@ using Sage.PL.Common.Controls.Views;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.Navigation.Interfaces;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -21,11 +22,11 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         private readonly IShellNavigator2 _shellNavigator;
         private readonly CardIndexControl _cardIndexControl = new CardIndexControl();
 
-        public AccountsCorrespondenceCardIndexView(ICardIndexQueryableSource<AccountsCorrespondenceCardIndexDTO> source, IShellNavigator2 shellNavigator)
+        public AccountsCorrespondenceCardIndexView(ICardIndexQueryableSource<AccountsCorrespondenceCardIndexDTO> source, IShellNavigator2 shellNavigator, IUnityContainer container)
         {
             _source = source;
             _shellNavigator = shellNavigator;
-            _cardIndexControl.CardIndexGrid.SetSource(source);
+            _cardIndexControl.SetSource(source, container);
             Content = new Grid { Children = { _cardIndexControl } };
         }
 

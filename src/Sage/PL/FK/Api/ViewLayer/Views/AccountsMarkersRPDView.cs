@@ -1,9 +1,11 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Grid;
+using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Views;
 using Sage.PL.FK.Api.ViewLayer.ViewModel;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -16,7 +18,7 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         private const string Title = "Rozliczenie Podatku Dochodowego JPK_KR_PD";
         private readonly GridControl _grid = new GridControl();
 
-        public AccountsMarkersRPDView(AccountsMarkersRPDViewModel viewModel)
+        public AccountsMarkersRPDView(AccountsMarkersRPDViewModel viewModel, IUnityContainer container)
         {
             _grid.Columns.Add(new GridColumn { FieldName = nameof(AccountsMarkersRPDRow.Symbol), Header = "Symbol" });
             _grid.Columns.Add(new GridColumn { FieldName = nameof(AccountsMarkersRPDRow.Description), Header = "Opis" });
@@ -28,7 +30,10 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
             _grid.View.AllowEditing = viewModel.EditMode;
             _grid.ItemsSource = viewModel.Rows;
             viewModel.PropertyChanged += (s, e) => _grid.ItemsSource = viewModel.Rows;
-            Content = _grid;
+            var toolBar = new CardIndexToolBar();
+            toolBar.ShowCommandPlugins<AccountsMarkersRPDRow>(container, this);
+            DockPanel.SetDock(toolBar, Dock.Top);
+            Content = new DockPanel { Children = { toolBar, _grid } };
             DataContext = viewModel;
         }
 

@@ -5,6 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
+using Sage.PL.App.Interfaces.DTO;
+using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.FK.Api.Interfaces.Export;
 using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
@@ -12,6 +14,7 @@ using Sage.PL.FK.Api.ViewLayer.Helpers;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Views;
 using Sage.PL.FK.Api.ViewLayer.ViewModel;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -26,7 +29,7 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         private readonly List<DispatcherOperation> _pendingExpansions = new List<DispatcherOperation>();
 
         public AccountsMarkersTreeCardIndexView(AccountsMarkersTreeViewModel viewModel,
-            ITreeListCardIndexExport<AccountsMarkersTreeCardIndexView, AccountsMarkersParameters> export)
+            ITreeListCardIndexExport<AccountsMarkersTreeCardIndexView, AccountsMarkersParameters> export, IUnityContainer container)
         {
             _viewModel = viewModel;
             _export = export;
@@ -38,7 +41,13 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountsMarkersTreeRow.JpkMarkerKR2Ext), Header = "Nadpisany KR2" });
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountsMarkersTreeRow.JpkMarkerPD), Header = "Znacznik PD" });
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountsMarkersTreeRow.Note), Header = "Notatka" });
-            Content = _treeList;
+            var toolBar = new CardIndexToolBar();
+            toolBar.ShowCommandPlugins<AccountsMarkersTreeRow>(container, this);
+            var commandParameter = new CardIndexCommandParam();
+            commandParameter.Sources.Add(this);
+            toolBar.SetCommandParameter(commandParameter);
+            DockPanel.SetDock(toolBar, Dock.Top);
+            Content = new DockPanel { Children = { toolBar, _treeList } };
             RefreshData();
         }
 

@@ -4,6 +4,7 @@ using Sage.PL.Common.Controls.Views;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.ViewLayer.ViewModel;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -12,10 +13,10 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
     /// </summary>
     public class EDPEntriesCardIndexView : UserControl
     {
-        public EDPEntriesCardIndexView(ICardIndexQueryableSource<EDPEntryCardIndexDTO> source, EDPEntriesCardIndexViewModel viewModel)
+        public EDPEntriesCardIndexView(ICardIndexQueryableSource<EDPEntryCardIndexDTO> source, EDPEntriesCardIndexViewModel viewModel, IUnityContainer container)
         {
             var cardIndexControl = new CardIndexControl { DataContext = viewModel };
-            cardIndexControl.CardIndexGrid.SetSource(source);
+            cardIndexControl.SetSource(source, container);
             cardIndexControl.CardIndexGrid.Refresh();
             NameScope.SetNameScope(this, new NameScope());
             RegisterName(nameof(CardIndexControl), cardIndexControl);

@@ -1,9 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
+using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.ViewLayer.Helpers;
 using Sage.PL.FK.Api.ViewLayer.ViewModel;
+using Unity;
 
 namespace Sage.PL.FK.Api.ViewLayer.Views
 {
@@ -15,7 +17,7 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
     {
         private readonly TreeListControl _treeList = new TreeListControl();
 
-        public FinancialStatementsCardIndexView(FinancialStatementsCardIndexViewModel viewModel)
+        public FinancialStatementsCardIndexView(FinancialStatementsCardIndexViewModel viewModel, IUnityContainer container)
         {
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.Account), Header = "Konto" });
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.DebitAmount), Header = "Obroty Wn" });
@@ -23,7 +25,10 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(FinancialStatementsCardIndexDTO.Balance), Header = "Saldo" });
             NameScope.SetNameScope(this, new NameScope());
             RegisterName("treeListControl", _treeList);
-            Content = _treeList;
+            var toolBar = new CardIndexToolBar();
+            toolBar.ShowCommandPlugins<FinancialStatementsCardIndexDTO>(container, this);
+            DockPanel.SetDock(toolBar, Dock.Top);
+            Content = new DockPanel { Children = { toolBar, _treeList } };
             DataContext = viewModel;
             viewModel.PropertyChanged += (s, e) => Dispatcher.BeginInvoke(() =>
                 TreeListViewHelper.ShowAccountNodes(_treeList, viewModel.Rows, r => r.Account));

@@ -8,7 +8,7 @@ namespace Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels
     /// </summary>
     public class AccountsMarkersTreeRow
     {
-        public int YearId { get; set; }
+        public short YearId { get; set; }
 
         public int AccountId { get; set; }
 
