@@ -11,7 +11,6 @@ using Prism.Events;
 using Sage.PL.App.Interfaces;
 using Sage.PL.App.Interfaces.DTO;
 using Sage.PL.App.Interfaces.Events;
-using Sage.PL.Common.Controls;
 using Sage.PL.Common.Controls.Commands;
 using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Module.Helpers;
@@ -135,7 +134,7 @@ namespace Sage.PL.Common.Controls.Views
         {
             var parameter = new CardIndexCommandParam
             {
-                CurrentItem = CardIndexGrid.CurrentItem,
+                CurrentItem = CardIndexGridControl.GetOriginalRow(CardIndexGrid.CurrentItem),
                 CurrentItemId = CardIndexGrid.CurrentItem == null ? (long?)null : CardIndexGrid.CurrentRowId,
                 Parent = CardIndexGrid,
             };

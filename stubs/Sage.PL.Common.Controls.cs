@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Windows.Controls;
 using DevExpress.Data;
 using DevExpress.Data.Async.Helpers;
 using DevExpress.Xpf.Grid;
@@ -209,10 +208,22 @@ namespace Sage.PL.Common.Controls
             Table.UnselectAll();
         }
 
+        /// <summary>
+        /// Runs the action with the number of selected rows and the rows themselves, out of their
+        /// proxies.
+        /// </summary>
         public void UseSelectedRows(Action<int, IEnumerable<object>> action)
         {
-            var rows = GetSelectedRowHandles().Select(GetRow).ToList();
+            var rows = GetSelectedRowHandles().Select(h => GetOriginalRow(GetRow(h))).ToList();
             action(rows.Count, rows);
+        }
+
+        /// <summary>
+        /// The row itself when it is handed out in a proxy.
+        /// </summary>
+        public static object GetOriginalRow(object row)
+        {
+            return row is ReadonlyThreadSafeProxyForObjectFromAnotherThread proxy ? proxy.OriginalRow : row;
         }
 
         public void UseSelectedRowsId(Action<IEnumerable<int>> action)
