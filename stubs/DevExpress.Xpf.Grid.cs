@@ -311,11 +311,19 @@ namespace DevExpress.Xpf.Grid
         }
 
         /// <summary>
-        /// A field of a row; a row read on another thread is read through its proxy.
+        /// The row itself when it is handed out in a proxy, as a row read on another thread is.
+        /// </summary>
+        public static object GetOriginalRow(object row)
+        {
+            return row is ReadonlyThreadSafeProxyForObjectFromAnotherThread proxy ? proxy.OriginalRow : row;
+        }
+
+        /// <summary>
+        /// A field of a row, read through its proxy when it has one.
         /// </summary>
         protected static object GetValue(object row, string fieldName)
         {
-            var data = row is ReadonlyThreadSafeProxyForObjectFromAnotherThread proxy ? proxy.OriginalRow : row;
+            var data = GetOriginalRow(row);
             return data?.GetType().GetProperty(fieldName)?.GetValue(data);
         }
 

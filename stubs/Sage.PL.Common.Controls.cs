@@ -218,14 +218,6 @@ namespace Sage.PL.Common.Controls
             action(rows.Count, rows);
         }
 
-        /// <summary>
-        /// The row itself when it is handed out in a proxy.
-        /// </summary>
-        public static object GetOriginalRow(object row)
-        {
-            return row is ReadonlyThreadSafeProxyForObjectFromAnotherThread proxy ? proxy.OriginalRow : row;
-        }
-
         public void UseSelectedRowsId(Action<IEnumerable<int>> action)
         {
             action(GetSelectedRowsIterator());
