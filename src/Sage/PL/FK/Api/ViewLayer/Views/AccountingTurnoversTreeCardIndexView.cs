@@ -11,6 +11,7 @@ using Sage.PL.App.Interfaces.Events;
 using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.FK.Api.Interfaces;
+using Sage.PL.FK.Api.Interfaces.Events;
 using Sage.PL.FK.Api.ViewLayer.Helpers;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
@@ -41,13 +42,23 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
             Content = new DockPanel { Children = { toolBar, _treeList } };
             if (container.IsRegistered<IEventAggregator>())
             {
-                container.Resolve<IEventAggregator>().GetEvent<PubSubEvent<UniqueFilterAppliedEvent<AccountingTurnoversTreeRow>>>().Subscribe(e =>
+                var eventAggregator = container.Resolve<IEventAggregator>();
+                eventAggregator.GetEvent<PubSubEvent<UniqueFilterAppliedEvent<AccountingTurnoversTreeRow>>>().Subscribe(e =>
                 {
                     if (e.UniqueElement?.UniqueId == UniqueId)
                     {
                         ApplyFilter(e.FilterString);
                     }
                 });
+
+                // A double click on an account opens its turnovers per month.
+                _treeList.MouseDoubleClick += (s, e) =>
+                {
+                    if (_treeList.View.FocusedNode?.Content is AccountingTurnoversTreeRow row)
+                    {
+                        eventAggregator.GetEvent<AccountingTurnoversTreeViewEvent>().Publish(new AccountingTurnoversTreeViewEventArgs(this, row.Account, this));
+                    }
+                };
             }
         }
 
