@@ -147,6 +147,7 @@ namespace Sage.PL.FK.Api.Module
             {
                 IMainUIMetadataService service2 = _container.Resolve<IMainUIMetadataService>();
                 service2.RegisterUIMetadataService<AccountingTurnoversUIService>(AccountingTurnoversUIService.DataXPaths);
+                service2.RegisterUIMetadataService<AccountingTurnoversPerMonthUIService>(AccountingTurnoversPerMonthUIService.DataXPaths);
             }
         }
 

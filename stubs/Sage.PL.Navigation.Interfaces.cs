@@ -4,6 +4,7 @@
 // drawn here; a dialog or window answers what the example host or a test says the user chose.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -84,19 +85,47 @@ namespace Sage.PL.Navigation.Interfaces
         public Task<T> ShowViewAsync<T>(Func<T> createView, OpenViewParams openViewParams)
         {
             var view = createView();
-            OpenViews.Add(view);
+            Show(view);
             return Task.FromResult(view);
         }
 
         public bool? ShowDialog(object view, OpenViewParams openViewParams)
         {
+            if (CommandBindings.Count > 0)
+            {
+                AttachCommandBindings(view);
+            }
+
             return Answer?.Invoke(view, openViewParams);
         }
 
         public bool? ShowWindow(object view, OpenViewParams openViewParams)
         {
-            OpenViews.Add(view);
+            Show(view);
             return Answer?.Invoke(view, openViewParams);
+        }
+
+        private void Show(object view)
+        {
+            if (CommandBindings.Count > 0)
+            {
+                AttachCommandBindings(view);
+            }
+
+            OpenViews.Add(view);
+        }
+
+        /// <summary>
+        /// Gives a view the shell's command bindings, so that the modules' handlers run for the
+        /// commands raised in it, with the view as their sender.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AttachCommandBindings(object view)
+        {
+            if (view is UIElement element)
+            {
+                element.CommandBindings.AddRange(CommandBindings);
+            }
         }
 
         public void RegisterCommand(RoutedUICommand command, ExecutedRoutedEventHandler executedRoutedEventHandler, CanExecuteRoutedEventHandler canExecuteRoutedEventHandler)
