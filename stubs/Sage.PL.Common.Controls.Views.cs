@@ -220,25 +220,44 @@ namespace Sage.PL.Common.Controls.Views
     /// <summary>
     /// The buttons of a card index: one for each command plug-in registered for its rows that is
     /// shown on the toolbar, and the plug-ins' keys on the element the toolbar serves; all run
-    /// their commands with the card index's current command parameter.
+    /// their commands with the card index's current command parameter. A plug-in with a menu
+    /// opens the menu of the operations the modules give the card index under the menu's name
+    /// ("Menu~/!Item"), when clicked or when its command asks for it through its value source.
     /// </summary>
     public class CardIndexToolBar : ToolBar
     {
+        private const string MenuPathSeparator = "~/!";
+
         private readonly List<Button> _buttons = new List<Button>();
         private readonly List<InputBinding> _inputBindings = new List<InputBinding>();
+        private CardIndexCommandParam _parameter;
 
         public void ShowCommandPlugins<T>(IUnityContainer container, UIElement target)
         {
-            foreach (var plugin in container.ResolveAll<CommandPlugin<T>>().Where(p => p.Command != null))
+            var menuOperationsRegister = container.IsRegistered<ICardIndexMenuOperationsRegister>() ? container.Resolve<ICardIndexMenuOperationsRegister>() as CardIndexMenuOperationsRegister : null;
+            foreach (var plugin in container.ResolveAll<CommandPlugin<T>>().Where(p => p.Command != null || p.MenuName != null))
             {
                 if (!plugin.IsSeparator && plugin.IsVisibleOnToolbar?.Invoke() == true)
                 {
                     var button = new Button { Content = plugin.Header, Command = plugin.Command, ToolTip = plugin.Tooltip };
                     Items.Add(button);
                     _buttons.Add(button);
+                    if (plugin.MenuName != null && menuOperationsRegister != null)
+                    {
+                        Action showMenu = () => ShowMenu(button, menuOperationsRegister.GetMenuOperations(typeof(T).Name), plugin.MenuName);
+                        if (plugin.ValueSource != null)
+                        {
+                            plugin.ValueSource.MenuRequested += (s, e) => showMenu();
+                        }
+
+                        if (plugin.Command == null)
+                        {
+                            button.Click += (s, e) => showMenu();
+                        }
+                    }
                 }
 
-                foreach (var gesture in plugin.Gestures ?? new InputGesture[0])
+                foreach (var gesture in plugin.Command == null ? new InputGesture[0] : plugin.Gestures ?? new InputGesture[0])
                 {
                     var binding = new InputBinding(plugin.Command, gesture);
                     target.InputBindings.Add(binding);
@@ -249,8 +268,37 @@ namespace Sage.PL.Common.Controls.Views
 
         public void SetCommandParameter(object parameter)
         {
+            _parameter = parameter as CardIndexCommandParam;
             _buttons.ForEach(b => b.CommandParameter = parameter);
             _inputBindings.ForEach(b => b.CommandParameter = parameter);
+        }
+
+        /// <summary>
+        /// Opens under the button the operations whose path starts with the menu's name, in their
+        /// order; each runs with the card index's command parameter and the operation's id.
+        /// </summary>
+        private void ShowMenu(Button button, IEnumerable<CardIndexMenuOperation> operations, string menuName)
+        {
+            var menu = new ContextMenu { PlacementTarget = button };
+            foreach (var operation in operations.Where(o => o.Path.StartsWith(menuName + MenuPathSeparator)))
+            {
+                var parameter = new CardIndexOperationCommandParam
+                {
+                    CommandId = operation.CommandId,
+                    CurrentItem = _parameter?.CurrentItem,
+                    CurrentItemId = _parameter?.CurrentItemId,
+                    Parent = _parameter?.Parent,
+                };
+                parameter.SetSources(_parameter?.Sources ?? new List<object>());
+                menu.Items.Add(new MenuItem
+                {
+                    Header = operation.Path.Substring(menuName.Length + MenuPathSeparator.Length),
+                    Command = operation.Command,
+                    CommandParameter = parameter,
+                });
+            }
+
+            menu.IsOpen = true;
         }
     }
 

@@ -12,16 +12,22 @@ using Sage.PL.FK.Api.BusinessLayer.DTO;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.BusinessLayer.Services;
 using Sage.PL.FK.Api.DAL.Entities;
+using Sage.PL.FK.Api.DAL.Repositories;
 using Sage.PL.FK.Api.DAL.Repositories.Telemetry;
 using Sage.PL.FK.Api.Interfaces.Args;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Factories;
+using Sage.PL.FK.Api.Interfaces.Repositories;
 using Sage.PL.FK.Api.Interfaces.Repositories.Telemetry;
 using Sage.PL.FK.Api.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
 using Sage.PL.FK.Api.ViewLayer.Metadata.Services;
+using Sage.PL.FK.Api.ViewLayer.Services;
 using Sage.PL.Users.Interfaces.Services;
+using Symfonia.Business.Cloud.ViewLayer.Interfaces.Services;
+using Symfonia.PL.Common.eArchive.API.DTO;
+using Symfonia.PL.Common.eArchive.DTO;
 using Unity;
 using Xunit;
 
@@ -116,6 +122,24 @@ namespace Sage.PL.FK.Api.Module.Tests
             Assert.Equal(2, stored.Count);
             Assert.Contains((first, (int?)null), stored);
             Assert.Contains((second, (int?)4), stored);
+        }
+
+        [Fact]
+        public void KsefImport_GivesEachInvoiceNotBookedYetOneBufferDocumentOfTheYear()
+        {
+            using var host = new TestHost();
+            host.Container.RegisterType<IDocumentRepository, DocumentRepository>();
+            host.Container.RegisterType<IKSeFInvoicesImportUIService, FKKSeFInvoicesImportUIService>();
+            var booked = Guid.NewGuid();
+            var fresh = Guid.NewGuid();
+            host.Add(new DocumentDTO { Id = 1, YearId = 4, Source = 0, KsefGuid = booked });
+
+            host.Container.Resolve<IKSeFInvoicesImportUIService>().ImportKsefInvoicesAsync(
+                new List<InvoiceToGet> { new InvoiceToGet { Id = booked }, new InvoiceToGet { Id = fresh }, new InvoiceToGet { Id = fresh } },
+                new KSeFInvoicesImportArgs()).Wait();
+
+            var documents = host.Rows<DocumentDTO>().OrderBy(d => d.Id).Select(d => (d.YearId, d.Source, d.KsefGuid)).ToList();
+            Assert.Equal(new[] { ((short)4, (short)0, (Guid?)booked), ((short)5, (short)1, (Guid?)fresh) }, documents);
         }
 
         [Fact]
