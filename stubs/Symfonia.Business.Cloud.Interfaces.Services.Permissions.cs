@@ -4,4 +4,8 @@ namespace Symfonia.Business.Cloud.Interfaces.Services.Permissions
     public interface IOperationPermissionCheckerService
     {
     }
+
+    public class OperationPermissionCheckerService : IOperationPermissionCheckerService
+    {
+    }
 }
