@@ -30,7 +30,12 @@ namespace Sage.PL.App.Interfaces.DTO
         /// </summary>
         public T GetInterface<T>()
         {
-            return Parent is T parent && !Sources.OfType<T>().Any() ? parent : Sources.OfType<T>().FirstOrDefault();
+            foreach (var part in Sources.OfType<T>())
+            {
+                return part;
+            }
+
+            return Parent is T parent ? parent : default(T);
         }
 
         /// <summary>
