@@ -136,6 +136,7 @@ namespace Sage.PL.FK.Api.Module
             _container.RegisterType<IAccountsMarkersRPDUIService, AccountsMarkersRPDUIService>();
             _container.RegisterType<IAccountsMarkersRPDService, AccountsMarkersRPDService>();
             _container.RegisterType<IAccountsMarkersViewUIService, AccountsMarkersViewUIService>();
+            _container.RegisterType<ViewLayer.ViewModel.AccountsMarkersTreeViewModel>(new ContainerControlledLifetimeManager());
             _container.RegisterType<IAccountsMarkersExtService, AccountsMarkersExtService>();
             _container.RegisterType<IAccountsMarkersExtViewUIService, AccountsMarkersExtViewUIService>();
             _container.RegisterType<IGenericRepository<AccountMarkersDTO>, GenericRepositoryWithDtoMapping<AccountMarkersDTO, ZnacznikiKonta>>();

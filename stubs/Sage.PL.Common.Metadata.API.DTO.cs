@@ -153,8 +153,8 @@ namespace Sage.PL.Common.Metadata.API.DTO
     }
 
     /// <summary>
-    /// The outcome of a data operation: whether it failed, its messages, and the values it hands
-    /// back to the operation that asked for it.
+    /// The outcome of a data operation: whether it failed, its messages, the values it hands back
+    /// to the operation that asked for it, and the data it read.
     /// </summary>
     public class OperationResult
     {
@@ -175,5 +175,10 @@ namespace Sage.PL.Common.Metadata.API.DTO
         public ExecuteOperationArgs Args { get; }
 
         public Dictionary<string, object> Values { get; }
+
+        /// <summary>
+        /// The data a read found, as the popup's XML; null when there is none.
+        /// </summary>
+        public string Data { get; set; }
     }
 }

@@ -26,11 +26,17 @@ namespace Sage.PL.Common.Metadata.API.Services
     }
 
     /// <summary>
-    /// The data operations of a popup's data path. The host runs <see cref="Save"/> when the user
-    /// confirms a popup of that path; a service with nothing to store keeps the default.
+    /// The data operations of a popup's data path. The host runs <see cref="Read"/> for the data of
+    /// a popup opened without any, and <see cref="Save"/> when the user confirms it; a service with
+    /// nothing to read or store keeps the default.
     /// </summary>
     public interface IDataOperationsService
     {
+        OperationResult Read(ExecuteOperationArgs args)
+        {
+            return new OperationResult();
+        }
+
         OperationResult Save(ExecuteOperationArgs args)
         {
             return new OperationResult();
@@ -48,16 +54,26 @@ namespace Sage.PL.Common.Metadata.API.Services
     }
 
     /// <summary>
-    /// Reads the data the host keeps for each data type (named like the DTO) and record id.
+    /// Reads a data type (named like the DTO) for a record id through the data operations
+    /// registered for its data path; no data read is no DTO.
     /// </summary>
     public class MetadataDTOGenericService : IMetadataDTOGenericService
     {
-        public Dictionary<(string DataName, int Id), string> Data { get; } = new Dictionary<(string DataName, int Id), string>();
+        private readonly MainDataOperationsService _dataOperations;
+
+        public MetadataDTOGenericService(MainDataOperationsService dataOperations)
+        {
+            _dataOperations = dataOperations;
+        }
 
         public OperationResult Read<T>(out T dto, int id, Dictionary<string, object> args) where T : MetadataDTO, new()
         {
-            dto = Data.TryGetValue((typeof(T).Name, id), out var data) ? new MetadataDTOFactory().CreateFromData<T>(data) : null;
-            return new OperationResult { IsError = dto == null };
+            var dataName = typeof(T).Name;
+            var result = _dataOperations.GetServices(dataName)
+                .Select(s => s.Read(new ExecuteOperationArgs { DataXPath = dataName, ObjectId = id, Values = args }))
+                .FirstOrDefault(r => r.IsError || r.Data != null) ?? new OperationResult();
+            dto = result.Data == null ? null : new MetadataDTOFactory().CreateFromData<T>(result.Data);
+            return result;
         }
     }
 
@@ -87,18 +103,14 @@ namespace Sage.PL.Common.Metadata.API.Services
     }
 
     /// <summary>
-    /// The shell's popup: it answers what the host or a test says the user chose. When the user
-    /// confirms a popup that was given its data metadata, it runs the data operations registered
-    /// for the popup's data path on the data the popup returns; the data of a popup shown without
-    /// data metadata is left to its caller.
+    /// The shell's popup: it answers what the host or a test says the user chose. A popup opened
+    /// without data reads it through its data operations service; when the user confirms, the data
+    /// the popup returns is saved through that service, else through those registered for the
+    /// data's root.
     /// </summary>
     public class PopupUIService : IPopupUIService
     {
         private readonly MainDataOperationsService _dataOperations;
-
-        public PopupUIService()
-        {
-        }
 
         public PopupUIService(MainDataOperationsService dataOperations)
         {
@@ -112,11 +124,23 @@ namespace Sage.PL.Common.Metadata.API.Services
 
         public PopupServiceResult Show(PopupServiceArgs args, PopupServicePresentationArgs presentationArgs)
         {
+            return Show(presentationArgs.Name, presentationArgs, args);
+        }
+
+        public PopupServiceResult Show(string name, PopupServicePresentationArgs presentationArgs, PopupServiceArgs args)
+        {
+            if (args.InitialData == null)
+            {
+                args.InitialData = GetServices(args, name)
+                    .Select(s => s.Read(new ExecuteOperationArgs { DataXPath = name, ObjectId = args.ObjectId, Values = args.ValuesDict }).Data)
+                    .FirstOrDefault(d => d != null);
+            }
+
             var result = Answer?.Invoke(args, presentationArgs) ?? new PopupServiceResult { OperationResult = MessageResult.Cancel };
-            if (_dataOperations != null && result.OperationResult == MessageResult.OK && !string.IsNullOrEmpty(args.DataMetadata) && !string.IsNullOrEmpty(result.ResultData))
+            if (result.OperationResult == MessageResult.OK && !string.IsNullOrEmpty(result.ResultData))
             {
                 var dataXPath = XElement.Parse(result.ResultData).Name.LocalName;
-                foreach (var service in _dataOperations.GetServices(dataXPath))
+                foreach (var service in GetServices(args, dataXPath))
                 {
                     service.Save(new ExecuteOperationArgs { DataXPath = dataXPath, Data = result.ResultData, ObjectId = args.ObjectId, Values = args.ValuesDict });
                 }
@@ -125,9 +149,9 @@ namespace Sage.PL.Common.Metadata.API.Services
             return result;
         }
 
-        public PopupServiceResult Show(string name, PopupServicePresentationArgs presentationArgs, PopupServiceArgs args)
+        private IEnumerable<IDataOperationsService> GetServices(PopupServiceArgs args, string dataXPath)
         {
-            return Show(args, presentationArgs);
+            return args.DataOperationsService != null ? new[] { args.DataOperationsService } : _dataOperations.GetServices(dataXPath);
         }
     }
 

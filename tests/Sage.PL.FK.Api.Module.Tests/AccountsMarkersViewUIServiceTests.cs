@@ -205,13 +205,11 @@ namespace Sage.PL.FK.Api.Module.Tests
         public void Parameters_OfferOnlyAssigned_WhenTheYearsJpkSettingsHaveAnArrangement(int? profitAndLossArrangement, bool offered)
         {
             using var host = new TestHost();
-            var settings = new MetadataDTOGenericService();
             if (profitAndLossArrangement != null)
             {
-                settings.Data[("JPK_KR_PD_Settings", 5)] = $"<JPK_KR_PD_Settings><BalanceArrangement>0</BalanceArrangement><ProfitAndLossArrangement>{profitAndLossArrangement}</ProfitAndLossArrangement></JPK_KR_PD_Settings>";
+                host.Add(new JpkKrPdSettings { YearId = 5, ProfitAndLossArrangement = profitAndLossArrangement.Value });
             }
 
-            host.Container.RegisterInstance<IMetadataDTOGenericService>(settings);
             PopupServiceArgs shown = null;
             host.Popup.Answer = (args, presentation) =>
             {

@@ -89,24 +89,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             Assert.Equal(errors, (thrown as ArgumentException)?.Message.Replace(Environment.NewLine, "|"));
         }
 
-        [Theory]
-        [InlineData(null, false)]
-        [InlineData("<BalanceArrangement>0</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement>", false)]
-        [InlineData("<BalanceArrangement>4</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement>", true)]
-        public void KRMarkersOverriding_IsEnabledInAYearWhoseJpkSettingsChooseAnArrangement(string settings, bool enabled)
-        {
-            using var host = new TestHost();
-            var metadata = new MetadataDTOGenericService();
-            if (settings != null)
-            {
-                metadata.Data[("JPK_KR_PD_Settings", 5)] = "<JPK_KR_PD_Settings>" + settings + "</JPK_KR_PD_Settings>";
-            }
-
-            host.Container.RegisterInstance<IMetadataDTOGenericService>(metadata);
-
-            Assert.Equal(enabled, host.Container.Resolve<IAccountsMarkersExtService>().IsJpkKRMarkersOverridingEnabled(host.GetCurrentYearId()));
-        }
-
         [Fact]
         public void AssignBookingTemplate_StoresEachInvoicesChosenTemplate_ThenChangesIt()
         {
@@ -148,6 +130,7 @@ namespace Sage.PL.FK.Api.Module.Tests
             using var host = new TestHost();
             host.DataOperations.RegisterDataOperationsService<AccountNoteDataOperationsUIService>(AccountNoteDataOperationsUIService.DataXPaths);
             host.DataMetadata.DataMetadata["AccountNote"] = "<AccountNote><Field Name=\"NoteDescription\" /><Field Name=\"IsImportantNote\" /></AccountNote>";
+            host.Add(new AccountingRecord { Id = 7 });
             var answer = ("pierwsza", true);
             host.Popup.Answer = (args, presentation) =>
             {

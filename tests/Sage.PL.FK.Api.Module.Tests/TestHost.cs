@@ -13,6 +13,7 @@ using Sage.PL.Common.Metadata.ApplicationLayer.Server.Repositories;
 using Sage.PL.Common.Wpf.Interfaces;
 using Sage.PL.Database.Interfaces;
 using Sage.PL.FK.Api.ApplicationLayer.Factories;
+using Sage.PL.FK.Api.ApplicationLayer.Metadata.Services;
 using Sage.PL.FK.Api.ApplicationLayer.Services;
 using Sage.PL.FK.Api.DAL;
 using Sage.PL.FK.Api.DAL.AutoMapper;
@@ -59,7 +60,8 @@ namespace Sage.PL.FK.Api.Module.Tests
             Container.RegisterInstance<IDataMetadataService>(DataMetadata);
             Container.RegisterInstance<IUIMetadataRepository>(UIMetadata);
             Container.RegisterType<IMetadataDTOFactory, MetadataDTOFactory>();
-            Container.RegisterType<IMetadataDTOGenericService, MetadataDTOGenericService>();
+            Container.RegisterInstance<IMetadataDTOGenericService>(new MetadataDTOGenericService(DataOperations));
+            DataOperations.RegisterDataOperationsService<JPK_KR_PD_SettingsDataOperationsService>(JPK_KR_PD_SettingsDataOperationsService.DataXPaths);
             Container.RegisterType<IApplicationInfo, ApplicationInfo>();
             Container.RegisterType<IControlsFactory, ControlsFactory>();
             Container.RegisterType<Sage.PL.Common.Interfaces.IServiceFactory, ServiceFactory>();

@@ -97,11 +97,8 @@ namespace Sage.PL.FK.Api.Module.Tests
         public void AccountsMarkersTree_ReadsTheYearsAccountsWithTheirMarkers_AndTheWindowsDataFromTheJpkSettings()
         {
             using var host = new TestHost();
-            var metadata = new MetadataDTOGenericService();
-            metadata.Data[(nameof(JPK_KR_PD_Settings), 5)] =
-                "<JPK_KR_PD_Settings><BalanceArrangement>7</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement><UnitType>Inna</UnitType></JPK_KR_PD_Settings>";
-            host.Container.RegisterInstance<IMetadataDTOGenericService>(metadata);
             host.Add(
+                new JpkKrPdSettings { YearId = 5, BalanceArrangement = 7, UnitType = "Inna" },
                 new AccountsPlanEntry { id = 1, rokId = 5, konto = "201", nazwa = "Rozrachunki" },
                 new AccountsPlanEntry { id = 2, rokId = 5, konto = "201-1", nazwa = "Odbiorcy" },
                 new AccountsPlanEntry { id = 3, rokId = 5, konto = "202" },

@@ -68,6 +68,10 @@ namespace Sage.PL.FK.Api.DAL
 
         public DbSet<KsefReconciliationTemplateDTO> KsefReconciliationTemplates { get; set; }
 
+        public DbSet<JpkKrPdSettings> JpkKrPdSettings { get; set; }
+
+        public DbSet<DeclarationParametersSettings> DeclarationParametersSettings { get; set; }
+
         /// <summary>
         /// Installs an interceptor in every context created from now on; one of each type.
         /// </summary>
@@ -86,6 +90,8 @@ namespace Sage.PL.FK.Api.DAL
             modelBuilder.Entity<NotesDTO>().HasKey(n => n.id);
             modelBuilder.Entity<AccountingRecordParametersSettings>().HasKey(s => s.Uid);
             modelBuilder.Entity<AccountingRecordBOORComponent>().HasKey(c => new { c.Uid, c.Id });
+            modelBuilder.Entity<JpkKrPdSettings>().HasKey(s => s.YearId);
+            modelBuilder.Entity<JpkKrPdSettings>().Property(s => s.YearId).ValueGeneratedNever();
         }
     }
 }

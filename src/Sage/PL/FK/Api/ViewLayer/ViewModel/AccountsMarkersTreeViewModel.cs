@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sage.PL.App.Interfaces;
@@ -23,6 +24,7 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
         private readonly IMetadataDTOGenericService _metadataService;
         private readonly IApplicationInfo _applicationInfo;
         private readonly IDateProvider _dateProvider;
+        private AccountsMarkersParameters _parameters;
 
         public AccountsMarkersTreeViewModel(IGenericRepository<AccountsPlanEntry> accountsRepository,
             IGenericRepository<AccountMarkersDTO> markersRepository, IGenericRepository<AccountMarkersExtDTO> markersExtRepository,
@@ -36,7 +38,23 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
             _dateProvider = dateProvider;
         }
 
-        public AccountsMarkersParameters Parameters { get; set; }
+        /// <summary>
+        /// Raised when the parameters change, so that the tree reads its rows again.
+        /// </summary>
+        public event EventHandler ParametersChanged;
+
+        public AccountsMarkersParameters Parameters
+        {
+            get
+            {
+                return _parameters;
+            }
+            set
+            {
+                _parameters = value;
+                ParametersChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
 
         /// <summary>
         /// BalanceArrangementId, ProfitAndLossArrangementId (0 when not chosen), UnitType and

@@ -48,6 +48,7 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
             toolBar.SetCommandParameter(commandParameter);
             DockPanel.SetDock(toolBar, Dock.Top);
             Content = new DockPanel { Children = { toolBar, _treeList } };
+            _viewModel.ParametersChanged += (s, e) => Dispatcher.Invoke(RefreshData);
             RefreshData();
         }
 

@@ -43,18 +43,19 @@ namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
 
         /// <summary>
         /// Stores the note the dialog returns for its record, creating or updating the record's
-        /// note; an emptied note is removed. A note without a record id is left to its dialog.
+        /// note; an emptied note is removed. A note naming no record (an account's, say) is left to
+        /// its dialog.
         /// </summary>
         public OperationResult Save(ExecuteOperationArgs args)
         {
             var accountNote = _metadataDTOFactory.CreateFromData<AccountNote>(args.Data);
             var recordId = accountNote.RecordId.Value;
-            if (recordId <= 0)
+            using var db = new FKDbContext(_connectionStringProvider);
+            if (recordId <= 0 || !db.AccountingRecords.Any(r => r.Id == recordId))
             {
                 return new OperationResult();
             }
 
-            using var db = new FKDbContext(_connectionStringProvider);
             var note = db.Notes.FirstOrDefault(n => n.typ == AccountingRecordNoteTypeId && n.idExt == recordId);
             if (string.IsNullOrWhiteSpace(accountNote.NoteDescription.Value))
             {

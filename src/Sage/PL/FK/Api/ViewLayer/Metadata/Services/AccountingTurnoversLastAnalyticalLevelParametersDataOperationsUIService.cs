@@ -1,6 +1,11 @@
 using System.Collections.Generic;
+using Prism.Events;
+using Sage.PL.App.Interfaces.Events;
+using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Extensions;
 using Sage.PL.Common.Metadata.API.Services;
+using Sage.PL.FK.Api.BusinessLayer.Entities;
+using Sage.PL.FK.Api.Interfaces.CardIndex;
 
 namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
 {
@@ -9,6 +14,16 @@ namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
     /// </summary>
     public class AccountingTurnoversLastAnalyticalLevelParametersDataOperationsUIService : IDataOperationsService
     {
+        private readonly IAccountingTurnoversLastAnalyticalLevelCardIndexFilterManager _filterManager;
+        private readonly IEventAggregator _eventAggregator;
+
+        public AccountingTurnoversLastAnalyticalLevelParametersDataOperationsUIService(IAccountingTurnoversLastAnalyticalLevelCardIndexFilterManager filterManager,
+            IEventAggregator eventAggregator)
+        {
+            _filterManager = filterManager;
+            _eventAggregator = eventAggregator;
+        }
+
         /// <summary>
         /// A new array is built on every read, so callers may change it without affecting others.
         /// </summary>
@@ -21,6 +36,18 @@ namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
                     "AccountingTurnoversLastAnalyticalLevelParameters".JoinWithRoot()
                 };
             }
+        }
+
+        /// <summary>
+        /// Keeps the confirmed parameters for their list and filters the list by them.
+        /// </summary>
+        public OperationResult Save(ExecuteOperationArgs args)
+        {
+            var owner = new ParametersOwner(args.Data);
+            _filterManager.SetParametersFor(owner, args.Data);
+            _eventAggregator.GetEvent<PubSubEvent<UniqueFilterAppliedEvent<AccountingTurnoversLastAnalyticalLevelCardIndexDTO>>>()
+                .Publish(new UniqueFilterAppliedEvent<AccountingTurnoversLastAnalyticalLevelCardIndexDTO>(owner, _filterManager.CreateFilterStringFor(owner)));
+            return new OperationResult();
         }
     }
 }

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Extensions;
 using Sage.PL.Common.Metadata.API.Services;
+using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
+using Sage.PL.FK.Api.ViewLayer.ViewModel;
 
 namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
 {
@@ -9,6 +12,15 @@ namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
     /// </summary>
     public class AccountsMarkersParametersDataOperationsUIService : IDataOperationsService
     {
+        private readonly AccountsMarkersTreeViewModel _viewModel;
+        private readonly IMetadataDTOFactory _metadataDTOFactory;
+
+        public AccountsMarkersParametersDataOperationsUIService(AccountsMarkersTreeViewModel viewModel, IMetadataDTOFactory metadataDTOFactory)
+        {
+            _viewModel = viewModel;
+            _metadataDTOFactory = metadataDTOFactory;
+        }
+
         /// <summary>
         /// A new array is built on every read, so callers may change it without affecting others.
         /// </summary>
@@ -21,6 +33,15 @@ namespace Sage.PL.FK.Api.ViewLayer.Metadata.Services
                     "AccountsMarkersParameters".JoinWithRoot()
                 };
             }
+        }
+
+        /// <summary>
+        /// The confirmed parameters become the markers tree's, which reads its rows again.
+        /// </summary>
+        public OperationResult Save(ExecuteOperationArgs args)
+        {
+            _viewModel.Parameters = _metadataDTOFactory.CreateFromData<AccountsMarkersParameters>(args.Data);
+            return new OperationResult();
         }
     }
 }
