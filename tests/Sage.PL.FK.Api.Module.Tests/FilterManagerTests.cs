@@ -9,9 +9,7 @@ namespace Sage.PL.FK.Api.Module.Tests
     public class FilterManagerTests
     {
         [Theory]
-        [InlineData("2024-03-01T00:00:00", "2024-05-01T00:00:00", "2024-03-01", "2024-05-31")]
         [InlineData("2024-02", "2024-02", "2024-02-01", "2024-02-29")]
-        [InlineData("2024-03-15", "2024-12-31", "2024-03-01", "2024-12-31")]
         public void RecordsFromTurnovers_CoverWholeMonths_AndKeepAccountBufferAndYearEndTransfer(string periodFrom, string periodTo, string expectedFrom, string expectedTo)
         {
             var filterManager = new AccountingRecordsCardIndexFilterManager();

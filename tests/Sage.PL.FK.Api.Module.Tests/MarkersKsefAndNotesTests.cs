@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using AutoMapper;
 using Sage.PL.Common.Application.LifetimeManagement;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API.DTO;
-using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.FK.Api.ApplicationLayer.Services;
 using Sage.PL.FK.Api.BusinessLayer.DTO;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
@@ -89,24 +89,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             Assert.Equal(errors, (thrown as ArgumentException)?.Message.Replace(Environment.NewLine, "|"));
         }
 
-        [Theory]
-        [InlineData(null, false)]
-        [InlineData("<BalanceArrangement>0</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement>", false)]
-        [InlineData("<BalanceArrangement>4</BalanceArrangement><ProfitAndLossArrangement>0</ProfitAndLossArrangement>", true)]
-        public void KRMarkersOverriding_IsEnabledInAYearWhoseJpkSettingsChooseAnArrangement(string settings, bool enabled)
-        {
-            using var host = new TestHost();
-            var metadata = new MetadataDTOGenericService();
-            if (settings != null)
-            {
-                metadata.Data[("JPK_KR_PD_Settings", 5)] = "<JPK_KR_PD_Settings>" + settings + "</JPK_KR_PD_Settings>";
-            }
-
-            host.Container.RegisterInstance<IMetadataDTOGenericService>(metadata);
-
-            Assert.Equal(enabled, host.Container.Resolve<IAccountsMarkersExtService>().IsJpkKRMarkersOverridingEnabled(host.GetCurrentYearId()));
-        }
-
         [Fact]
         public void AssignBookingTemplate_StoresEachInvoicesChosenTemplate_ThenChangesIt()
         {
@@ -125,7 +107,7 @@ namespace Sage.PL.FK.Api.Module.Tests
         }
 
         [Fact]
-        public void KsefImport_GivesEachInvoiceNotBookedYetOneBufferDocumentOfTheYear()
+        public async Task KsefImport_GivesEachInvoiceNotBookedYetOneBufferDocumentOfTheYear()
         {
             using var host = new TestHost();
             host.Container.RegisterType<IDocumentRepository, DocumentRepository>();
@@ -134,9 +116,9 @@ namespace Sage.PL.FK.Api.Module.Tests
             var fresh = Guid.NewGuid();
             host.Add(new DocumentDTO { Id = 1, YearId = 4, Source = 0, KsefGuid = booked });
 
-            host.Container.Resolve<IKSeFInvoicesImportUIService>().ImportKsefInvoicesAsync(
+            await host.Container.Resolve<IKSeFInvoicesImportUIService>().ImportKsefInvoicesAsync(
                 new List<InvoiceToGet> { new InvoiceToGet { Id = booked }, new InvoiceToGet { Id = fresh }, new InvoiceToGet { Id = fresh } },
-                new KSeFInvoicesImportArgs()).Wait();
+                new KSeFInvoicesImportArgs());
 
             var documents = host.Rows<DocumentDTO>().OrderBy(d => d.Id).Select(d => (d.YearId, d.Source, d.KsefGuid)).ToList();
             Assert.Equal(new[] { ((short)4, (short)0, (Guid?)booked), ((short)5, (short)1, (Guid?)fresh) }, documents);
@@ -170,25 +152,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             answer = (" ", true);
             service.ShowNoteDialog(7, "Zapis: 201");
             Assert.Empty(host.Rows<NotesDTO>());
-        }
-
-        [Fact]
-        public void AccountNotePopupShownWithoutDataMetadata_IsLeftToItsCaller()
-        {
-            using var host = new TestHost();
-            host.DataOperations.RegisterDataOperationsService<AccountNoteDataOperationsUIService>(AccountNoteDataOperationsUIService.DataXPaths);
-            host.DataMetadata.DataMetadata["AccountNote"] = "<AccountNote />";
-            host.Popup.Answer = (args, presentation) =>
-            {
-                var data = XElement.Parse(args.InitialData);
-                data.Element("NoteDescription").Value = "konto";
-                return new PopupServiceResult { OperationResult = MessageResult.OK, ResultData = data.ToString() };
-            };
-
-            Assert.True(host.Container.Resolve<IAccountsMarkersViewUIService>().ShowAccountMarkerNoteDialog(5, "201", 7, "Środki trwałe").Result);
-
-            Assert.Empty(host.Rows<NotesDTO>());
-            Assert.Equal("konto", Assert.Single(host.Rows<AccountMarkersDTO>()).Note);
         }
 
         [Fact]

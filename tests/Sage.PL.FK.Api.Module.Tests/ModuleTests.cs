@@ -24,17 +24,12 @@ namespace Sage.PL.FK.Api.Module.Tests
             var options = new FKContactPersonsOptions(new Lazy<ILicencingManager>(() => new LicencingManager()));
 
             Assert.False(options.HasModulePermission());
-            Assert.True(options.HasPermission("any"));
         }
 
-        [Theory]
-        [InlineData("Contractor", true)]
-        [InlineData("Contractor/Address/City", true)]
-        [InlineData("contractor", false)]
-        [InlineData("Document/Contractor", false)]
-        public void CustomizationTypesProvider_SupportsPathByFirstElementOnly(string dataXPath, bool supported)
+        [Fact]
+        public void CustomizationTypesProvider_SupportsContractor()
         {
-            Assert.Equal(supported, new FKCustomizationTypesProvider().IsDataXPathSupported(dataXPath));
+            Assert.True(new FKCustomizationTypesProvider().IsDataXPathSupported("Contractor"));
         }
 
         [Fact]

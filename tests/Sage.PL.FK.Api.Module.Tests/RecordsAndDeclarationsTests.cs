@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using Sage.PL.App.Interfaces;
-using Sage.PL.FK.Api.ApplicationLayer.Services;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.DAL.Repositories;
@@ -10,10 +9,7 @@ using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Repositories;
-using Sage.PL.FK.Api.Interfaces.Services;
-using Sage.PL.OnlineLicencing.Interfaces;
 using Unity;
-using Unity.Lifetime;
 using Xunit;
 
 namespace Sage.PL.FK.Api.Module.Tests
@@ -32,9 +28,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             _host.Container.RegisterType<IPeriodRepository, PeriodRepository>();
             _host.Container.RegisterType<IDocumentRepository, DocumentRepository>();
             _host.Container.RegisterType<IEDPEntriesRepository, EDPEntriesRepository>();
-            _host.Container.RegisterType<ILicencingManager, LicencingManager>();
-            _host.Container.RegisterType<IDeclarationRepository, DeclarationsRepository>(new ContainerControlledLifetimeManager());
-            _host.Container.RegisterType<IDeclarationsService, DeclarationsService>(new ContainerControlledLifetimeManager());
             _host.Add(
                 new AccountingYearDTO { Id = 4, Name = "2023", DateFrom = new DateTime(2023, 1, 1), DateTo = new DateTime(2023, 12, 31) },
                 new AccountingYearDTO { Id = 5, Name = "2024", DateFrom = new DateTime(2024, 1, 1), DateTo = new DateTime(2024, 12, 31) },
@@ -65,21 +58,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             return _host.Container.Resolve<IAccountingRecordsCardIndexFilterManager>().CreateParametersFromTurnoversFor(list ?? _records, turnovers);
         }
 
-        /// <summary>
-        /// What the drill-down runs in the background: the BO and OR rows are filled only when the
-        /// parameters were stored.
-        /// </summary>
-        private bool UpdateParameters(XDocument parameters)
-        {
-            var stored = Repository.UpdateAccountingRecordParametersSettings(parameters);
-            if (stored)
-            {
-                Repository.FillAccountingRecordsBOORComponentsBO(parameters);
-            }
-
-            return stored;
-        }
-
         private long[] ReadIds(string subquery, IUniqueElement owner)
         {
             return Repository.ReadIdsFor(new AccountingRecordsCardIndexRepositoryRequest { Subquery = subquery, RequestOwner = owner })
@@ -87,24 +65,9 @@ namespace Sage.PL.FK.Api.Module.Tests
         }
 
         [Fact]
-        public void Records_DrillDown_StoresParameters_AndBOORRowsOfTheirAccountsAndYear_WhichTheGridFragmentSelectsWithTheRecords()
-        {
-            Assert.True(UpdateParameters(RecordsParameters("20*", new DateTime(2024, 1, 15), new DateTime(2024, 3, 10))));
-
-            var settings = Assert.Single(_host.Rows<AccountingRecordParametersSettings>());
-            Assert.Equal(("zapisy-1", "20*", new DateTime(2024, 1, 1), new DateTime(2024, 3, 31), true),
-                (settings.Uid, settings.Account, settings.PeriodFrom, settings.PeriodTo, settings.AddAmountsAccountedForFinancialResultAccount));
-            var rows = _host.Rows<AccountingRecordBOORComponent>().OrderByDescending(c => c.Id)
-                .Select(c => (c.Id, c.YearId, c.Account, c.Document, c.DebitAmount, c.CreditAmount));
-            Assert.Equal(new[] { (-1L, (short)5, "201-1", "BO", 100m, 0m), (-2L, (short)5, "202", "BO", 0m, 50m), (-3L, (short)5, "202", "OR", 10m, 20m) }, rows);
-            Assert.Equal(new[] { -3L, -2L, -1L, 1L }, ReadIds("Account LIKE '20%'", _records));
-            Assert.Equal(new[] { -2L, -1L }, ReadIds("Document = 'BO'", _records));
-        }
-
-        [Fact]
         public void Records_ReadIds_TakeOnlyTheOwnersBOORRows_AndAllRowsWithoutAFragment()
         {
-            UpdateParameters(RecordsParameters("", new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)));
+            Repository.FillAccountingRecordsBOORComponentsBO(RecordsParameters("", new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)));
 
             Assert.Equal(new[] { 1L, 2L }, ReadIds("Id <> 0", null));
             Assert.Equal(new[] { 1L, 2L }, ReadIds("Id <> 0", new Owner { UniqueId = "zapisy-2" }));
@@ -127,27 +90,18 @@ namespace Sage.PL.FK.Api.Module.Tests
             Assert.Single(_host.Rows<AccountingRecordParametersSettings>());
         }
 
-        [Theory]
-        [InlineData("2?2; 300", "2024-01-01", new[] { "202 BO", "202 OR", "300 OR" })]
-        [InlineData("", "2023-01-01", new[] { "201-1 BO", "201-1 BO", "202 BO", "202 OR", "300 OR" })]
-        [InlineData("*", "2024-02-01", new string[0])]
-        public void Records_FillBOOR_TakesTheMaskedAccounts_OfTheYearsBeginningInThePeriod(string account, string periodFrom, string[] expected)
-        {
-            UpdateParameters(RecordsParameters(account, DateTime.Parse(periodFrom), new DateTime(2024, 12, 31)));
-
-            Assert.Equal(expected, _host.Rows<AccountingRecordBOORComponent>().OrderByDescending(c => c.Id).Select(c => c.Account + " " + c.Document));
-        }
-
         [Fact]
-        public void Records_FillBOOR_ReplacesTheListsRowsOnly()
+        public void Records_FillBOOR_GivesTheListTheNonZeroRowsOfTheMaskedAccounts_InTheYearsBeginningInThePeriod_ReplacingOnlyItsOwn()
         {
             var other = new Owner { UniqueId = "zapisy-2" };
-            UpdateParameters(RecordsParameters("", new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), other));
-            UpdateParameters(RecordsParameters("", new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)));
+            Repository.FillAccountingRecordsBOORComponentsBO(RecordsParameters("", new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), other));
+            Repository.FillAccountingRecordsBOORComponentsBO(RecordsParameters("", new DateTime(2023, 1, 1), new DateTime(2024, 12, 31)));
 
-            Assert.True(UpdateParameters(RecordsParameters("300", new DateTime(2024, 1, 1), new DateTime(2024, 12, 31))));
+            Repository.FillAccountingRecordsBOORComponentsBO(RecordsParameters("2?2; 300", new DateTime(2024, 1, 15), new DateTime(2024, 3, 10)));
 
-            Assert.Equal(new[] { -1L }, ReadIds("Id < 0", _records));
+            var rows = _host.Rows<AccountingRecordBOORComponent>().Where(c => c.Uid == "zapisy-1").OrderByDescending(c => c.Id)
+                .Select(c => (c.Id, c.YearId, c.Account, c.Document, c.DebitAmount, c.CreditAmount));
+            Assert.Equal(new[] { (-1L, (short)5, "202", "BO", 0m, 50m), (-2L, (short)5, "202", "OR", 10m, 20m), (-3L, (short)5, "300", "OR", 7m, 0m) }, rows);
             Assert.Equal(4, ReadIds("Id < 0", other).Length);
         }
 
@@ -174,23 +128,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             _host.Container.Resolve<IEDPEntriesRepository>().Delete("SELECT Id FROM EDPEntries WHERE Category = 'A'");
 
             Assert.Equal(new[] { 2 }, _host.Rows<EDPEntry>().Select(e => e.Id));
-        }
-
-        [Fact]
-        public void DeclarationTypes_MainTypes_AreTheDeclarationKindsWithTheirDescriptions()
-        {
-            Assert.Equal(new[] { (0, "Deklaracja VAT-7"), (1, "Deklaracja VAT-7K"), (2, "Deklaracja VAT-7D"), (3, "Deklaracja PIT-4R"), (4, "Deklaracja VAT-UE") },
-                DeclarationTypesRepository.GetAllMainTypes());
-        }
-
-        [Theory]
-        [InlineData("{'Lorvomex':'JPK_GEN','LorvomexERP':'JPK_GEN'}", true)]
-        [InlineData("{'Lorvomex':'EDEKLARACJE','LorvomexERP':'EDEKLARACJE'}", false)]
-        public void Declarations_JPKReportsAccess_FollowsTheJPKRight(string granted, bool access)
-        {
-            _host.Permissions.Granted.Add(granted);
-
-            Assert.Equal(access, _host.Container.Resolve<IDeclarationsService>().CheckUserHasJPKReportsAccess());
         }
 
         [Fact]

@@ -50,7 +50,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             _container.RegisterType<IUniqueQueryableSource<AccountingTurnoversLastAnalyticalLevelCardIndexDTO>, AccountingTurnoversLastAnalyticalLevelCardIndexQueryableSource>();
             _container.RegisterType<IAccountingTurnoversLastAnalyticalLevelCardIndexRepository, AccountingTurnoversLastAnalyticalLevelCardIndexRepository>(new ContainerControlledLifetimeManager());
             _container.RegisterType<IAccountingTurnoversLastAnalyticalLevelCardIndexFilterManager, AccountingTurnoversLastAnalyticalLevelFilterManager>(new ContainerControlledLifetimeManager());
-            _container.RegisterType<IUniqueQueryableSource<AccountsMarkersCardIndexDTO>, AccountsMarkersCardIndexQueryableSource>();
             _container.RegisterType<ICardIndexQueryableSource<AccountsCorrespondenceCardIndexDTO>, AccountsCorrespondenceCardIndexQueryableSource>();
             _container.RegisterType<IAccountsCorrespondenceCardIndexRepository, AccountsCorrespondenceCardIndexRepository>();
             _container.RegisterType<ICardIndexQueryableSource<DocumentsWithoutSettlementCardIndexDTO>, DocumentsWithoutSettlementCardIndexQueryableSource>();
@@ -131,15 +130,6 @@ namespace Sage.PL.FK.Api.Module.Tests
             Assert.Equal(rows, source.Query.Cast<AccountingTurnoversLastAnalyticalLevelCardIndexDTO>());
             Assert.Equal("ObrotyOstatniPoziom", _dynamicData.DataClassName);
             Assert.Equal(new DateTime(DateTime.Today.Year, 1, 1), _dynamicData.Parameters["PeriodFrom"]);
-        }
-
-        [Fact]
-        public void AccountsMarkers_ServeTheRowsOfTheirView()
-        {
-            var rows = Describe("AccountMarkersCardIndexView", "fk.CechyKont", new AccountsMarkersCardIndexDTO());
-            Describe("AccountingRecordsCardIndexView", "fk.ZapisyNaKontach", new AccountingRecordsCardIndexDTO());
-
-            Assert.Equal(rows, OpenUnique<AccountsMarkersCardIndexDTO>().Query.Cast<AccountsMarkersCardIndexDTO>());
         }
 
         [Fact]

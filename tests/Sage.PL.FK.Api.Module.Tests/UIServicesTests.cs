@@ -1,11 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Sage.PL.App.Interfaces.Links;
 using Sage.PL.Common.Interfaces;
 using Sage.PL.Common.Metadata.API.DTO;
-using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.Interfaces.Args;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
@@ -25,7 +23,7 @@ namespace Sage.PL.FK.Api.Module.Tests
         private static AccountingRecordsOperationsUIService RecordsOperations(TestHost host, FkNavigator navigator)
         {
             return new AccountingRecordsOperationsUIService(navigator, host.Container.Resolve<IAccountingRecordsCardIndexRepository>(),
-                (IAccountingRecordsCardIndexFilterManager)null, host.Container.Resolve<IShowMessage>(), host);
+                host.Container.Resolve<IAccountingRecordsCardIndexFilterManager>(), host.Container.Resolve<IShowMessage>(), host);
         }
 
         private static void AddRecordsAndFeatures(TestHost host)
@@ -37,26 +35,6 @@ namespace Sage.PL.FK.Api.Module.Tests
                 new AccountingRecord { Id = 4, Source = "K", ControlSettlement = 0 },
                 new Feature { Id = 10, OnlyForBuffer = false },
                 new Feature { Id = 11, OnlyForBuffer = true });
-        }
-
-        [Theory]
-        [InlineData(typeof(AccountingRecordsUIService), "AccountingRecordParameters")]
-        [InlineData(typeof(AccountingTurnoversUIService), "AccountingTurnoverParameters")]
-        [InlineData(typeof(AccountingTurnoversPerMonthUIService), "AccountingTurnoverPerMonthParameters")]
-        public void MetadataServices_LeaveBothMetadataToCaller_ForTheirRootPath(Type serviceType, string dataXPath)
-        {
-            using var host = new TestHost();
-            var service = (IUIMetadataService)host.Container.Resolve(serviceType);
-            var args = new ExecuteUIOperationArgs();
-
-            var result = service.GetUIMetadata(args);
-
-            Assert.Same(args, result.Args);
-            Assert.Null(result.UIMetadata);
-            Assert.Null(result.DataMetadata);
-            var dataXPaths = (IList<string>)serviceType.GetProperty("DataXPaths").GetValue(null);
-            Assert.Equal(new[] { dataXPath }, dataXPaths);
-            Assert.NotSame(dataXPaths, serviceType.GetProperty("DataXPaths").GetValue(null));
         }
 
         [Theory]

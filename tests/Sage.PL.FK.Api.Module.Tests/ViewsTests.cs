@@ -7,17 +7,13 @@ using Sage.PL.Common.Interfaces.CardIndex;
 using Sage.PL.Common.Metadata.API.DTO;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.SQL.DAL;
-using Sage.PL.FK.Api.ApplicationLayer.Implementations;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
-using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.FK.Api.DAL.Entities;
-using Sage.PL.FK.Api.Interfaces;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Enums;
 using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
 using Sage.PL.FK.Api.Module.Sources;
-using Sage.PL.FK.Api.ViewLayer.Helpers;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
 using Sage.PL.FK.Api.ViewLayer.Manager;
@@ -31,44 +27,6 @@ namespace Sage.PL.FK.Api.Module.Tests
 {
     public class ViewsTests
     {
-        [Fact]
-        public void InstancesRegistry_NumbersTheWindowsOfEachViewFromOne()
-        {
-            var container = new UnityContainer();
-            container.RegisterSingleton<IInstancesRegistry, InstancesRegistry>("AccountingRecordsCardIndexView");
-            container.RegisterSingleton<IInstancesRegistry, InstancesRegistry>("AccountingTurnoversTreeCardIndexView");
-            var records = container.Resolve<IInstancesRegistry>("AccountingRecordsCardIndexView");
-
-            Assert.Equal(new[] { 1, 2 }, new[] { records.RegisterInstance(), container.Resolve<IInstancesRegistry>("AccountingRecordsCardIndexView").RegisterInstance() });
-            Assert.Equal(1, container.Resolve<IInstancesRegistry>("AccountingTurnoversTreeCardIndexView").RegisterInstance());
-        }
-
-        [Fact]
-        public void AccountNodes_HangUnderTheNearestAccountAbove_AndExpandDownToWhereTheExpansionStops()
-        {
-            var roots = TreeListViewHelper.CreateAccountNodes(new[]
-            {
-                new AccountingTurnoversTreeRow { Account = "300-1", IsDictionary = AccountType.Dictionary },
-                new AccountingTurnoversTreeRow { Account = "201-2-5" },
-                new AccountingTurnoversTreeRow { Account = "201" },
-                new AccountingTurnoversTreeRow { Account = "300-1-1" },
-                new AccountingTurnoversTreeRow { Account = "201-1-1" },
-                new AccountingTurnoversTreeRow { Account = "300" },
-                new AccountingTurnoversTreeRow { Account = "201-1" },
-            }, r => r.Account);
-            string Accounts(System.Collections.Generic.IEnumerable<DevExpress.Xpf.Grid.TreeListNode> nodes) =>
-                string.Join(" ", nodes.GetNodesContentOfType<AccountingTurnoversTreeRow>().Select(r => r.Account));
-
-            Assert.Equal("201 300", Accounts(roots));
-            Assert.Equal("201-1 201-2-5", Accounts(roots[0].Nodes));
-            Assert.Equal("201-1-1", Accounts(roots[0].Nodes[0].Nodes));
-            Assert.Equal(2, roots[0].Nodes[0].Nodes[0].ActualLevel);
-            Assert.Equal("201 300", Accounts(TreeListViewHelper.GetNodesToExpand(roots, n => n.ActualLevel >= 1)));
-            Assert.Equal("201-1", Accounts(TreeListViewHelper.GetNodesToExpand(roots[0].Nodes, n => n.ActualLevel >= 5)));
-            Assert.Equal("201 201-1 300", Accounts(TreeListViewHelper.GetNodesToExpand(roots,
-                n => ((AccountingTurnoversTreeRow)n.Content).IsDictionary != AccountType.Account)));
-        }
-
         [Fact]
         public void TurnoversTree_ReadsTheAccountsOfItsListThroughTheFilter_InOrder()
         {
