@@ -358,6 +358,7 @@ namespace Sage.PL.FK.Api.Module.Tests
         [InlineData(1, "Jpk_V7M", "([IsCorrection] = False) And ([PeriodDate] = #2024-03-01#)", true)]
         [InlineData(1, "Jpk_V7M", "([IsCorrection] = False) And ([PeriodDate] = #2024-04-01#)", false)]
         [InlineData(1, "Jpk_V7M", "([IsCorrection] = True) And ([PeriodDate] = #2024-03-01#)", false)]
+        [InlineData(1, "Jpk_V7K", "([IsCorrection] = False) And ([PeriodDate] = #2024-03-01#)", false)]
         [InlineData(2, "Jpk_V7K", "([IsCorrection] = False) And ([PeriodDate] >= #2024-04-01# And [PeriodDate] <= #2024-06-30#)", true)]
         [InlineData(3, "Jpk_V7M", "([IsCorrection] = False) And ([PeriodDate] = #2024-03-01#)", false)]
         public void ValidateDeclarationUse_AcceptsOnlyADeclarationOfTheFilteredKindPeriodAndCorrection(int id, string kind, string filter, bool valid)
