@@ -120,7 +120,12 @@ namespace Sage.PL.FK.Api.Module
                         loadingPanel.ShowLoadingPanel = true;
                     }
 
-                    Task.Run(() => {  });
+                    Task.Run(() => {
+                        if (loadingPanel != null)
+                        {
+                            System.Windows.Application.Current.Dispatcher.Invoke(() => loadingPanel.ShowLoadingPanel = false);
+                        }
+                    });
                 }
                 catch (Exception e)
                 {

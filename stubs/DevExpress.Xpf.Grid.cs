@@ -190,6 +190,10 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
+        /// <summary>
+        /// The grid's loading panel; hiding it shows the rows again from the grid's data, so a
+        /// list whose parameters were stored while it was shown reads its rows.
+        /// </summary>
         public bool ShowLoadingPanel
         {
             get
@@ -198,9 +202,14 @@ namespace DevExpress.Xpf.Grid
             }
             set
             {
+                var hidden = _showLoadingPanel && !value;
                 _showLoadingPanel = value;
                 Table.IsEnabled = !value;
                 Cursor = value ? Cursors.Wait : null;
+                if (hidden)
+                {
+                    RefreshData();
+                }
             }
         }
 

@@ -222,19 +222,31 @@ namespace Sage.PL.Common.Controls.Views
     /// shown on the toolbar, and the plug-ins' keys on the element the toolbar serves; all run
     /// their commands with the card index's current command parameter. A plug-in with a menu
     /// opens the menu of the operations the modules give the card index under the menu's name
-    /// ("Menu~/!Item"), when clicked or when its command asks for it through its value source.
+    /// ("Menu~/!Item"), when clicked or when its command, run last from the element the toolbar
+    /// serves, asks for it through its value source. The plug-ins not shown on the toolbar
+    /// are offered in the element's context menu ("Menu~/!Item" in a submenu), with the operations
+    /// of the menus that no plug-in's button opens.
     /// </summary>
     public class CardIndexToolBar : ToolBar
     {
         private const string MenuPathSeparator = "~/!";
 
+        /// <summary>
+        /// The toolbar of the element from which a command was run last.
+        /// </summary>
+        private static CardIndexToolBar _commandsToolBar;
+
         private readonly List<Button> _buttons = new List<Button>();
         private readonly List<InputBinding> _inputBindings = new List<InputBinding>();
+        private readonly List<MenuItem> _contextMenuItems = new List<MenuItem>();
+        private readonly List<(MenuItem Item, CardIndexMenuOperation Operation)> _contextMenuOperations = new List<(MenuItem, CardIndexMenuOperation)>();
         private CardIndexCommandParam _parameter;
 
         public void ShowCommandPlugins<T>(IUnityContainer container, UIElement target)
         {
             var menuOperationsRegister = container.IsRegistered<ICardIndexMenuOperationsRegister>() ? container.Resolve<ICardIndexMenuOperationsRegister>() as CardIndexMenuOperationsRegister : null;
+            var contextMenu = new ContextMenu();
+            CommandManager.AddPreviewExecutedHandler(target, (s, e) => _commandsToolBar = this);
             foreach (var plugin in container.ResolveAll<CommandPlugin<T>>().Where(p => p.Command != null || p.MenuName != null))
             {
                 if (!plugin.IsSeparator && plugin.IsVisibleOnToolbar?.Invoke() == true)
@@ -247,13 +259,27 @@ namespace Sage.PL.Common.Controls.Views
                         Action showMenu = () => ShowMenu(button, menuOperationsRegister.GetMenuOperations(typeof(T).Name), plugin.MenuName);
                         if (plugin.ValueSource != null)
                         {
-                            plugin.ValueSource.MenuRequested += (s, e) => showMenu();
+                            plugin.ValueSource.MenuRequested += (s, e) =>
+                            {
+                                if (_commandsToolBar == this)
+                                {
+                                    showMenu();
+                                }
+                            };
                         }
 
                         if (plugin.Command == null)
                         {
                             button.Click += (s, e) => showMenu();
                         }
+                    }
+                }
+                else if (plugin.IsVisibleInContextMenu?.Invoke() == true)
+                {
+                    var item = AddToContextMenu(contextMenu, plugin.Header, plugin.IsSeparator ? null : plugin.Command);
+                    if (item != null)
+                    {
+                        _contextMenuItems.Add(item);
                     }
                 }
 
@@ -264,6 +290,23 @@ namespace Sage.PL.Common.Controls.Views
                     _inputBindings.Add(binding);
                 }
             }
+
+            var buttonMenus = container.Registrations
+                .Where(r => r.RegisteredType.IsGenericType && r.RegisteredType.GetGenericTypeDefinition() == typeof(CommandPlugin<>))
+                .Select(r => r.RegisteredType.GetProperty(nameof(CommandPlugin<T>.MenuName)).GetValue(container.Resolve(r.RegisteredType, r.Name)))
+                .ToList();
+            foreach (var operation in menuOperationsRegister?.GetMenuOperations(typeof(T).Name) ?? new List<CardIndexMenuOperation>())
+            {
+                if (operation.Command != null && !buttonMenus.Contains(GetPath(operation.Path)[0]))
+                {
+                    _contextMenuOperations.Add((AddToContextMenu(contextMenu, operation.Path, operation.Command), operation));
+                }
+            }
+
+            if (contextMenu.Items.Count > 0 && target is FrameworkElement element)
+            {
+                element.ContextMenu = contextMenu;
+            }
         }
 
         public void SetCommandParameter(object parameter)
@@ -271,6 +314,8 @@ namespace Sage.PL.Common.Controls.Views
             _parameter = parameter as CardIndexCommandParam;
             _buttons.ForEach(b => b.CommandParameter = parameter);
             _inputBindings.ForEach(b => b.CommandParameter = parameter);
+            _contextMenuItems.ForEach(i => i.CommandParameter = parameter);
+            _contextMenuOperations.ForEach(o => o.Item.CommandParameter = CreateOperationParameter(o.Operation));
         }
 
         /// <summary>
@@ -282,23 +327,67 @@ namespace Sage.PL.Common.Controls.Views
             var menu = new ContextMenu { PlacementTarget = button };
             foreach (var operation in operations.Where(o => o.Path.StartsWith(menuName + MenuPathSeparator)))
             {
-                var parameter = new CardIndexOperationCommandParam
-                {
-                    CommandId = operation.CommandId,
-                    CurrentItem = _parameter?.CurrentItem,
-                    CurrentItemId = _parameter?.CurrentItemId,
-                    Parent = _parameter?.Parent,
-                };
-                parameter.SetSources(_parameter?.Sources ?? new List<object>());
                 menu.Items.Add(new MenuItem
                 {
                     Header = operation.Path.Substring(menuName.Length + MenuPathSeparator.Length),
                     Command = operation.Command,
-                    CommandParameter = parameter,
+                    CommandParameter = CreateOperationParameter(operation),
                 });
             }
 
             menu.IsOpen = true;
+        }
+
+        /// <summary>
+        /// The parameter an operation runs with: the card index's command parameter and the
+        /// operation's id.
+        /// </summary>
+        private CardIndexOperationCommandParam CreateOperationParameter(CardIndexMenuOperation operation)
+        {
+            var parameter = new CardIndexOperationCommandParam
+            {
+                CommandId = operation.CommandId,
+                CurrentItem = _parameter?.CurrentItem,
+                CurrentItemId = _parameter?.CurrentItemId,
+                Parent = _parameter?.Parent,
+            };
+            parameter.SetSources(_parameter?.Sources ?? new List<object>());
+            return parameter;
+        }
+
+        private static string[] GetPath(string path)
+        {
+            return path.Split(new[] { MenuPathSeparator }, StringSplitOptions.None);
+        }
+
+        /// <summary>
+        /// Adds the item at the path ("Menu~/!Item") to the context menu, in the submenus the path
+        /// names; a separator when it has no command. Returns the item, or null for a separator.
+        /// </summary>
+        private static MenuItem AddToContextMenu(ItemsControl menu, string header, ICommand command)
+        {
+            var path = GetPath(header);
+            foreach (var name in path.Take(path.Length - 1))
+            {
+                var submenu = menu.Items.OfType<MenuItem>().FirstOrDefault(i => Equals(i.Header, name));
+                if (submenu == null)
+                {
+                    submenu = new MenuItem { Header = name };
+                    menu.Items.Add(submenu);
+                }
+
+                menu = submenu;
+            }
+
+            if (command == null)
+            {
+                menu.Items.Add(new Separator());
+                return null;
+            }
+
+            var item = new MenuItem { Header = path[path.Length - 1], Command = command };
+            menu.Items.Add(item);
+            return item;
         }
     }
 

@@ -236,6 +236,14 @@ namespace Sage.PL.Common.Controls
             return new CardIndexSqlFilter(new[] { FilterString, selection });
         }
 
+        /// <summary>
+        /// The columns show the fields of the row inside each item's proxy.
+        /// </summary>
+        protected override string RowPath
+        {
+            get { return nameof(ReadonlyThreadSafeProxyForObjectFromAnotherThread.OriginalRow) + "."; }
+        }
+
         private long GetId(object row)
         {
             var id = GetValue(row, KeyFieldName);

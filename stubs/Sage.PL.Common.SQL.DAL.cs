@@ -110,7 +110,7 @@ namespace Sage.PL.Common.SQL.DAL
         }
 
         /// <summary>
-        /// The rows of the view's table as a table of the given columns, filtered by the grid's
+        /// The rows of the source's query as a table of the given columns, filtered by the grid's
         /// where clause and sorted; the database parameters go to the data engine with the request.
         /// </summary>
         public virtual DataTable GetDataTable(string[] columns, string where, string[] columnsToSort, bool[] columnsSortedDescending,
@@ -118,6 +118,7 @@ namespace Sage.PL.Common.SQL.DAL
         {
             dynamicDataRepository.DataClassName = gridDescription.TableName;
             dynamicDataRepository.DataSchemaName = gridDescription.ShemaName;
+            var query = Query;
             if (parameters != null)
             {
                 dynamicDataRepository.Parameters = parameters.ToDictionary(p => p.ParameterName, p => p.Value);
@@ -131,7 +132,7 @@ namespace Sage.PL.Common.SQL.DAL
                 table.Columns.Add(property.Name, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
             }
 
-            foreach (var row in dynamicDataRepository.GetDynamicDb().GetIQuerable() ?? Enumerable.Empty<T>().AsQueryable())
+            foreach (var row in query ?? Enumerable.Empty<T>().AsQueryable())
             {
                 table.Rows.Add(properties.Select(p => p.GetValue(row) ?? DBNull.Value).ToArray());
             }

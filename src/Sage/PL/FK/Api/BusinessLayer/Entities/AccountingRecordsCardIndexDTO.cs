@@ -32,5 +32,7 @@ namespace Sage.PL.FK.Api.BusinessLayer.Entities
         public string Currency { get; set; }
 
         public string HasEdp { get; set; }
+
+        public string NumberKSeF { get; set; }
     }
 }

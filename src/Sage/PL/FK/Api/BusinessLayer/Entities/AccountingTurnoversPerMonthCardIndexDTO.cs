@@ -8,5 +8,14 @@ namespace Sage.PL.FK.Api.BusinessLayer.Entities
         public string Account { get; set; }
 
         public string Period { get; set; }
+
+        /// <summary>
+        /// Obroty Wn i Ma konta w okresie i jego saldo.
+        /// </summary>
+        public decimal DebitTurnover { get; set; }
+
+        public decimal CreditTurnover { get; set; }
+
+        public decimal Balance { get; set; }
     }
 }

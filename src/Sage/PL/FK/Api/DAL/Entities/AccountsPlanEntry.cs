@@ -1,3 +1,5 @@
+using Sage.PL.FK.Api.BusinessLayer.Enums;
+
 namespace Sage.PL.FK.Api.DAL.Entities
 {
     /// <summary>
@@ -12,5 +14,10 @@ namespace Sage.PL.FK.Api.DAL.Entities
         public string konto { get; set; }
 
         public string nazwa { get; set; }
+
+        /// <summary>
+        /// Rodzaj analityki konta: zwykłe konto, słownik albo kartoteka.
+        /// </summary>
+        public AccountType typ { get; set; }
     }
 }

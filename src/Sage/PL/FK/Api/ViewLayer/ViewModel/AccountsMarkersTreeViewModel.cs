@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Sage.PL.App.Interfaces;
+using Sage.PL.FK.Api.BusinessLayer.Enums;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.Interfaces;
@@ -64,6 +65,7 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
             var markersExt = _markersExtRepository.Read(m => m.YearId == yearId).ToDictionary(m => m.AccountId);
             var accounts = _accountsRepository.Read(a => a.rokId == yearId).ToList();
             var parents = new HashSet<string>(accounts.SelectMany(a => a.konto.Select((c, i) => c == '-' ? a.konto.Substring(0, i) : null)));
+            var types = accounts.ToDictionary(a => a.konto, a => a.typ);
             var rows = accounts.Select(a =>
             {
                 markers.TryGetValue(a.id, out var marker);
@@ -82,6 +84,9 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
                     Note = marker?.Note,
                     IsImportantNote = marker?.IsImportantNote ?? false,
                     LastLevel = !parents.Contains(a.konto),
+                    IsDictionary = a.typ,
+                    IsDictionaryElement = a.konto.Contains('-') && types.TryGetValue(a.konto.Substring(0, a.konto.LastIndexOf('-')), out var parentType)
+                        && parentType != AccountType.Account,
                 };
             });
             return rows

@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using Sage.PL.App.Interfaces;
 using Sage.PL.Common.Controls.Views;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.Interfaces;
@@ -10,15 +11,15 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
     /// <summary>
     /// Obroty na kontach - ostatni poziom analityczny, numerowane w tytule.
     /// </summary>
-    public class AccountingTurnoversLastAnalyticalLevelCardIndexView : UserControl
+    public class AccountingTurnoversLastAnalyticalLevelCardIndexView : UserControl, IUniqueElement
     {
+        private readonly CardIndexControl _cardIndexControl = new CardIndexControl();
         private IInstancesRegistry _instancesRegistry;
 
         public AccountingTurnoversLastAnalyticalLevelCardIndexView(IUniqueQueryableSource<AccountingTurnoversLastAnalyticalLevelCardIndexDTO> source, IUnityContainer container)
         {
-            var cardIndexControl = new CardIndexControl();
-            cardIndexControl.SetSource(source, container);
-            Content = new Grid { Children = { cardIndexControl } };
+            _cardIndexControl.SetSource(source, container);
+            Content = new Grid { Children = { _cardIndexControl } };
         }
 
         /// <summary>
@@ -38,5 +39,11 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         }
 
         public int InstanceNumber { get; private set; }
+
+        public string UniqueId
+        {
+            get { return _cardIndexControl.UniqueId; }
+            set { _cardIndexControl.UniqueId = value; }
+        }
     }
 }

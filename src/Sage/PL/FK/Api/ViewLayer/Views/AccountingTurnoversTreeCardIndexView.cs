@@ -33,6 +33,9 @@ namespace Sage.PL.FK.Api.ViewLayer.Views
         {
             _viewModel = viewModel;
             _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountingTurnoversTreeRow.Account), Header = "Konto" });
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountingTurnoversTreeRow.DebitTurnover), Header = "Obroty Wn" });
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountingTurnoversTreeRow.CreditTurnover), Header = "Obroty Ma" });
+            _treeList.Columns.Add(new GridColumn { FieldName = nameof(AccountingTurnoversTreeRow.Balance), Header = "Saldo" });
             var toolBar = new CardIndexToolBar();
             toolBar.ShowCommandPlugins<AccountingTurnoversTreeRow>(container, this);
             var commandParameter = new CardIndexCommandParam();

@@ -10,6 +10,15 @@ namespace Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels
         public string Account { get; set; }
 
         /// <summary>
+        /// Obroty Wn i Ma konta w okresie i jego saldo.
+        /// </summary>
+        public decimal DebitTurnover { get; set; }
+
+        public decimal CreditTurnover { get; set; }
+
+        public decimal Balance { get; set; }
+
+        /// <summary>
         /// Rodzaj analityki konta: słownik lub kartoteka, gdy różny od domyślnego.
         /// </summary>
         public AccountType IsDictionary { get; set; }
