@@ -456,8 +456,10 @@ namespace Sage.PL.FK.Api.Module
             _container.RegisterType<ICardIndexPlugin<EDPEntryCardIndexDTO>, EDPEntriesCardIndexBottomPluginViewModel>("EDPEntriesCardIndexBottomPluginViewModel");
 
             // The register and message service are stored before the helper registrations that
-            // follow, since those are called afterwards and can read the fields.
+            // follow, since those are called afterwards and can read the fields; the register
+            // asks for the operations of the Eksport menu.
             _cardIndexMenuOperationsRegister = cardIndexMenuOperationsRegister;
+            _cardIndexMenuOperationsRegister.MenuOperationsNeeded += _cardIndexMenuOperationsRegister_MenuOperationsNeeded;
             _showMessage = showMessage;
             // The order is plugins, then commands, then their handlers, matching the steps used
             // for declarations.
