@@ -405,8 +405,9 @@ namespace Sage.PL.FK.Api.Module
             _container.RegisterType<FinancialStatementsCardIndexTopPluginViewModel>();
 
             // Rejestracja widoków i ViewModels
-            _container.RegisterType<FinancialStatementsCardIndexView>();
-            // The views and view models are transient: each Resolve builds a new instance.
+            // The list's view is one instance, the one the user has open, which the refresh and
+            // copy commands resolve; the other views and view models are built on each Resolve.
+            _container.RegisterType<FinancialStatementsCardIndexView>(new ContainerControlledLifetimeManager());
             _container.RegisterType<FinancialStatementsCardIndexViewModel>();
             _container.RegisterType<FinancialStatementsParametersView>();
             _container.RegisterType<FinancialStatementsParametersViewModel>();
