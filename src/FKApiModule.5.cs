@@ -598,7 +598,8 @@ public partial class FKApiModule
 
 				// The finally block runs as soon as the continuation is scheduled, so the unique
 				// id is freed before loading ends. A failed load only hides the loading panel and
-				// shows no error here.
+				// shows no error here. The continuation works on the grid, so it runs on the UI
+				// thread the command came on.
 				parametersTask.ContinueWith(task =>
 				{
 					if (IsSucceded(task))
@@ -667,7 +668,7 @@ public partial class FKApiModule
 
 						return;
 					}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}
 			catch (Exception ex)
 			{
