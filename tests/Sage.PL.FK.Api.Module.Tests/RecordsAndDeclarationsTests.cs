@@ -42,8 +42,8 @@ namespace Sage.PL.FK.Api.Module.Tests
                 new AccountBOOR { YearId = 5, Account = "201-1", BODebit = 100 },
                 new AccountBOOR { YearId = 5, Account = "202", BOCredit = 50, ORDebit = 10, ORCredit = 20 },
                 new AccountBOOR { YearId = 5, Account = "300", ORDebit = 7 },
-                new AccountingRecord { Id = 1, YearId = 5, Account = "201-1", DebitAmount = 5 },
-                new AccountingRecord { Id = 2, YearId = 5, Account = "300", CreditAmount = 5 });
+                new AccountingRecord { Id = 1, YearId = 5, OperationDate = new DateTime(2024, 2, 10), Account = "201-1", DebitAmount = 5 },
+                new AccountingRecord { Id = 2, YearId = 5, OperationDate = new DateTime(2024, 3, 31), Account = "300", CreditAmount = 5 });
         }
 
         public void Dispose()

@@ -25,7 +25,7 @@ namespace Sage.PL.FK.Api.Module.Tests
         private static AccountingRecordsOperationsUIService RecordsOperations(TestHost host, FkNavigator navigator)
         {
             return new AccountingRecordsOperationsUIService(navigator, host.Container.Resolve<IAccountingRecordsCardIndexRepository>(),
-                (IAccountingRecordsCardIndexFilterManager)null, host.Container.Resolve<IShowMessage>(), host);
+                host.Container.Resolve<IAccountingRecordsCardIndexFilterManager>(), host.Container.Resolve<IShowMessage>(), host);
         }
 
         private static void AddRecordsAndFeatures(TestHost host)

@@ -1,3 +1,5 @@
+using System;
+
 namespace Sage.PL.FK.Api.DAL.Entities
 {
     /// <summary>
@@ -12,6 +14,8 @@ namespace Sage.PL.FK.Api.DAL.Entities
         public int ControlSettlement { get; set; }
 
         public short YearId { get; set; }
+
+        public DateTime? OperationDate { get; set; }
 
         public string Account { get; set; }
 

@@ -5,32 +5,36 @@ using Microsoft.EntityFrameworkCore;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Database.Interfaces;
 using Sage.PL.FK.Api.DAL.Entities;
+using Sage.PL.FK.Api.DAL.Repositories;
 using Sage.PL.FK.Api.Interfaces.CardIndex;
 
 namespace Sage.PL.FK.Api.DAL.Helpers
 {
     /// <summary>
-    /// Nadaje cechy zapisom wybranym warunkiem WHERE siatki. Cech "Tylko dla bufora" nie nadaje
-    /// zapisom z ksiąg.
+    /// Nadaje cechy zapisom listy wybranym warunkiem WHERE siatki. Cech "Tylko dla bufora" nie
+    /// nadaje zapisom z ksiąg.
     /// </summary>
     public class FeaturesChanger : IDisposable
     {
         private readonly FKDbContext _db;
+        private readonly IAccountingRecordsCardIndexFilterManager _filterManager;
         private List<AccountingRecord> _records = new List<AccountingRecord>();
 
         public FeaturesChanger(IConnectionStringProvider connectionStringProvider, IAccountingRecordsCardIndexFilterManager filterManager)
         {
             _db = new FKDbContext(connectionStringProvider);
+            _filterManager = filterManager;
         }
 
         /// <summary>
-        /// Reads the records the filter selects; the filter is the grid's WHERE fragment, run as
-        /// given.
+        /// Reads the records of the owner's list that the filter selects; the filter is the grid's
+        /// WHERE fragment, run as given.
         /// </summary>
         public void Prepare4Changes(string filter, IUniqueElement owner)
         {
-            var sql = "SELECT * FROM AccountingRecords" + (string.IsNullOrWhiteSpace(filter) ? string.Empty : " WHERE " + filter);
-            _records = _db.AccountingRecords.FromSqlRaw(sql).AsNoTracking().ToList();
+            var sql = "SELECT * FROM AccountingRecords WHERE " + AccountingRecordsCardIndexRepository.ListRecordsCondition(_filterManager, owner, out var parameters)
+                + (string.IsNullOrWhiteSpace(filter) ? string.Empty : " AND (" + filter + ")");
+            _records = _db.AccountingRecords.FromSqlRaw(sql, parameters).AsNoTracking().ToList();
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Sage.PL.App.Interfaces;
 using Sage.PL.Database.Interfaces;
@@ -14,8 +15,8 @@ namespace Sage.PL.FK.Api.DAL.Repositories
 {
     /// <summary>
     /// Repository of the accounting records list: its SQL function parameters, the parameters and
-    /// the BO and OR rows kept for each list, and the rows the grid's WHERE fragment selects (run
-    /// as given).
+    /// the BO and OR rows kept for each list, and the rows of the list that the grid's WHERE
+    /// fragment selects (run as given).
     /// </summary>
     public class AccountingRecordsCardIndexRepository : IAccountingRecordsCardIndexRepository
     {
@@ -38,24 +39,50 @@ namespace Sage.PL.FK.Api.DAL.Repositories
 
         public IEnumerable<long> ReadSettlementIdsFor(AccountingRecordsCardIndexRepositoryRequest request)
         {
-            var sql = "SELECT * FROM AccountingRecords WHERE " + request.Subquery;
+            var sql = "SELECT * FROM AccountingRecords WHERE " + ListRecordsCondition(_filterManager, request.RequestOwner, out var parameters)
+                + " AND (" + request.Subquery + ")";
             using var db = new FKDbContext(_connectionStringProvider);
-            return db.AccountingRecords.FromSqlRaw(sql)
+            return db.AccountingRecords.FromSqlRaw(sql, parameters)
                 .Select(r => r.Id)
                 .ToList();
         }
 
         /// <summary>
-        /// The rows of the owner's list are the records and the BO and OR rows filled for it; an
+        /// The rows of the owner's list are its records and the BO and OR rows filled for it; an
         /// empty fragment selects them all.
         /// </summary>
         public IEnumerable<long> ReadIdsFor(AccountingRecordsCardIndexRepositoryRequest request)
         {
             var sql = "SELECT Id AS Value FROM (SELECT Id, YearId, Source, Account, NULL AS Document, DebitAmount, CreditAmount FROM AccountingRecords"
+                + " WHERE " + ListRecordsCondition(_filterManager, request.RequestOwner, out var parameters)
                 + " UNION ALL SELECT Id, YearId, NULL, Account, Document, DebitAmount, CreditAmount FROM AccountingRecordBOORComponents WHERE Uid = {0})"
                 + (string.IsNullOrWhiteSpace(request.Subquery) ? string.Empty : " WHERE " + request.Subquery);
             using var db = new FKDbContext(_connectionStringProvider);
-            return db.Database.SqlQueryRaw<long>(sql, request.RequestOwner?.UniqueId).ToList();
+            return db.Database.SqlQueryRaw<long>(sql, parameters.Prepend(request.RequestOwner?.UniqueId).ToArray()).ToList();
+        }
+
+        /// <summary>
+        /// The condition on AccountingRecords that keeps the records of the owner's list, with its
+        /// SQL parameters: those dated within the period of the list's parameters, and those of the
+        /// buffer only when the list takes the buffer in; every record when the owner has no list
+        /// parameters.
+        /// </summary>
+        internal static string ListRecordsCondition(IAccountingRecordsCardIndexFilterManager filterManager, IUniqueElement owner, out object[] sqlParameters)
+        {
+            var parameters = filterManager.GetSqlFunctionParameters(owner);
+            if (parameters.Count == 0)
+            {
+                sqlParameters = new object[0];
+                return "1 = 1";
+            }
+
+            sqlParameters = new object[]
+            {
+                new SqliteParameter("@PeriodFrom", parameters["PeriodFrom"]),
+                new SqliteParameter("@PeriodToNextDay", ((DateTime)parameters["PeriodTo"]).AddDays(1)),
+                new SqliteParameter("@Buffer", parameters["Buffer"]),
+            };
+            return "OperationDate >= @PeriodFrom AND OperationDate < @PeriodToNextDay AND (@Buffer OR IFNULL(Source, '') NOT LIKE 'b%')";
         }
 
         /// <summary>
