@@ -255,19 +255,28 @@ namespace Sage.PL.FK.Api.Module
         /// </summary>
         private void ShowAccountsMarkersNotesExecuted(object sender, ExecutedRoutedEventArgs e)
         {
-            // This handler has no try/catch, so an exception here or in the dialog is not turned
-            // into an error message. A missing focused row leads to a null dereference.
-            var view = GetInterface<ITreeListView>(e.Parameter);
-            var row = view.GetFocusedNodeData<AccountsMarkersTreeRow>();
+            // Without a focused row there is no account to take a note; an exception here or in
+            // the dialog is shown as an error message.
+            try
+            {
+                var view = GetInterface<ITreeListView>(e.Parameter);
+                var row = view.GetFocusedNodeData<AccountsMarkersTreeRow>();
+                if (row == null)
+                    return;
 
-            var noteResult = _container.Resolve<IAccountsMarkersViewUIService>()
-                .ShowAccountMarkerNoteDialog(row.YearId, row.Account, row.AccountId, "Konto: " + row.Account + " " + row.AccountShortcut);
+                var noteResult = _container.Resolve<IAccountsMarkersViewUIService>()
+                    .ShowAccountMarkerNoteDialog(row.YearId, row.Account, row.AccountId, "Konto: " + row.Account + " " + row.AccountShortcut);
 
-            // The first tuple item is taken as confirmation; on cancel the row keeps its note.
-            if (!noteResult.Item1)
-                return;
+                // The first tuple item is taken as confirmation; on cancel the row keeps its note.
+                if (!noteResult.Item1)
+                    return;
 
-            RefreshFocusedRow(view, noteResult.Item2, noteResult.Item3);
+                RefreshFocusedRow(view, noteResult.Item2, noteResult.Item3);
+            }
+            catch (Exception ex)
+            {
+                showMessage.ShowError(ex.GetMessage(500));
+            }
         }
 
         /// <summary>

@@ -365,9 +365,9 @@ namespace Sage.PL.FK.Api.Module
             if (item != null)
             {
                 // Resetting Id to 0 makes the edit window treat the copy as a new entry, and the
-                // status is reset to unconfirmed whatever status the source row had. The row
-                // object itself is changed here, so the grid's row instance carries these values
-                // afterwards.
+                // status is reset to unconfirmed whatever status the source row had. Both are set
+                // on a copy of the row, so the grid's row keeps its own id and status.
+                item = item.Clone();
                 item.Id = 0;
                 item.StatusId = (byte)PatternDocumentStatusTypes.Unconfirmed;
 

@@ -90,10 +90,10 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
             string noteDescription;
             // XElement throws on characters XML forbids, so stored note text is checked first and
-            // stripped only when it fails.
+            // stripped only when it fails. A note without text starts empty.
             try
             {
-                noteDescription = System.Xml.XmlConvert.VerifyXmlChars(noteDTO.dane);
+                noteDescription = System.Xml.XmlConvert.VerifyXmlChars(noteDTO.dane ?? string.Empty);
             }
             catch (System.Xml.XmlException)
             {
@@ -123,9 +123,11 @@ namespace Sage.PL.FK.Api.Module.UIServices
 
         private string RemoveInvalidXmlChars(string text)
         {
-            // Filters by single UTF-16 code unit, so each half of a surrogate pair is judged
-            // alone.
-            return new string(text.Where(ch => System.Xml.XmlConvert.IsXmlChar(ch)).ToArray());
+            // Filters by single UTF-16 code unit; a half of a surrogate pair is kept when the other
+            // half stands beside it.
+            return new string(text.Where((ch, i) => System.Xml.XmlConvert.IsXmlChar(ch)
+                || i + 1 < text.Length && System.Xml.XmlConvert.IsXmlSurrogatePair(text[i + 1], ch)
+                || i > 0 && System.Xml.XmlConvert.IsXmlSurrogatePair(ch, text[i - 1])).ToArray());
         }
     }
 }

@@ -90,8 +90,8 @@ namespace Sage.PL.FK.Api.Module.UIServices
                 {
                     var changed = new Dictionary<string, object>();
                     string account = str;
-                    // A null account means nothing was picked; the window then stays minimised
-                    // because nothing restores it.
+                    // A null account means nothing was picked; the window is then restored, as it
+                    // is when the picker is cancelled.
                     if (account != null)
                     {
                         changed.Add(XPath_AccountingTurnoverParameters_Account, account);
@@ -103,7 +103,11 @@ namespace Sage.PL.FK.Api.Module.UIServices
                             RestoreAccountingParametersWindow();
                         });
                     }
-                }, null);
+                    else
+                    {
+                        RestoreAccountingParametersWindow();
+                    }
+                }, RestoreAccountingParametersWindow);
             }
         }
     }

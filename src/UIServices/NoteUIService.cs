@@ -149,7 +149,11 @@ namespace Sage.PL.FK.Api.Module.UIServices
         /// <returns>Tekst zawierający wyłącznie poprawne znaki XML.</returns>
         private string RemoveInvalidXmlChars(string text)
         {
-            return new string(text.Where(ch => XmlConvert.IsXmlChar(ch)).ToArray());
+            // A character outside the basic plane is a surrogate pair, kept when both its halves
+            // stand together.
+            return new string(text.Where((ch, i) => XmlConvert.IsXmlChar(ch)
+                || i + 1 < text.Length && XmlConvert.IsXmlSurrogatePair(text[i + 1], ch)
+                || i > 0 && XmlConvert.IsXmlSurrogatePair(ch, text[i - 1])).ToArray());
         }
 
         /// <summary>
@@ -167,8 +171,9 @@ namespace Sage.PL.FK.Api.Module.UIServices
             try
             {
                 // VerifyXmlChars returns the text unchanged when it is valid and throws
-                // XmlException otherwise, so invalid text is cleaned only in that case.
-                validString = XmlConvert.VerifyXmlChars(noteDTO.dane);
+                // XmlException otherwise, so invalid text is cleaned only in that case. A note
+                // without text starts empty.
+                validString = XmlConvert.VerifyXmlChars(noteDTO.dane ?? string.Empty);
             }
             catch (XmlException)
             {

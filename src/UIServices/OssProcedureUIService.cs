@@ -139,9 +139,9 @@ namespace Sage.PL.FK.Api.Module.UIServices
 
             if (!isValid)
             {
-                // On failure the result depends on the dialog: true only when the user confirms,
-                // though the chosen values are not saved by this call.
-                return ShowOSSProcedureDataChooser(ref year, ref quarter, ref includeDataFromBuffer, useDefaultBufferSettings: false, guid: guid, currencies: currencies);
+                // On failure the chooser shows the parameters and rates; nothing is saved, so the
+                // result stays false whatever the user answers.
+                ShowOSSProcedureDataChooser(ref year, ref quarter, ref includeDataFromBuffer, useDefaultBufferSettings: false, guid: guid, currencies: currencies);
             }
 
             return isValid;
@@ -157,14 +157,14 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
             var quarter = string.Empty;
 
-            // Expects a zero-based quarter; any other value leaves the numeral empty, e.g. " -
-            // kw.2021".
+            // Expects the quarter as 1-4, as the chooser and the save use it; any other value
+            // leaves the numeral empty, e.g. " - kw.2021".
             switch (period)
             {
-                case 0: quarter = "I"; break;
-                case 1: quarter = "II"; break;
-                case 2: quarter = "III"; break;
-                case 3: quarter = "IV"; break;
+                case 1: quarter = "I"; break;
+                case 2: quarter = "II"; break;
+                case 3: quarter = "III"; break;
+                case 4: quarter = "IV"; break;
                 default: break;
             }
 

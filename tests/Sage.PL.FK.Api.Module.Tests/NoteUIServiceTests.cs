@@ -62,6 +62,18 @@ namespace Sage.PL.FK.Api.Module.Tests
             Assert.Equal(0, published);
         }
 
+        [Fact]
+        public void DeclarationNote_StoredWithoutText_OpensEmpty_AndTakesTheNewText()
+        {
+            using var host = new TestHost();
+            host.Add(new NotesDTO { typ = 86, pole = 9998, idExt = 3, dane = null });
+
+            AnswerNote(host, MessageResult.OK, "nowa");
+            host.Container.Resolve<INoteUIService>().ShowDeclarationNoteDialog("VAT-7", "2024-01", 3);
+
+            Assert.Equal("nowa", Assert.Single(host.Rows<NotesDTO>()).dane);
+        }
+
         [Theory]
         [InlineData("VAT-7", "Deklaracja: VAT-7 za: 2024-01")]
         [InlineData("Zaliczka CIT", "Zaliczka CIT za: 2024-01")]
@@ -105,6 +117,10 @@ namespace Sage.PL.FK.Api.Module.Tests
             service.ShowNoteDialog(8, "Zapis: 202");
             data = XElement.Parse(shown.InitialData);
             Assert.Equal((string.Empty, "8", "False"), ((string)data.Element("NoteDescription"), (string)data.Element("RecordId"), (string)data.Element("IsImportantNote")));
+
+            host.Add(new NotesDTO { typ = 15, pole = 1, idExt = 9, dane = null });
+            service.ShowNoteDialog(9, "Zapis: 203");
+            Assert.Equal(string.Empty, (string)XElement.Parse(shown.InitialData).Element("NoteDescription"));
         }
     }
 }

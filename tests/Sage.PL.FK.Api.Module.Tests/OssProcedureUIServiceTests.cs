@@ -6,6 +6,7 @@ using Sage.PL.FK.Api.DAL.Entities;
 using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
+using Sage.PL.FK.Api.ViewLayer.ViewModel;
 using Unity;
 using Xunit;
 
@@ -43,6 +44,45 @@ namespace Sage.PL.FK.Api.Module.Tests
             {
                 return Enumerable.Empty<OSSDetailedDataDTO>();
             }
+        }
+
+        /// <summary>
+        /// The UI service as the OSS window sees it: the quarters it is asked to save and to show.
+        /// </summary>
+        private class RecordingUIService : IOssProcedureUIService
+        {
+            public List<string> Calls { get; } = new List<string>();
+
+            public void ShowOSSDataProcedureViewer(IEnumerable<OSSDetailedDataDTO> data, short period, short year)
+            {
+            }
+
+            public bool ShowOSSProcedureDataChooser(ref short year, ref short period, ref bool takeBuffer, bool useDefaultBufferSettings, Guid guid, Dictionary<string, double> currencies = null)
+            {
+                return false;
+            }
+
+            public void ShowOssDataInExcel(Guid guid, short period, short year)
+            {
+                Calls.Add($"pokaż {period}/{year}");
+            }
+
+            public bool SaveOssDetailedData(short quarter, short year, bool includeDataFromBuffer, Guid guid)
+            {
+                Calls.Add($"zapisz {quarter}/{year}");
+                return true;
+            }
+        }
+
+        [Fact]
+        public void OssWindow_ShowsTheSameQuarterItSaved()
+        {
+            var uiService = new RecordingUIService();
+            var viewModel = new OssProcedureViewModel(uiService) { SelectedYear = 2024, SelectedQuarter = 3 };
+
+            Assert.True(viewModel.Confirm());
+
+            Assert.Equal(new[] { "zapisz 4/2024", "pokaż 4/2024" }, uiService.Calls);
         }
 
         /// <summary>

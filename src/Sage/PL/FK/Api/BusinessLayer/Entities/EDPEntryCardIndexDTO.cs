@@ -20,5 +20,13 @@ namespace Sage.PL.FK.Api.BusinessLayer.Entities
         public int? ExchangeDifferenceDocumentId { get; set; }
 
         public int? ExchangeDifferenceDocumentPosNum { get; set; }
+
+        /// <summary>
+        /// A copy of the row with the same values.
+        /// </summary>
+        public EDPEntryCardIndexDTO Clone()
+        {
+            return (EDPEntryCardIndexDTO)MemberwiseClone();
+        }
     }
 }

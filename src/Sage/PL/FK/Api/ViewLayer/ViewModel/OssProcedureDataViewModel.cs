@@ -5,7 +5,7 @@ using Sage.PL.FK.Api.Interfaces.DTO;
 namespace Sage.PL.FK.Api.ViewLayer.ViewModel
 {
     /// <summary>
-    /// Dane szczegółowe procedury OSS za kwartał (od 0) roku.
+    /// Dane szczegółowe procedury OSS za kwartał (1-4) roku.
     /// </summary>
     public class OssProcedureDataViewModel
     {

@@ -76,7 +76,7 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
                 return false;
             }
 
-            _ossProcedureUIService.ShowOssDataInExcel(guid, (short)SelectedQuarter, (short)SelectedYear);
+            _ossProcedureUIService.ShowOssDataInExcel(guid, (short)(SelectedQuarter + 1), (short)SelectedYear);
             return true;
         }
     }
