@@ -210,10 +210,9 @@ namespace Sage.PL.FK.Api.Module
                 var telemetryService = _container.Resolve<ITelemetryLimitedService>();
                 var properties = new System.Collections.Generic.Dictionary<string, string>()
                 {{"MenuOption", menuName}};
-                // The default secondParam is an empty string, not null, so without explicit null
-                // it adds an empty key. A second call with the same key would make Add throw, and
-                // that is caught below.
-                if (secondParam != null)
+                // Without a second parameter (null or the default empty string) no second
+                // property is added.
+                if (!string.IsNullOrEmpty(secondParam))
                 {
                     properties.Add(secondParam, secondName);
                 }

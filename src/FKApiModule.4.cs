@@ -77,13 +77,15 @@ namespace Sage.PL.FK.Api.Module
         private void OpenAccountingTurnoversFromRecordsExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             var senderUniqueId = (sender as IUniqueElement)?.UniqueId;
+            var ownsUniqueId = false;
 
             try
             {
                 // Ignores a second run for the same sender while one is in progress, and stops
                 // when access to the records is refused. The finally block releases the id once
-                // the background task has been started, not when the filter has been applied.
-                if (!TryAddExecutingUniqueId(senderUniqueId) || !AuthorizeAccountingRecordsAccess())
+                // the background task has been started, not when the filter has been applied, and
+                // only in the call that added it.
+                if (!(ownsUniqueId = TryAddExecutingUniqueId(senderUniqueId)) || !AuthorizeAccountingRecordsAccess())
                 {
                     return;
                 }
@@ -155,7 +157,8 @@ namespace Sage.PL.FK.Api.Module
             }
             finally
             {
-                TryRemoveExecutingUniqueId(senderUniqueId);
+                if (ownsUniqueId)
+                    TryRemoveExecutingUniqueId(senderUniqueId);
             }
         }
 
@@ -263,10 +266,11 @@ namespace Sage.PL.FK.Api.Module
             // The account filter is a ';'-separated list.
             string[] accountNames = dto.Account.Value.ToString().Split(';');
             // With more than 10 accounts, index is the character position where the 11th name
-            // starts. With 10 or fewer, index is the count of names, which is at most 10, so the
-            // check below never truncates. For example, 12 names cut the title before the 11th
-            // name and append "[...]".
-            int index = accountNames.Length > 10 ? dto.Account.Value.ToString().IndexOf(accountNames[10]) : accountNames.Length;
+            // starts, just after the first ten names and their separators. With 10 or fewer,
+            // index is the count of names, which is at most 10, so the check below never
+            // truncates. For example, 12 names cut the title before the 11th name and append
+            // "[...]".
+            int index = accountNames.Length > 10 ? string.Join(";", accountNames, 0, 10).Length + 1 : accountNames.Length;
             // The period bounds are parsed from their string form and printed as short dates in
             // the current culture.
             string title = $"Zapisy_{(index > 10 ? dto.Account.Value.ToString().Substring(0, index) + "[...]" : dto.Account.Value.ToString())}_{DateTime.Parse(dto.PeriodFrom.Value.ToString()).ToShortDateString()}-{DateTime.Parse(dto.PeriodTo.Value.ToString()).ToShortDateString()}";

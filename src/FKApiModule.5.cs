@@ -543,11 +543,13 @@ public partial class FKApiModule
 		if (accountingTurnoversPeriodicallyDto != null)
 		{
 			var uniqueId = (sender as IUniqueElement)?.UniqueId;
+			var ownsUniqueId = false;
 			try
 			{
 				// A second invocation from the same element is ignored while the first is still
-				// running. The finally block frees the id, also on early returns.
-				if (!TryAddExecutingUniqueId(uniqueId))
+				// running. The finally block frees the id that this call added, also on early
+				// returns.
+				if (!(ownsUniqueId = TryAddExecutingUniqueId(uniqueId)))
 				{
 					return;
 				}
@@ -597,9 +599,9 @@ public partial class FKApiModule
 				SaveOpenWindowTelemetry("Zapisy na kontach - otwarcie", 50, "Obroty miesięczne");
 
 				// The finally block runs as soon as the continuation is scheduled, so the unique
-				// id is freed before loading ends. A failed load only hides the loading panel and
-				// shows no error here. The continuation works on the grid, so it runs on the UI
-				// thread the command came on.
+				// id is freed before loading ends. A failed load hides the loading panel and shows
+				// its error. The continuation works on the grid, so it runs on the UI thread the
+				// command came on.
 				parametersTask.ContinueWith(task =>
 				{
 					if (IsSucceded(task))
@@ -666,6 +668,7 @@ public partial class FKApiModule
 							cardIndexGridLoadingPanel.ShowLoadingPanel = false;
 						}
 
+						showMessage.ShowError(task.Exception?.InnerException?.Message);
 						return;
 					}
 				}, TaskScheduler.FromCurrentSynchronizationContext());
@@ -676,7 +679,8 @@ public partial class FKApiModule
 			}
 			finally
 			{
-				TryRemoveExecutingUniqueId(uniqueId);
+				if (ownsUniqueId)
+					TryRemoveExecutingUniqueId(uniqueId);
 			}
 		}
 	}

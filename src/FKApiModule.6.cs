@@ -112,9 +112,10 @@ namespace Sage.PL.FK.Api.Module
             // TryAddExecutingUniqueId fails, a drill-down for the same view is already running,
             // and this call exits without doing anything.
             string uniqueId = (sender as IUniqueElement)?.UniqueId;
+            bool ownsUniqueId = false;
             try
             {
-                if( !TryAddExecutingUniqueId(uniqueId) || !AuthorizeAccountingRecordsAccess())
+                if( !(ownsUniqueId = TryAddExecutingUniqueId(uniqueId)) || !AuthorizeAccountingRecordsAccess())
                 {
                     return;
                 }
@@ -155,9 +156,8 @@ namespace Sage.PL.FK.Api.Module
                 // panel is always hidden.
                 parametersTask.ContinueWith((innerTask) =>
                 {
-                    // This removes the re-entrancy key again. The finally block below already
-                    // removes it as soon as the task is scheduled, so both removals must be
-                    // allowed to run without error.
+                    // The re-entrancy key is held until the update has ended and is removed here;
+                    // the finally block below leaves it to this continuation.
                     TryRemoveExecutingUniqueId(uniqueId);
                     // The continuation runs on a pool thread, so every change to the grid and view
                     // is marshalled to the dispatcher.
@@ -166,6 +166,11 @@ namespace Sage.PL.FK.Api.Module
                         if (cardIndexGridLoadingPanel != null)
                         {
                             cardIndexGridLoadingPanel.ShowLoadingPanel = false;
+                        }
+
+                        if (innerTask.IsFaulted)
+                        {
+                            showMessage.ShowError(innerTask.Exception.InnerException.Message, null);
                         }
 
                         CardIndexGridControlCommands.RefreshExecutedWithoutBusyIndicator(viewTask?.Result, e);
@@ -182,6 +187,7 @@ namespace Sage.PL.FK.Api.Module
                         }
                     });
                 });
+                ownsUniqueId = false;
             }
             catch (Exception ex)
             {
@@ -189,7 +195,8 @@ namespace Sage.PL.FK.Api.Module
             }
             finally
             {
-                TryRemoveExecutingUniqueId(uniqueId);
+                if (ownsUniqueId)
+                    TryRemoveExecutingUniqueId(uniqueId);
             }
         }
 
@@ -239,11 +246,11 @@ namespace Sage.PL.FK.Api.Module
                 (accountingTurnoversPerMonthCardIndexFilterManager.GetParametersFor(cardIndexControl));
 
             var accountsTMP = accountingTurnoverPerMonthParameters.Account.Value.ToString().Split(';');
-            // With more than ten semicolon-separated accounts, index is the position of the
-            // eleventh entry's first occurrence in the full string, so only the first ten are kept
-            // before "[...]" is appended. With ten or fewer, index is the count itself, which
-            // never exceeds 10, so the full list is used.
-            var index = accountsTMP.Length > 10 ? accountingTurnoverPerMonthParameters.Account.Value.ToString().IndexOf(accountsTMP[10]) : accountsTMP.Length;
+            // With more than ten semicolon-separated accounts, index is the position where the
+            // eleventh entry starts, just after the first ten and their separators, so only the
+            // first ten are kept before "[...]" is appended. With ten or fewer, index is the count
+            // itself, which never exceeds 10, so the full list is used.
+            var index = accountsTMP.Length > 10 ? string.Join(";", accountsTMP, 0, 10).Length + 1 : accountsTMP.Length;
 
             // Example: "100;101;102;103;104;105;106;107;108;109;110" splits into eleven parts.
             // index is where "110" is found, so accounts becomes "100;101;...;109;[...]" with the

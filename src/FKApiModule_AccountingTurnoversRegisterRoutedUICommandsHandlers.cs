@@ -384,8 +384,9 @@ namespace Sage.PL.FK.Api.Module {
         private void OpenAccountingRecordsFromTurnoversExecuted(
             object sender, ExecutedRoutedEventArgs e) {
             var uniqueId = (sender as IUniqueElement)?.UniqueId;
+            var ownsUniqueId = false;
             try {
-                if (!TryAddExecutingUniqueId(uniqueId) ||
+                if (!(ownsUniqueId = TryAddExecutingUniqueId(uniqueId)) ||
                     !AuthorizeAccountingRecordsAccess()) {
                     return;
                 }
@@ -452,7 +453,11 @@ namespace Sage.PL.FK.Api.Module {
             } catch (Exception ex) {
                 showMessage.ShowError(ex.Message, null);
             } finally {
-                TryRemoveExecutingUniqueId(uniqueId);
+                // Only the call that added the id removes it, so a refused second call leaves the
+                // running one's id in place.
+                if (ownsUniqueId) {
+                    TryRemoveExecutingUniqueId(uniqueId);
+                }
             }
         }
 
