@@ -11,6 +11,7 @@ using Sage.PL.FK.Api.Interfaces.DTO;
 using Sage.PL.FK.Api.Interfaces.Metadata.DTO;
 using Sage.PL.FK.Api.Interfaces.Repositories;
 using Sage.PL.FK.Api.Interfaces.Services;
+using Sage.PL.FK.Api.ViewLayer.Interfaces.Commands;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Services;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.Views;
 using Sage.PL.FK.Api.ViewLayer.Interfaces.ViewModels;
@@ -143,19 +144,19 @@ namespace Sage.PL.FK.Api.Module
 
                     switch (command.Name)
                     {
-                        case nameof(Properties.Element.ExpandAnalytics1Level):
+                        case nameof(AccountsMarkersUICommands.ExpandAnalytics1Level):
                             dataOperationsService.ExpandVisibleNodesToLevel(1);
                             break;
-                        case nameof(Properties.Element.ExpandAnalytics2Level):
+                        case nameof(AccountsMarkersUICommands.ExpandAnalytics2Level):
                             dataOperationsService.ExpandVisibleNodesToLevel(2);
                             break;
-                        case nameof(Properties.Element.ExpandAnalytics3Level):
+                        case nameof(AccountsMarkersUICommands.ExpandAnalytics3Level):
                             dataOperationsService.ExpandVisibleNodesToLevel(3);
                             break;
-                        case nameof(Properties.Element.ExpandAnalytics4Level):
+                        case nameof(AccountsMarkersUICommands.ExpandAnalytics4Level):
                             dataOperationsService.ExpandVisibleNodesToLevel(4);
                             break;
-                        case nameof(Properties.Element.ExpandAnalytics5Level):
+                        case nameof(AccountsMarkersUICommands.ExpandAnalytics5Level):
                             dataOperationsService.ExpandVisibleNodesToLevel(5);
                             break;
                         default:
