@@ -587,12 +587,12 @@ namespace Sage.PL.FK.Api.Module
             // "Operacje" groups.
             e.MenuOperations.Add(new CardIndexMenuOperation("Zapisy~/!Otwórz puste okno"
                                        , null
-                                       , new DelegateCommand<CardIndexOperationCommandParam>(OpenEmptyRedordsWindowExecuted, (obj) => true)
+                                       , new DelegateCommand<CardIndexOperationCommandParam>(OpenEmptyRecordsWindowExecuted, (obj) => true)
                                        , 01, null, 1));
 
             e.MenuOperations.Add(new CardIndexMenuOperation("Zapisy~/!Otwórz duplikat okna"
                                            , null
-                                           , new DelegateCommand<CardIndexOperationCommandParam>(OpenDuplicateRedordsWindowExecuted, (canExecute) => true)
+                                           , new DelegateCommand<CardIndexOperationCommandParam>(OpenDuplicateRecordsWindowExecuted, (canExecute) => true)
                                            , 2, null, 2));
             e.MenuOperations.Add(new CardIndexMenuOperation("Operacje~/!Wstaw do EDP"
                                            , null
@@ -604,7 +604,7 @@ namespace Sage.PL.FK.Api.Module
                                            , 2, null, 2));
         }
 
-        private void OpenDuplicateRedordsWindowExecuted(CardIndexOperationCommandParam obj)
+        private void OpenDuplicateRecordsWindowExecuted(CardIndexOperationCommandParam obj)
         {
             try
             {
@@ -620,7 +620,7 @@ namespace Sage.PL.FK.Api.Module
             }
         }
 
-        private void OpenEmptyRedordsWindowExecuted(CardIndexOperationCommandParam obj)
+        private void OpenEmptyRecordsWindowExecuted(CardIndexOperationCommandParam obj)
         {
             try
             {

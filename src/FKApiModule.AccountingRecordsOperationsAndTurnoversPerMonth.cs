@@ -473,7 +473,7 @@ public partial class FKApiModule
 
 		shellNavigator.RegisterCommand(
 			command: AccountingTurnoversPerMonthUICommands.ExportToExcel,
-			executedRoutedEventHandler: ExportToExcelAccountingTurnoversPerMonthhExecuted,
+			executedRoutedEventHandler: ExportToExcelAccountingTurnoversPerMonthExecuted,
 			canExecuteRoutedEventHandler: CanExecuteExportToExcel
 		);
 
@@ -604,7 +604,7 @@ public partial class FKApiModule
 				// command came on.
 				parametersTask.ContinueWith(task =>
 				{
-					if (IsSucceded(task))
+					if (IsSucceeded(task))
 					{
 						if (cardIndexGridLoadingPanel != null)
 						{

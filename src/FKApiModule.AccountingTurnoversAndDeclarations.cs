@@ -337,7 +337,7 @@ namespace Sage.PL.FK.Api.Module
             DeclarationsRegisterCardIndexPlugins();
             DeclarationsRegisterMenuOperations();
             DeclarationsRegisterRoutedUICommands();
-            DeclarationtionsRegisterRoutedUICommandsHandlers();
+            DeclarationsRegisterRoutedUICommandsHandlers();
 
             _container.RegisterType<IDataPluginForDeclarationProvider, DataPluginForDeclarationProvider>(new ContainerControlledLifetimeManager());
             _container.RegisterType<IDeclarationSerializer, DeclarationSerializer>(new ContainerControlledLifetimeManager());

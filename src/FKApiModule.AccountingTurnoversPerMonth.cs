@@ -234,7 +234,7 @@ namespace Sage.PL.FK.Api.Module
             }
         }
 
-        private void ExportToExcelAccountingTurnoversPerMonthhExecuted(object sender, ExecutedRoutedEventArgs e)
+        private void ExportToExcelAccountingTurnoversPerMonthExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             IExport export = (e.Parameter as CardIndexCommandParam)?.GetInterface<IExport>();
 

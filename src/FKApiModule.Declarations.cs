@@ -82,7 +82,7 @@ namespace Sage.PL.FK.Api.Module
                     DeclarationsCardIndexFilterTextService>();
         }
 
-        private void DeclarationtionsRegisterRoutedUICommandsHandlers()
+        private void DeclarationsRegisterRoutedUICommandsHandlers()
         {
             shellNavigator.RegisterCommand(DeclarationsUICommands.NewDeclaration, NewDeclarationExecuted,
                 CanExecuteNewDeclaration);
@@ -100,8 +100,8 @@ namespace Sage.PL.FK.Api.Module
             shellNavigator.RegisterCommand(DeclarationsUICommands.ShowEDeclarationstionsList, ShowEDeclarationsListExecuted,
                 CanExecuteShowEDeclarationList);
 
-            shellNavigator.RegisterCommand(DeclarationsUICommands.ShowCloudEDeclarationstionsList, ShowCloudEDeclarationstionsListExecuted,
-                CanExecuteShowCloudEDeclarationstionsList);
+            shellNavigator.RegisterCommand(DeclarationsUICommands.ShowCloudEDeclarationstionsList, ShowCloudEDeclarationsListExecuted,
+                CanExecuteShowCloudEDeclarationsList);
 
         }
        
@@ -343,12 +343,12 @@ namespace Sage.PL.FK.Api.Module
             e.CanExecute = true;
         }
 
-        private void CanExecuteShowCloudEDeclarationstionsList(object sender, CanExecuteRoutedEventArgs e)
+        private void CanExecuteShowCloudEDeclarationsList(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = true;
         }
 
-        private void ShowCloudEDeclarationstionsListExecuted(object sender, ExecutedRoutedEventArgs e)
+        private void ShowCloudEDeclarationsListExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             // Failures of the cloud service, including resolving it, are shown to the user as a
             // cloud e-declaration error instead of propagating out of the command.

@@ -152,7 +152,7 @@ namespace Sage.PL.FK.Api.Module
                 // The parameter XML is read here on the UI thread, before the background task
                 // starts, so the task works on this snapshot and not on anything the user changes
                 // afterwards.
-                var xDocument                                                    = FindAccountingTurnoversLastAnalyticatLevelCardIndexForSender(sender).GetXDocument();
+                var xDocument                                                    = FindAccountingTurnoversLastAnalyticalLevelCardIndexForSender(sender).GetXDocument();
                 var metadataDTOFactory                                           = _container.Resolve<IMetadataDTOFactory>();
 
                 // STEP 1
@@ -175,7 +175,7 @@ namespace Sage.PL.FK.Api.Module
 
                             var filterString = accountingTurnoversLastAnalyticalLevelCardIndexFilterManager.CreateFilterStringFor(control);
 
-                            SetAccountingTurnoversLastAnalyticatLevelFilter(control, filterString);
+                            SetAccountingTurnoversLastAnalyticalLevelFilter(control, filterString);
                         });
                     }
                     catch (Exception ex)
@@ -314,7 +314,7 @@ namespace Sage.PL.FK.Api.Module
         /// <summary>
         /// Metoda wyszukuje filtrów dla raportu obroty na kontach ostatniego poziomu analitycznego.
         /// </summary>
-        private string FindAccountingTurnoversLastAnalyticatLevelCardIndexForSender(object sender)
+        private string FindAccountingTurnoversLastAnalyticalLevelCardIndexForSender(object sender)
         {
             var cardIndexFilterManager = _container
                 .Resolve<IAccountingTurnoversLastAnalyticalLevelCardIndexFilterManager>();
@@ -329,7 +329,7 @@ namespace Sage.PL.FK.Api.Module
         /// <summary>
         /// Metoda ustawia filtry dla raportu obroty na kontach ostatniego poziomu analitycznego.
         /// </summary>
-        private void SetAccountingTurnoversLastAnalyticatLevelFilter(IUniqueElement uid, string filterString)
+        private void SetAccountingTurnoversLastAnalyticalLevelFilter(IUniqueElement uid, string filterString)
         {
             // The event carries the control's uid, so only the matching report instance applies
             // the filter. Other open instances of the same report keep their own filters.

@@ -331,7 +331,7 @@ namespace Sage.PL.FK.Api.Module
         /// Sets static, process-wide function types, so the values stay in force for every later
         /// query, not just this module.
         /// </summary>
-        private static void SetDevexpressAndEntityFrameworkCompability()
+        private static void SetDevexpressAndEntityFrameworkCompatibility()
         {
             EntityFrameworkCompatibilityHelper.EntityFunctionsType = Sage.PL.Common.SQL.DAL.EntityFrameworkFunctionsTypesProvider.DbFunctionsType;
             EntityFrameworkCompatibilityHelper.SqlFunctionsType = Sage.PL.Common.SQL.DAL.EntityFrameworkFunctionsTypesProvider.SqlFunctionsType;

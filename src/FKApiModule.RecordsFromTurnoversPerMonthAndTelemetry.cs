@@ -24,7 +24,7 @@ namespace Sage.PL.FK.Api.Module
         private const string ExecuteOverFromSegmentedTablesSettingName = "ExecuteOverFromSegmentedTables";
         private static readonly TimeSpan ResponseTrackingTimeout = TimeSpan.FromMinutes(5);
 
-        private static bool IsSucceded(Task task)
+        private static bool IsSucceeded(Task task)
         {
             return task.Status == TaskStatus.RanToCompletion;
         }

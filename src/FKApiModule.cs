@@ -212,7 +212,7 @@ namespace Sage.PL.FK.Api.Module
             using (new ModuleInitializeScope(this))
             {
                 ConfigureContainer();
-                SetDevexpressAndEntityFrameworkCompability();
+                SetDevexpressAndEntityFrameworkCompatibility();
                 InitializeMetadata();
                 RegisterEDPStuff(cardIndexMenuOperationsRegister, showMessage);
                 InitializeDeclarations();
