@@ -232,13 +232,11 @@ namespace Sage.PL.FK.Api.Module
 
             // OpenNewIfExists opens a separate numbered window each time, e.g. "Zapisy na kontach
             // (2)" for the second instance.
-            var task = shellNavigator.ShowViewAsync(() => documentView, new FkOpenViewParams
+            return shellNavigator.ShowViewAsync(() => documentView, new FkOpenViewParams
             {
                 OpenNewIfExists = true,
                 Title = $"Zapisy na kontach ({documentView.InstanceNumber})"
             });
-
-            return task;
         }
         private void CanExecuteOpenDocument(object sender, CanExecuteRoutedEventArgs e)
         {
@@ -306,7 +304,7 @@ namespace Sage.PL.FK.Api.Module
             AccountingRecordsOperationsUIService accountingRecordsOperationsUIService = new AccountingRecordsOperationsUIService(_container.Resolve<Sage.PL.FK.Api.ViewLayer.Interfaces.Services.IFkNavigator>(), _container.Resolve<IAccountingRecordsCardIndexRepository>(), _container.Resolve<IAccountingRecordsCardIndexFilterManager>(), _container.Resolve<IShowMessage>(), _container.Resolve<IConnectionStringProvider>());
 
             var currentRowId = cardIndex.CurrentRowId;
-            var accountingRecords =
+            var accountingRecord =
                 GetAccountingRecordsRow(cardIndex.CurrentRow);
 
             var readIdsResponse =
@@ -333,7 +331,7 @@ namespace Sage.PL.FK.Api.Module
 
             // Source "B" marks the current row's entry as the constant kind passed to the features
             // change; a null row counts as not "B".
-            bool isConst = accountingRecords?.Source == "B";
+            bool isConst = accountingRecord?.Source == "B";
 
             // The grid is refreshed only when the change reports success; a cancelled or failed
             // change leaves the view as it is.

@@ -173,7 +173,7 @@ namespace Sage.PL.FK.Api.Module
             return shellNavigator.ShowViewAsync(() => view, new FkOpenViewParams
             {
                 OpenNewIfExists = true,
-                Title = "Obroty na kontach" + $" ({view.InstanceNumber})"
+                Title = $"Obroty na kontach ({view.InstanceNumber})"
             });
         }
 
@@ -214,14 +214,14 @@ namespace Sage.PL.FK.Api.Module
         private void PrintExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             SaveAccountWindowsButtonTelemetry(10, "Wydruk", false);
-            var obj = e.Parameter as CardIndexCommandParam;
+            var commandParam = e.Parameter as CardIndexCommandParam;
 
             // The print operation is looked up per routed command and stored in a field, so it
             // reflects the command that was invoked last.
             printOperation = FindPrintOperation((RoutedUICommand)e.Command);
-            if (printOperation != null && printOperation.CommandParameter != null && obj != null)
+            if (printOperation != null && printOperation.CommandParameter != null && commandParam != null)
             {
-                var grid = (CardIndexGridControl)obj.Sources.FirstOrDefault(s => s is CardIndexGridControl);
+                var grid = (CardIndexGridControl)commandParam.Sources.FirstOrDefault(s => s is CardIndexGridControl);
                 var filterManager = _container.Resolve<IAccountingRecordsCardIndexFilterManager>();
                 if(grid != null)
                     grid.GetSortColumnsDescriptions();
@@ -229,9 +229,9 @@ namespace Sage.PL.FK.Api.Module
 
                 // The records filter manager is added to the sources so the print operation can
                 // read the filter that produced the listed rows.
-                obj.Sources.Add(filterManager);
+                commandParam.Sources.Add(filterManager);
 
-                ((CardIndexCommandParam)printOperation.CommandParameter).SetSources(obj.Sources);
+                ((CardIndexCommandParam)printOperation.CommandParameter).SetSources(commandParam.Sources);
                 printOperation.Command.Execute(printOperation.CommandParameter);
             }
         }
@@ -259,9 +259,9 @@ namespace Sage.PL.FK.Api.Module
             var filterManager = _container.Resolve<IAccountingRecordsCardIndexFilterManager>();
 
             IMetadataDTOFactory dtoFactory = _container.Resolve<IMetadataDTOFactory>();
-            var sendr = sender as CardIndexControl;
+            var control = sender as CardIndexControl;
 
-            AccountingRecordParameters dto = dtoFactory.CreateFromData<AccountingRecordParameters>(filterManager.GetParametersFor(sendr));
+            AccountingRecordParameters dto = dtoFactory.CreateFromData<AccountingRecordParameters>(filterManager.GetParametersFor(control));
 
             // The account filter is a ';'-separated list.
             string[] accountNames = dto.Account.Value.ToString().Split(';');
@@ -509,16 +509,16 @@ namespace Sage.PL.FK.Api.Module
         private void OpenDocumentExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             SaveAccountWindowsButtonTelemetry(10, "Dokument", false);
-            var obj = e.Parameter as CardIndexCommandParam;
+            var commandParam = e.Parameter as CardIndexCommandParam;
             // The document navigator is optional. Without a registration the command does nothing.
-            if (obj == null || !_container.IsRegistered<IFkNavigator>())
+            if (commandParam == null || !_container.IsRegistered<IFkNavigator>())
             {
                 return;
             }
 
             var fkNavigator = _container.Resolve<IFkNavigator>();
 
-            var dto = GetAccountingRecordsRow(obj.CurrentItem);
+            var dto = GetAccountingRecordsRow(commandParam.CurrentItem);
             if (dto != null)
             {
                 // A DocumentId of zero or less means the record has no source document to open.
@@ -588,7 +588,7 @@ namespace Sage.PL.FK.Api.Module
             e.MenuOperations.Add(new CardIndexMenuOperation("Zapisy~/!Otwórz puste okno"
                                        , null
                                        , new DelegateCommand<CardIndexOperationCommandParam>(OpenEmptyRecordsWindowExecuted, (obj) => true)
-                                       , 01, null, 1));
+                                       , 1, null, 1));
 
             e.MenuOperations.Add(new CardIndexMenuOperation("Zapisy~/!Otwórz duplikat okna"
                                            , null

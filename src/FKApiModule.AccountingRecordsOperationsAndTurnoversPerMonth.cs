@@ -151,7 +151,7 @@ public partial class FKApiModule
     }
 
 
-    private void OpenEDPEntriesMenuExecuted(CardIndexOperationCommandParam obj)
+    private void OpenEDPEntriesMenuExecuted(CardIndexOperationCommandParam commandParam)
     {
         SaveAccountWindowsButtonTelemetry(10, "Wstaw do EDP");
 
@@ -164,7 +164,7 @@ public partial class FKApiModule
 
         var entriesSetCategoryUIService = _container.Resolve<IEDPEntriesSetCategoryUIService>();
 
-        var cardIndex = obj
+        var cardIndex = commandParam
             ?.GetInterface<ICardIndexGrid>();
 
         List<int> selectedIds;
@@ -176,7 +176,7 @@ public partial class FKApiModule
         {
             var accountingRecordsRepository = _container.Resolve<IAccountingRecordsCardIndexRepository>();
             var dateProvider = _container.Resolve<IDateProvider>();
-            var actualFilter = obj.GetInterface<ICardIndexGridWithFilter>()
+            var actualFilter = commandParam.GetInterface<ICardIndexGridWithFilter>()
                 .PrepareFilterForSqlQuery();
 
             var selected = accountingRecordsRepository.ReadIdsFor(new AccountingRecordsCardIndexRepositoryRequest
@@ -299,7 +299,7 @@ public partial class FKApiModule
 
     private void SaveOpenWindowTelemetry(string name, int quantity, string source)
     {
-        var p = new Dictionary<string, string>
+        var properties = new Dictionary<string, string>
         {
             { "Operation", "Open" },
             { "Source", source }
@@ -307,7 +307,7 @@ public partial class FKApiModule
 
         var telemetryService = _container.Resolve<ITelemetryLimitedService>();
 
-        telemetryService.TrackLimitedQuantityPageView(name, quantity, p);
+        telemetryService.TrackLimitedQuantityPageView(name, quantity, properties);
     }
 
     /// <summary>
@@ -316,7 +316,7 @@ public partial class FKApiModule
     /// </summary>
     private void SaveAccountWindowsButtonTelemetry(int quantity, string button, bool isTurnovers = false)
     {
-        var p = new Dictionary<string, string>
+        var properties = new Dictionary<string, string>
         {
             { "Button", button },
         };
@@ -325,11 +325,11 @@ public partial class FKApiModule
 
         if (isTurnovers)
         {
-            telemetryService.TrackLimitedQuantityPageView("Obroty na kontach - przycisk", quantity, p);
+            telemetryService.TrackLimitedQuantityPageView("Obroty na kontach - przycisk", quantity, properties);
         }
         else
         {
-            telemetryService.TrackLimitedQuantityPageView("Zapisy na kontach - przycisk", quantity, p);
+            telemetryService.TrackLimitedQuantityPageView("Zapisy na kontach - przycisk", quantity, properties);
         }
     }
 
@@ -616,20 +616,17 @@ public partial class FKApiModule
 						viewTask!.Result.CardIndexLinks.RemoveAll(x => x.CaptionIGNORECASE == "Saldo zapisów");
 						viewTask!.Result.CardIndexLinks.RemoveAll(x => x.CaptionIGNORECASE == "Tabela zapisów");
 
-						var gridIn = viewTask.Result.CardIndexGrid as GridControl;
-						short fixedCount = 0;
+						var gridControl = viewTask.Result.CardIndexGrid as GridControl;
 
 						// Grouping on the first column shifts the date column to index 1, so the
 						// sort target depends on the grouped state. The setup is then frozen by
-						// turning off sorting, grouping, moving and fixed bars. "fixedCount" is
-						// set here but never read.
+						// turning off sorting, grouping, moving and fixed bars.
 						if (view!.cardIndexGrid.IsGrouped)
 						{
-							fixedCount = 1;
 							view!.cardIndexGrid.GroupBy(view!.cardIndexGrid.Columns[0]);
-							gridIn!.FixedNone = GridFixedNone.Left;
-							gridIn.FixedNoneBarVisibility = Visibility.Hidden;
-							gridIn.FixedLineWidth = 2;
+							gridControl!.FixedNone = GridFixedNone.Left;
+							gridControl.FixedNoneBarVisibility = Visibility.Hidden;
+							gridControl.FixedLineWidth = 2;
 							view!.cardIndexGrid.SortBy(view!.cardIndexGrid.Columns[1], SortOrder.Descending);
 						}
 						else
@@ -637,29 +634,29 @@ public partial class FKApiModule
 							view!.cardIndexGrid.SortBy(view!.cardIndexGrid.Columns[0], SortOrder.Descending);
 						}
 
-						var gridView1 = (CardIndexTableView)view.cardIndexGrid.View;
+						var tableView = (CardIndexTableView)view.cardIndexGrid.View;
 
 						// The SQL sort order is cleared before sorting is disabled, so only the
 						// client-side descending sort set above stays in effect.
 						view.cardIndexGrid?.ClearSqlSortOrder();
 
 						view.cardIndexGrid!.IsSortingEnabled = false;
-						gridView1!.IsSortingEnabled = false;
+						tableView!.IsSortingEnabled = false;
 
-						gridView1.ShowGroupPanel = false;
-						gridView1.AllowColumnMoving = false;
-						gridView1.AllowGroupExpandCollapse = false;
+						tableView.ShowGroupPanel = false;
+						tableView.AllowColumnMoving = false;
+						tableView.AllowGroupExpandCollapse = false;
 
-						foreach (var column in gridView1.Grid.VisibleColumns)
+						foreach (var column in tableView.Grid.VisibleColumns)
 						{
 							column.AllowFixedBar = false;
 							column.AllowSorting = false;
 							column.AllowGrouping = DefaultBoolean.False;
 						}
 
-						gridIn!.CornerFooterContent = "kolumny zablokowane";
+						gridControl!.CornerFooterContent = "kolumny zablokowane";
 
-						gridView1.ShowCustomizationForm();
+						tableView.ShowCustomizationForm();
 					}
 					else
 					{

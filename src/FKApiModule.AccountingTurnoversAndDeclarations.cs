@@ -19,6 +19,7 @@ using Sage.PL.Common.Metadata.API.Enums;
 using Sage.PL.Common.Metadata.API.Extensions;
 using Sage.PL.Common.Metadata.API.Services;
 using Sage.PL.Common.Metadata.ApplicationLayer.Server.Repositories;
+using Sage.PL.Common.Module.Helpers;
 using Sage.PL.FK.Api.BusinessLayer;
 using Sage.PL.FK.Api.BusinessLayer.Entities;
 using Sage.PL.FK.Api.Interfaces;
@@ -75,7 +76,7 @@ namespace Sage.PL.FK.Api.Module
 
         private void OpenAccountingTurnoversPerMonthExecuted(AccountingTurnoversTreeViewEventArgs eventArgs)
         {
-            IFkNavigator declarationsExportNavigator = _container.Resolve<IFkNavigator>();
+            IFkNavigator fkNavigator = _container.Resolve<IFkNavigator>();
             // With no account selected, the event is ignored without a message.
             if (eventArgs.account != null)
             {
@@ -97,8 +98,7 @@ namespace Sage.PL.FK.Api.Module
                         // The factory runs inside ShowViewAsync; OpenNewIfExists makes every call
                         // open a fresh tab, so the same account can be shown in several views at
                         // once.
-                        AccountingTurnoversPerMonthCardIndexView cardIndexView = CreateView<AccountingTurnoversPerMonthCardIndexView>();
-                        return cardIndexView;
+                        return CreateView<AccountingTurnoversPerMonthCardIndexView>();
                     }, new FkOpenViewParams { OpenNewIfExists = true, Title = "Obroty miesięcznie: " + eventArgs.account });
 
                     // Reading Result blocks this thread until the view is created. An exception
@@ -227,11 +227,11 @@ namespace Sage.PL.FK.Api.Module
 
                 // The view must exist before its parameters popup can open, so Result blocks until
                 // the task finishes.
-                Task<AccountingTurnoversTreeCardIndexView> cardIndexView = ShowNewNumberedAccountingTurnoversCardIndexView();
+                Task<AccountingTurnoversTreeCardIndexView> viewTask = ShowNewNumberedAccountingTurnoversCardIndexView();
                 // Telemetry is recorded once the view has been created, before the parameters
                 // popup is opened.
                 SaveOpenWindowTelemetry("Obroty na kontach - otwarcie", 100, "Raporty/Konta");
-                OpenParametersAccountingTurnoversExecuted(cardIndexView.Result, null);
+                OpenParametersAccountingTurnoversExecuted(viewTask.Result, null);
             }
             catch (Exception e)
             {
@@ -242,7 +242,7 @@ namespace Sage.PL.FK.Api.Module
         private void AccountingTurnoversRegisterCardIndexPlugins()
         {
             // musi mieć stała nazwę, ponieważ z innych widoków może wykonywać operacje rejestracji dodatkowych pluginów
-            Common.Module.Helpers.MethodExtensionForSideBarsPluginsRegistration.RegisterMultipleUniqueFiltersSideBar<AccountingTurnoversTreeRow>(_container, true, false);
+            _container.RegisterMultipleUniqueFiltersSideBar<AccountingTurnoversTreeRow>(true, false);
         }
         #endregion
 
@@ -258,8 +258,7 @@ namespace Sage.PL.FK.Api.Module
             var xDocumentTurnovers = accountingTurnoversCardIndexFilterManager.GetParametersFor(view)
                 .GetXDocument();
             // tworzę właściwe parametry
-            var xDocumentRecords = accountingRecordsCardIndexFilterManager.CreateParametersFromTurnoversFor(uid, xDocumentTurnovers);
-            return xDocumentRecords;
+            return accountingRecordsCardIndexFilterManager.CreateParametersFromTurnoversFor(uid, xDocumentTurnovers);
         }
 
         /// <summary>
@@ -270,11 +269,11 @@ namespace Sage.PL.FK.Api.Module
         {
             if (xDocumentRecords != null)
             {
-                var _repository = _container.Resolve<IAccountingRecordsCardIndexRepository>();
+                var repository = _container.Resolve<IAccountingRecordsCardIndexRepository>();
                 // ustawiam wynikowy filtr comboboxa
-                if (_repository.UpdateAccountingRecordParametersSettings(xDocumentRecords))
+                if (repository.UpdateAccountingRecordParametersSettings(xDocumentRecords))
                 {
-                    _repository.FillAccountingRecordsBOORComponentsBO(xDocumentRecords);
+                    repository.FillAccountingRecordsBOORComponentsBO(xDocumentRecords);
                 }
             }
         }
@@ -426,7 +425,7 @@ namespace Sage.PL.FK.Api.Module
 
         private void DeclarationsRegisterCardIndexPlugins()
         {
-            Common.Module.Helpers.MethodExtensionForSideBarsPluginsRegistration.RegisterMultipleFiltersSideBar<DeclarationsCardIndexDTO>(_container, true, true);
+            _container.RegisterMultipleFiltersSideBar<DeclarationsCardIndexDTO>(true, true);
         }
 
         private bool HasJPKReportsAccess()

@@ -90,7 +90,7 @@ namespace Sage.PL.FK.Api.Module {
             // ExpandAnalytics1Level to ExpandAnalytics5Level commands.
             shellNavigator.RegisterCommand(
                 AccountingTurnoversUICommands.ExpandAnalytics,
-                (ExecutedRoutedEventHandler)null,
+                null,
                 CanExecuteAnyOperation);
 
             shellNavigator.RegisterCommand(
@@ -174,9 +174,9 @@ namespace Sage.PL.FK.Api.Module {
             object sender, ExecutedRoutedEventArgs e) {
 
             SaveOpenWindowTelemetry(
-                string.Intern("Obroty na kontach - parametry - otwarcie"),
+                "Obroty na kontach - parametry - otwarcie",
                 100,
-                string.Intern("Button/First Entry"));
+                "Button/First Entry");
 
             AccountingTurnoversTreeCardIndexView accountingTurnoversTreeCardIndexView = sender as AccountingTurnoversTreeCardIndexView;
             ShowParametersAccountingTurnovers(accountingTurnoversTreeCardIndexView);
@@ -196,7 +196,6 @@ namespace Sage.PL.FK.Api.Module {
                 return;
             }
             try {
-                object parameter = e.Parameter;
                 int? count = (sender as AccountingTurnoversTreeCardIndexView)
                     ?.GetTreeListControl().VisibleRowCount;
                 e.CanExecute = count > 0 && count != null && !IsLoadingCollection(e);
@@ -244,8 +243,8 @@ namespace Sage.PL.FK.Api.Module {
                             accountingTurnoversCardIndexFilterManager
                                 .SetParametersFor(accountingTurnoversCardIndexView, xDocumentAccountingTurnovers.ToString());
 
-                            string _parameters = accountingTurnoversCardIndexFilterManager.CreateFilterStringFor(accountingTurnoversCardIndexView);
-                            SetAccountingTurnoversFilter(accountingTurnoversCardIndexView, _parameters);
+                            string filterString = accountingTurnoversCardIndexFilterManager.CreateFilterStringFor(accountingTurnoversCardIndexView);
+                            SetAccountingTurnoversFilter(accountingTurnoversCardIndexView, filterString);
                         });
                     } catch (Exception ex) {
                         // A failure is only recorded here. It is shown after the loading panel is
@@ -283,7 +282,6 @@ namespace Sage.PL.FK.Api.Module {
             }
 
             try {
-                object parameter = e.Parameter;
                 int? count = (sender as AccountingTurnoversTreeCardIndexView)
                     ?.GetTreeListControl().VisibleRowCount;
                 e.CanExecute = count > 0 && count != null && !IsLoadingCollection(e);
@@ -326,7 +324,6 @@ namespace Sage.PL.FK.Api.Module {
             }
 
             try {
-                object parameter = e.Parameter;
                 int? count = (sender as AccountingTurnoversTreeCardIndexView)
                     ?.GetTreeListControl().VisibleRowCount;
                 e.CanExecute = count > 0 && count != null && !IsLoadingCollection(e);
@@ -367,7 +364,6 @@ namespace Sage.PL.FK.Api.Module {
         /// </summary>
         private void CanExecuteOpenAccountingRecordsFromTurnovers(object sender, CanExecuteRoutedEventArgs e) {
             try {
-                object parameter = e.Parameter;
                 int? count = (sender as AccountingTurnoversTreeCardIndexView)
                     ?.GetTreeListControl().VisibleRowCount;
                 e.CanExecute = count > 0 && count != null && !IsLoadingCollection(e);
@@ -424,9 +420,9 @@ namespace Sage.PL.FK.Api.Module {
                         xDocumentAccountingRecords.ToString()));
 
                 SaveOpenWindowTelemetry(
-                    string.Intern("Zapisy na kontach - otwarcie"),
+                    "Zapisy na kontach - otwarcie",
                     50,
-                    string.Intern("Obroty"));
+                    "Obroty");
 
                 // The continuation runs on a pool thread, so hiding the panel goes through the
                 // dispatcher. Every inner exception message is joined one per line. When the task

@@ -71,16 +71,16 @@ namespace Sage.PL.FK.Api.Module
 
                 var dataMaintenanceUIMetadataName = "AccountingTurnoverPerMonthParameters";
 
-                var uiMetadataRepostiory = _container.Resolve<IUIMetadataRepository>();
-                var serv = (AccountingTurnoverPerMonthParametersDataOperationsUIService)
+                var uiMetadataRepository = _container.Resolve<IUIMetadataRepository>();
+                var dataOperationsService = (AccountingTurnoverPerMonthParametersDataOperationsUIService)
                     serviceFactory.Resolve(typeof(AccountingTurnoverPerMonthParametersDataOperationsUIService));
 
                 var accountingTurnoversPerMonthCardIndexFilterManager = _container.Resolve<IAccountingTurnoversPerMonthCardIndexFilterManager>();
                 var popupArgs = new Sage.PL.Common.Metadata.API.DTO.PopupServiceArgs
                 {
                     DataMetadata = dataMetadataService.GetDataMetadataXml(dataMaintenanceUIMetadataName),
-                    UiMetadata = uiMetadataRepostiory.GetUIMetadata(dataMaintenanceUIMetadataName),
-                    DataOperationsService = serv,
+                    UiMetadata = uiMetadataRepository.GetUIMetadata(dataMaintenanceUIMetadataName),
+                    DataOperationsService = dataOperationsService,
                     InitialData = accountingTurnoversPerMonthCardIndexFilterManager.GetParametersFor(uid)
                 };
 
@@ -214,8 +214,7 @@ namespace Sage.PL.FK.Api.Module
                 xDocumentAccountingTurnoversPerMonth.Root.Element("PeriodTo").Value = period;
             }
 
-            XDocument xDocumentAccountingRecords = accountingRecordsCardIndexFilterManager.CreateParametersFromTurnoversFor(accountingRecordsUniqueId, xDocumentAccountingTurnoversPerMonth);
-            return xDocumentAccountingRecords;
+            return accountingRecordsCardIndexFilterManager.CreateParametersFromTurnoversFor(accountingRecordsUniqueId, xDocumentAccountingTurnoversPerMonth);
         }
 
         private void UpdateAccountingRecordsParametersFromTurnoversPerMonth(XDocument xDocumentRecords)
@@ -245,12 +244,12 @@ namespace Sage.PL.FK.Api.Module
             AccountingTurnoverPerMonthParameters accountingTurnoverPerMonthParameters = metadataDTOFactory.CreateFromData<AccountingTurnoverPerMonthParameters>
                 (accountingTurnoversPerMonthCardIndexFilterManager.GetParametersFor(cardIndexControl));
 
-            var accountsTMP = accountingTurnoverPerMonthParameters.Account.Value.ToString().Split(';');
+            var accountNames = accountingTurnoverPerMonthParameters.Account.Value.ToString().Split(';');
             // With more than ten semicolon-separated accounts, index is the position where the
             // eleventh entry starts, just after the first ten and their separators, so only the
             // first ten are kept before "[...]" is appended. With ten or fewer, index is the count
             // itself, which never exceeds 10, so the full list is used.
-            var index = accountsTMP.Length > 10 ? string.Join(";", accountsTMP, 0, 10).Length + 1 : accountsTMP.Length;
+            var index = accountNames.Length > 10 ? string.Join(";", accountNames, 0, 10).Length + 1 : accountNames.Length;
 
             // Example: "100;101;102;103;104;105;106;107;108;109;110" splits into eleven parts.
             // index is where "110" is found, so accounts becomes "100;101;...;109;[...]" with the
@@ -402,18 +401,14 @@ namespace Sage.PL.FK.Api.Module
                 var year = accountingTurnoverPerMonthParameters.PeriodFrom.Value.ToString("yyyy");
                 var month = accountingTurnoverPerMonthParameters.PeriodFrom.Value.ToString("MM");
 
-                var accountingYearClass = periodRepository.ReadYearForTerm(int.Parse(year), int.Parse(month));
+                var accountingYear = periodRepository.ReadYearForTerm(int.Parse(year), int.Parse(month));
 
-                tabPrintName[0] = "ROK: " + accountingYearClass.Name;
+                tabPrintName[0] = "ROK: " + accountingYear.Name;
                 tabPrintName[1] = "Konto: " + accountingTurnoverPerMonthParameters.Account.Value;
 
                 tabPrintName[1] += "\nObroty z ksiąg" + (accountingTurnoverPerMonthParameters.Buffer.Value ? " i bufora" : "") + (accountingTurnoverPerMonthParameters.YearEndTransfer.Value ? " z kwotami wyksięgowanymi na konto \"Wynik finansowy\"" : "");
 
-                // The ref local writes the period line straight into the array element, just like
-                // the += lines around it.
-                ref string tabPrintNameTmp = ref tabPrintName[1];
-                tabPrintNameTmp = tabPrintName[1] +
-                                $"\nOkres: od {accountingTurnoverPerMonthParameters.PeriodFrom.Value.ToString("MM-yyyy")}" +
+                tabPrintName[1] += $"\nOkres: od {accountingTurnoverPerMonthParameters.PeriodFrom.Value.ToString("MM-yyyy")}" +
                                 $" do {accountingTurnoverPerMonthParameters.PeriodTo.Value.ToString("MM-yyyy")}";
 
                 tabPrintName[1] += "\nBO w obrotach narastająco: " + (accountingTurnoverPerMonthParameters.IncludeBO.Value ? "tak" : "nie");

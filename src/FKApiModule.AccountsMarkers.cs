@@ -45,7 +45,7 @@ namespace Sage.PL.FK.Api.Module
                 // Settings are read for the current year under module code "FKF"; an error result
                 // becomes an exception so the catch below shows its first message.
                 var operationResult = _container.Resolve<IMetadataDTOGenericService>()
-                    .Read(out JPK_KR_PD_Settings? mkrPDSettings, _dateProvider.GetCurrentYearId(), new Dictionary<string, object?>
+                    .Read(out JPK_KR_PD_Settings? jpkKrPdSettings, _dateProvider.GetCurrentYearId(), new Dictionary<string, object?>
                     {
                         {  "ModuleCode", "FKF" }
                     });
@@ -56,7 +56,7 @@ namespace Sage.PL.FK.Api.Module
                 var jpkUnitTypeNames = Enum.GetNames(typeof(JPK_KR_PD_UnitType));
                 // The unit type must be set and must match a JPK_KR_PD_UnitType name exactly; an
                 // empty value or one no longer in the enum both count as unset.
-                if (string.IsNullOrEmpty(mkrPDSettings?.UnitType.Value) || !jpkUnitTypeNames.Contains(mkrPDSettings?.UnitType.Value))
+                if (string.IsNullOrEmpty(jpkKrPdSettings?.UnitType.Value) || !jpkUnitTypeNames.Contains(jpkKrPdSettings?.UnitType.Value))
                 {
                     var openJPK_Settings = showMessage.ShowQuestion($"Nadawanie znaczników JPK_KR_PD wymaga wskazania typu jednostki w ustawieniach JPK_KR_PD.{Environment.NewLine}Czy chcesz przejść do okna ustawień JPK_KR_PD?", _applicationInfo.ProductNameWithLine) == Common.Interfaces.MessageResult.Yes;
                     if (openJPK_Settings)
@@ -68,14 +68,14 @@ namespace Sage.PL.FK.Api.Module
                     return;
                 }
 
-                var view = ShowAccountsMarkersCardIndexView();
+                var viewTask = ShowAccountsMarkersCardIndexView();
                 // Accessing Result blocks the UI thread until ShowViewAsync finishes. IsOpened
                 // keeps the parameters dialog to the first showing, since OpenNewIfExists = false
                 // can hand back the view that is already open.
-                if (view is not null && !view.Result.IsOpened)
+                if (viewTask is not null && !viewTask.Result.IsOpened)
                 {
-                    OpenParametersAccountsMarkersExecuted(view.Result, null);
-                    view.Result.IsOpened = true;
+                    OpenParametersAccountsMarkersExecuted(viewTask.Result, null);
+                    viewTask.Result.IsOpened = true;
                 }
             }
             catch (Exception ex)
@@ -167,10 +167,10 @@ namespace Sage.PL.FK.Api.Module
         {
             // This runs after initialization so that the data operations services and the metadata
             // service they register with are resolvable.
-            var metadataService = _container.Resolve<IMainDataOperationsService>();
-            metadataService.RegisterDataOperationsService<JPK_KR_PD_SettingsDataOperationsService>(JPK_KR_PD_SettingsDataOperationsService.DataXPaths);
-            metadataService.RegisterDataOperationsService<AccountsMarkersParametersDataOperationsUIService>(AccountsMarkersParametersDataOperationsUIService.DataXPaths);
-            metadataService.RegisterDataOperationsService<AccountsMarkersRPDParametersDataOperationsUIService>(AccountsMarkersRPDParametersDataOperationsUIService.DataXPaths);
+            var dataOperationsService = _container.Resolve<IMainDataOperationsService>();
+            dataOperationsService.RegisterDataOperationsService<JPK_KR_PD_SettingsDataOperationsService>(JPK_KR_PD_SettingsDataOperationsService.DataXPaths);
+            dataOperationsService.RegisterDataOperationsService<AccountsMarkersParametersDataOperationsUIService>(AccountsMarkersParametersDataOperationsUIService.DataXPaths);
+            dataOperationsService.RegisterDataOperationsService<AccountsMarkersRPDParametersDataOperationsUIService>(AccountsMarkersRPDParametersDataOperationsUIService.DataXPaths);
             // All three entries go under the same menu path; the settings entry is also the target
             // that ShowAccountsMarkersCardIndexViewExecuted offers when the unit type is missing.
             _internalNavigationService.RegisterNavigationItem(new InternalNavigationItem("Parametry JPK_KR_PD", "Deklaracje\\Ustawienia\\", new DelegateCommand(ShowJPK_KR_PD_SettingsExecuted)));

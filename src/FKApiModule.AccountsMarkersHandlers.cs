@@ -288,7 +288,7 @@ namespace Sage.PL.FK.Api.Module
                 // is copied without a question.
                 if (selectedRows.Count > 1)
                 {
-                    sb.AppendLine($"Zaznaczono {selectedRows.Count} {(GetGrammarForm(selectedRows.Count) ? "konta" : "kont")}.");
+                    sb.AppendLine($"Zaznaczono {selectedRows.Count} {(IsFewPluralForm(selectedRows.Count) ? "konta" : "kont")}.");
                     sb.AppendLine("Czy wszystkie konta objąć kopiowaniem znaczników?");
 
                     // Rows where both KR markers are missing are reported to the user as skipped
@@ -344,7 +344,7 @@ namespace Sage.PL.FK.Api.Module
             }
         }
 
-        private bool GetGrammarForm(int count)
+        private bool IsFewPluralForm(int count)
         {
             // Polish plural form: true for counts ending in 2-4 except 12-14, which take "konta";
             // all others take "kont". Example: 22 gives true ("22 konta"), 12 and 25 give false
@@ -530,8 +530,8 @@ namespace Sage.PL.FK.Api.Module
                 var ctrl = GetInterface<ITreeListView>(e.Parameter);
                 var data = GetInterface<IGridDataOperations>(e.Parameter);
 
-                bool isCheckMarkNodesEditable = ctrl.IsAnyNodeSelected;
-                if (!isCheckMarkNodesEditable)
+                bool isAnyNodeSelected = ctrl.IsAnyNodeSelected;
+                if (!isAnyNodeSelected)
                 {
                     // Expanding works on selected nodes, so with nothing selected every visible
                     // node is selected temporarily and the selection is cleared again afterwards;
@@ -546,7 +546,7 @@ namespace Sage.PL.FK.Api.Module
 
 
                 // Only undo the temporary selection made above, never a selection the user made.
-                if (!isCheckMarkNodesEditable)
+                if (!isAnyNodeSelected)
                 {
                     ctrl.UncheckAndUnselectAllNodes();
                 }

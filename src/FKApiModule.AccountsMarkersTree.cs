@@ -41,14 +41,14 @@ namespace Sage.PL.FK.Api.Module
                 // deselected afterwards. This makes the expand act on the whole visible tree. An
                 // existing user selection is left untouched, and the expand then applies only to
                 // it.
-                bool previousValue = view.IsAnyNodeSelected;
+                bool isAnyNodeSelected = view.IsAnyNodeSelected;
 
-                if (!previousValue)
+                if (!isAnyNodeSelected)
                     view.CheckAndSelectAllVisibleNodes();
 
                 dataOperationsService.ExpandVisibleNodes("ToDictionariesAndCardIndexes");
 
-                if (!previousValue)
+                if (!isAnyNodeSelected)
                     view.UncheckAndUnselectAllNodes();
 
                 TelemetryTrackPageView(20, "Rozwiń do kartotek i słowników");
@@ -133,9 +133,9 @@ namespace Sage.PL.FK.Api.Module
                     // Uses the same temporary select-all pattern as the expand to dictionaries
                     // command, so the level expand covers all visible nodes when nothing is
                     // selected.
-                    bool previousValue = view.IsAnyNodeSelected;
+                    bool isAnyNodeSelected = view.IsAnyNodeSelected;
 
-                    if (!previousValue)
+                    if (!isAnyNodeSelected)
                         view.CheckAndSelectAllVisibleNodes();
 
                     // Telemetry is recorded before the expand, so it is still sent for an
@@ -166,7 +166,7 @@ namespace Sage.PL.FK.Api.Module
                             throw new ArgumentOutOfRangeException("command.Name", command.Name, "Nieobsługiwana operacja rozwijania w oknie Nadawania znaczników.");
                     }
 
-                    if (!previousValue)
+                    if (!isAnyNodeSelected)
                         view.UncheckAndUnselectAllNodes();
                 }
             }
@@ -333,7 +333,7 @@ namespace Sage.PL.FK.Api.Module
                 // for the current year. The same flag then chooses the extended availability
                 // check, dialog and save, so all three always come from the same service.
                 bool isKRMarkersOverrideEnabled = isKrMarkersOverrideSelected
-                    && accountsMarkersExtService.IsJpkKRMarkersOverridingEnabled((int)_dateProvider.GetCurrentYearId());
+                    && accountsMarkersExtService.IsJpkKRMarkersOverridingEnabled(_dateProvider.GetCurrentYearId());
 
                 var accountsMarkersExtViewUIService = _container.Resolve<IAccountsMarkersExtViewUIService>();
                 var accountsMarkersViewUIService = _container.Resolve<IAccountsMarkersViewUIService>();

@@ -400,16 +400,16 @@ namespace Sage.PL.FK.Api.Module
         /// Async void is required by the DelegateCommand signature; ImportInvoicesAsync catches its
         /// own exceptions, so nothing escapes from here.
         /// </summary>
-        async void ChooseTemplateMenuExecutedAsync(Sage.PL.Common.Interfaces.CardIndex.CardIndexOperationCommandParam obj)
+        async void ChooseTemplateMenuExecutedAsync(Sage.PL.Common.Interfaces.CardIndex.CardIndexOperationCommandParam commandParam)
         {
-            Sage.PL.App.Interfaces.Lists.ICardIndexGrid cardIndexGrid = obj.GetInterface<Sage.PL.App.Interfaces.Lists.ICardIndexGrid>();
+            Sage.PL.App.Interfaces.Lists.ICardIndexGrid cardIndexGrid = commandParam.GetInterface<Sage.PL.App.Interfaces.Lists.ICardIndexGrid>();
             await ImportInvoicesAsync(cardIndexGrid,
                                       new global::Symfonia.PL.Common.eArchive.API.DTO.KSeFInvoicesImportArgs());
         }
 
-        async void UseContractorTemplateMenuExecutedAsync(Sage.PL.Common.Interfaces.CardIndex.CardIndexOperationCommandParam obj)
+        async void UseContractorTemplateMenuExecutedAsync(Sage.PL.Common.Interfaces.CardIndex.CardIndexOperationCommandParam commandParam)
         {
-            Sage.PL.App.Interfaces.Lists.ICardIndexGrid cardIndexGrid = obj.GetInterface<Sage.PL.App.Interfaces.Lists.ICardIndexGrid>();
+            Sage.PL.App.Interfaces.Lists.ICardIndexGrid cardIndexGrid = commandParam.GetInterface<Sage.PL.App.Interfaces.Lists.ICardIndexGrid>();
             await ImportInvoicesAsync(cardIndexGrid,
                                       new global::Symfonia.PL.Common.eArchive.API.DTO.KSeFInvoicesImportArgs() { ImportInvoicesUsingTemplates = true });
         }

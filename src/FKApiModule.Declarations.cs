@@ -268,11 +268,11 @@ namespace Sage.PL.FK.Api.Module
             {
                 var itemsProvider = (e.Parameter as CardIndexCommandParam)
                     ?.GetInterface<ISelectedVisibleItemsProvider>();
-                var menu = GetDeclarationsRow(itemsProvider?.FirstSelectedVisibleItem);
+                var declaration = GetDeclarationsRow(itemsProvider?.FirstSelectedVisibleItem);
 
                 // A row without an e-declaration link has nothing to show, so the command stays
                 // disabled for it.
-                e.CanExecute = menu?.EDeclarationGuid != null;
+                e.CanExecute = declaration?.EDeclarationGuid != null;
             }
             else
             {
@@ -284,16 +284,16 @@ namespace Sage.PL.FK.Api.Module
         {
             var itemsProvider = (e.Parameter as CardIndexCommandParam)
                 ?.GetInterface<ISelectedVisibleItemsProvider>();
-            var menu = GetDeclarationsRow(itemsProvider?.FirstSelectedVisibleItem);
+            var declaration = GetDeclarationsRow(itemsProvider?.FirstSelectedVisibleItem);
 
-            if (menu != null)
+            if (declaration != null)
             {
                 // Declaration types 11 and 12 are gated by the JPK reports right and every other
                 // type by the e-declarations right. The conditional operator binds looser than ||,
                 // so the whole type test picks which right is checked, and that check's negation
                 // decides the error.
-                if (menu.DeclarationType == 11 ||
-                    menu.DeclarationType == 12 ? !HasJPKReportsAccess() : !HasEDeclarationsAccess())
+                if (declaration.DeclarationType == 11 ||
+                    declaration.DeclarationType == 12 ? !HasJPKReportsAccess() : !HasEDeclarationsAccess())
                 {
                     showMessage.ShowError(Properties.Resources.NieMaszNadanychPraw);
                     return;
@@ -303,7 +303,7 @@ namespace Sage.PL.FK.Api.Module
                 // EDeclarationGuid is non-null here only because the CanExecute handler required
                 // it. Invoked another way, ToString of a null value yields an empty string, which
                 // is passed on as the identifier.
-                fkNavigator.ViewEDetails(menu.DeclarationType, menu.EDeclarationGuid.ToString());
+                fkNavigator.ViewEDetails(declaration.DeclarationType, declaration.EDeclarationGuid.ToString());
             }
         }
 
@@ -320,10 +320,10 @@ namespace Sage.PL.FK.Api.Module
                 return;
             }
 
-            var rep = _container.Resolve<IFkNavigator>();
+            var fkNavigator = _container.Resolve<IFkNavigator>();
             // Resolve throws rather than returning null when it cannot build the type, so this
             // null check only guards a registration that yields null.
-            rep?.ShowJPKList();
+            fkNavigator?.ShowJPKList();
         }
 
         private void ShowEDeclarationsListExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -334,8 +334,8 @@ namespace Sage.PL.FK.Api.Module
                 return;
             }
 
-            var rep = _container.Resolve<IFkNavigator>();
-            rep?.ShowEDeclarationsList();
+            var fkNavigator = _container.Resolve<IFkNavigator>();
+            fkNavigator?.ShowEDeclarationsList();
         }
 
         private void CanExecuteShowEDeclarationList(object sender, CanExecuteRoutedEventArgs e)
@@ -354,8 +354,8 @@ namespace Sage.PL.FK.Api.Module
             // cloud e-declaration error instead of propagating out of the command.
             try
             {
-                var rep = _container.Resolve<ICloudEDeclarationsUIService>();
-                rep.ShowCloudEDeclarationsList();
+                var cloudEDeclarationsUIService = _container.Resolve<ICloudEDeclarationsUIService>();
+                cloudEDeclarationsUIService.ShowCloudEDeclarationsList();
 
             }
             catch (Exception ex)

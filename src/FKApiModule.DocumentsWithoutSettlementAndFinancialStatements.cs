@@ -55,11 +55,11 @@ namespace Sage.PL.FK.Api.Module
         /// <param name="e">Dane zdarzenia, w tym zawartość zaznaczenia w karcotece z wybranymi fakturami</param>
         private void AssignBookingTemplateExecuted(object sender, ExecutedRoutedEventArgs e)
         {
-            CardIndexCommandParam commandparam = e.Parameter as CardIndexCommandParam;
-            if (commandparam == null)
+            CardIndexCommandParam commandParam = e.Parameter as CardIndexCommandParam;
+            if (commandParam == null)
                 return;
 
-            Sage.PL.App.Interfaces.Lists.ICardIndexGrid grid = commandparam.GetInterface<Sage.PL.App.Interfaces.Lists.ICardIndexGrid>();
+            Sage.PL.App.Interfaces.Lists.ICardIndexGrid grid = commandParam.GetInterface<Sage.PL.App.Interfaces.Lists.ICardIndexGrid>();
             try
             {
                 // The missing-grid case throws inside the try, so the user gets the same error
@@ -72,9 +72,9 @@ namespace Sage.PL.FK.Api.Module
                 // Saving, clearing the selection and refreshing all run inside the UseSelectedRows
                 // callback, so they happen only after every selected row has been collected into
                 // rows.
-                grid.UseSelectedRows((i, rows2) =>
+                grid.UseSelectedRows((i, selectedRows) =>
                 {
-                    foreach (object row in rows2)
+                    foreach (object row in selectedRows)
                     {
                         // Each selected row contributes one entry. A row that is not a
                         // KSeFCardIndexDTO yields null and is still added to the list.
@@ -83,10 +83,10 @@ namespace Sage.PL.FK.Api.Module
                     }
 
                     // Przypisanie wybranego szablonu do zaznaczonych faktur 
-                    KSeFInvoiceBookingTemplateAssignmentUIService _ksefInvoiceBookingTemplateAssignmentUIService = _container.Resolve<KSeFInvoiceBookingTemplateAssignmentUIService>();
+                    KSeFInvoiceBookingTemplateAssignmentUIService ksefInvoiceBookingTemplateAssignmentUIService = _container.Resolve<KSeFInvoiceBookingTemplateAssignmentUIService>();
                     // With the null-conditional call, nothing is saved and nothing is reported if
                     // Resolve returns null. The grid is still cleared and refreshed.
-                    _ksefInvoiceBookingTemplateAssignmentUIService?.SaveSelectedTemplateForInvoices(rows);
+                    ksefInvoiceBookingTemplateAssignmentUIService?.SaveSelectedTemplateForInvoices(rows);
 
                     // Odświeżenie karkteki i czyszczenie zaznaczenia
                     grid.ClearSelection();
@@ -166,8 +166,8 @@ namespace Sage.PL.FK.Api.Module
         {
             // The queryable source is registered through the shared policy helper, while the
             // repository below uses a plain registration.
-            CommonRegistration.RegisterTypeWithOurPolicy<ICardIndexQueryableSource<DocumentsWithoutSettlementCardIndexDTO>,
-                DocumentsWithoutSettlementCardIndexQueryableSource>(_container);
+            _container.RegisterTypeWithOurPolicy<ICardIndexQueryableSource<DocumentsWithoutSettlementCardIndexDTO>,
+                DocumentsWithoutSettlementCardIndexQueryableSource>();
             _container.RegisterType<IDocumentsWithoutSettlementCardIndexRepository, DocumentsWithoutSettlementCardIndexRepository>();
 
             // The two flags on the toolbar entries are the reverse of those on the Enter and
@@ -347,11 +347,11 @@ namespace Sage.PL.FK.Api.Module
         {
             try
             {
-                IExport gridCoreProvider = (e.Parameter as CardIndexCommandParam)?.GetInterface<IExport>();
+                IExport export = (e.Parameter as CardIndexCommandParam)?.GetInterface<IExport>();
 
                 // The export interface is checked first, so a missing IExport is reported before
                 // any parameters are read.
-                if (gridCoreProvider == null)
+                if (export == null)
                     throw new InvalidCastException("Brak interfejsu IExport");
 
                 CardIndexCommandParam commandParam = e.Parameter as CardIndexCommandParam;
@@ -365,7 +365,7 @@ namespace Sage.PL.FK.Api.Module
                 // and the name ends with "Bufor_oznaczony" or "Bufor_nieoznaczony" depending on
                 // WithBuffer.
                 string fileName = $"Dokumenty_bez_rozrachunków_{param.PeriodFrom.ToString("MM.yyyy")}-{param.PeriodTo.ToString("MM.yyyy")}_Bufor_{(param.WithBuffer ? "oznaczony" : "nieoznaczony")}";
-                gridCoreProvider?.ExportGridDataToExcel(fileName);
+                export?.ExportGridDataToExcel(fileName);
             }
             catch (Exception ex)
             {
@@ -525,10 +525,10 @@ namespace Sage.PL.FK.Api.Module
             {
                 // The can-execute state comes from whatever view the container returns. When that
                 // instance has no matching DataContext, the command stays enabled.
-                var newRoot = _container.Resolve<FinancialStatementsCardIndexView>()?.DataContext as FinancialStatementsCardIndexViewModel;
-                if (newRoot != null)
+                var viewModel = _container.Resolve<FinancialStatementsCardIndexView>()?.DataContext as FinancialStatementsCardIndexViewModel;
+                if (viewModel != null)
                 {
-                    e.CanExecute = !newRoot.IsRefreshing;
+                    e.CanExecute = !viewModel.IsRefreshing;
                 }
                 else
                 {
@@ -551,8 +551,7 @@ namespace Sage.PL.FK.Api.Module
             try
             {
                 // Znajdź aktywny widok FinancialStatementsCardIndexView
-                object obj = _container.Resolve<FinancialStatementsCardIndexView>()?.DataContext;
-                var viewModel = obj as FinancialStatementsCardIndexViewModel;
+                var viewModel = _container.Resolve<FinancialStatementsCardIndexView>()?.DataContext as FinancialStatementsCardIndexViewModel;
                 
                 if (viewModel != null)
                 {

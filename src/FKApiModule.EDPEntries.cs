@@ -255,10 +255,10 @@ namespace Sage.PL.FK.Api.Module
 
         private void EDPEntriesCanExecuteDeleteRecord(object sender, CanExecuteRoutedEventArgs e)
         {
-            var items = (e.Parameter as App.DTO.CardIndexCommandParam)?.GetInterface<App.Lists.ICardIndexGrid>();
+            var grid = (e.Parameter as App.DTO.CardIndexCommandParam)?.GetInterface<App.Lists.ICardIndexGrid>();
             // Delete is enabled for any non-empty selection, while copy below needs exactly one
             // selected row.
-            e.CanExecute = items?.SelectedRowsCount > 0;
+            e.CanExecute = grid?.SelectedRowsCount > 0;
         }
 
         private void EDPEntriesDeleteRecordExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -351,8 +351,8 @@ namespace Sage.PL.FK.Api.Module
 
         private void EDPEntriesCanExecuteCopyRecord(object sender, CanExecuteRoutedEventArgs e)
         {
-            var items = (e.Parameter as App.DTO.CardIndexCommandParam)?.GetInterface<App.Lists.ICardIndexGrid>();
-            e.CanExecute = items?.SelectedRowsCount == 1;
+            var grid = (e.Parameter as App.DTO.CardIndexCommandParam)?.GetInterface<App.Lists.ICardIndexGrid>();
+            e.CanExecute = grid?.SelectedRowsCount == 1;
         }
 
         private void EDPEntriesCopyRecordExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -360,8 +360,8 @@ namespace Sage.PL.FK.Api.Module
             if (!CheckEDPModificationPermissions())
                 return;
 
-            var selectedItem = (e.Parameter as App.DTO.CardIndexCommandParam)?.GetInterface<App.Lists.ISelectedVisibleItemsProvider>();
-            var item = GetEDPEntriesRow(selectedItem?.FirstSelectedVisibleItem);
+            var itemsProvider = (e.Parameter as App.DTO.CardIndexCommandParam)?.GetInterface<App.Lists.ISelectedVisibleItemsProvider>();
+            var item = GetEDPEntriesRow(itemsProvider?.FirstSelectedVisibleItem);
             if (item != null)
             {
                 // Resetting Id to 0 makes the edit window treat the copy as a new entry, and the

@@ -77,10 +77,10 @@ namespace Sage.PL.FK.Api.Module
                 var shortFileName = "Obroty na kontach - ostatni poziom analityczny " +
                                     $"_{parameters.PeriodFrom.Value.ToString("MM.yyyy")}-{parameters.PeriodTo.Value.ToString("MM.yyyy")}";
 
-                shortFileName = $"{shortFileName}" +
+                shortFileName +=
                         $"_Bufor-{(parameters.Buffer.Value ? "oznaczony" : "nieoznaczony")}";
 
-                shortFileName = $"{shortFileName}" +
+                shortFileName +=
                         $"_RZiS-{(parameters.YearEndTransfer.Value ? "doliczony" : "niedoliczony")}";
 
                 var cardIndexGridControl = (e.Parameter as CardIndexCommandParam)?.GetInterface<ICardIndexGrid>() as CardIndexGridControl;
@@ -259,7 +259,7 @@ namespace Sage.PL.FK.Api.Module
                 new FkOpenViewParams
                 {
                     OpenNewIfExists = true,
-                    Title = "Obroty na kontach - ostatni poziom analityczny" + $" ({view.InstanceNumber})"
+                    Title = $"Obroty na kontach - ostatni poziom analityczny ({view.InstanceNumber})"
                 });
         }
 
@@ -277,7 +277,7 @@ namespace Sage.PL.FK.Api.Module
                 var serviceFactory = _container.Resolve<Common.Metadata.API.Services.IServiceFactory>();
                 var metadataName = nameof(AccountingTurnoversLastAnalyticalLevelParameters);
                 var uiMetadataRepository = _container.Resolve<IUIMetadataRepository>();
-                var popupService = (AccountingTurnoversLastAnalyticalLevelParametersDataOperationsUIService)serviceFactory
+                var dataOperationsService = (AccountingTurnoversLastAnalyticalLevelParametersDataOperationsUIService)serviceFactory
                     .ConstructService(typeof(AccountingTurnoversLastAnalyticalLevelParametersDataOperationsUIService));
                 var cardIndexFilterManager = _container.Resolve<IAccountingTurnoversLastAnalyticalLevelCardIndexFilterManager>();
 
@@ -290,7 +290,7 @@ namespace Sage.PL.FK.Api.Module
                     {
                         DataMetadata = dataMetadataService.GetDataMetadataXml(metadataName),
                         UiMetadata = uiMetadataRepository.GetUIMetadata(metadataName),
-                        DataOperationsService = popupService,
+                        DataOperationsService = dataOperationsService,
                         InitialData = cardIndexFilterManager.GetParametersFor(uid)
                     },
                     new PopupServicePresentationArgs
@@ -344,8 +344,8 @@ namespace Sage.PL.FK.Api.Module
         {
             // The queryable source is registered through the shared policy, while the repository
             // uses a plain Unity registration.
-            CommonRegistration.RegisterTypeWithOurPolicy<ICardIndexQueryableSource<AccountsCorrespondenceCardIndexDTO>,
-                AccountsCorrespondenceCardIndexQueryableSource>(_container);
+            _container.RegisterTypeWithOurPolicy<ICardIndexQueryableSource<AccountsCorrespondenceCardIndexDTO>,
+                AccountsCorrespondenceCardIndexQueryableSource>();
 
             _container.RegisterType<IAccountsCorrespondenceCardIndexRepository, Sage.PL.FK.Api.DAL.Repositories.AccountsCorrespondenceCardIndexRepository>();
 

@@ -138,16 +138,16 @@ namespace Sage.PL.FK.Api.Module
 
         private void PostInitializeAccountingTurnovers()
         {
-            IMainDataOperationsService service = _container.Resolve<IMainDataOperationsService>();
-            service.RegisterDataOperationsService<AccountingTurnoverParametersDataOperationsUIService>(AccountingTurnoverParametersDataOperationsUIService.DataXPaths);
+            IMainDataOperationsService dataOperationsService = _container.Resolve<IMainDataOperationsService>();
+            dataOperationsService.RegisterDataOperationsService<AccountingTurnoverParametersDataOperationsUIService>(AccountingTurnoverParametersDataOperationsUIService.DataXPaths);
             // The UI metadata service is registered only if it exists in the container. Without
             // this check, Resolve would throw when the host runs without it. The data operations
             // registration above resolves its service unconditionally.
             if (_container.ThreadSafeIsRegistered<IMainUIMetadataService>())
             {
-                IMainUIMetadataService service2 = _container.Resolve<IMainUIMetadataService>();
-                service2.RegisterUIMetadataService<AccountingTurnoversUIService>(AccountingTurnoversUIService.DataXPaths);
-                service2.RegisterUIMetadataService<AccountingTurnoversPerMonthUIService>(AccountingTurnoversPerMonthUIService.DataXPaths);
+                IMainUIMetadataService uiMetadataService = _container.Resolve<IMainUIMetadataService>();
+                uiMetadataService.RegisterUIMetadataService<AccountingTurnoversUIService>(AccountingTurnoversUIService.DataXPaths);
+                uiMetadataService.RegisterUIMetadataService<AccountingTurnoversPerMonthUIService>(AccountingTurnoversPerMonthUIService.DataXPaths);
             }
         }
 

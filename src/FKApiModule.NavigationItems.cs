@@ -52,9 +52,7 @@ public partial class FKApiModule : IModule, IPostInitializableModule
     /// </summary>
     private CardIndexViewOpenResult CardIndexOpenFormExecuted(OpenEditFormArgs args)
     {
-        var formName = args.FormName;
-
-        switch (formName)
+        switch (args.FormName)
         {
             case "EUExportLimits":
                 var uiService = _container.Resolve<IEUExportLimitsUIService>();
@@ -488,7 +486,7 @@ public partial class FKApiModule : IModule, IPostInitializableModule
         _container.Resolve<IMainDataOperationsService>().RegisterDataOperationsService<AccountingRecordParametersDataOperationsUIService>(AccountingRecordParametersDataOperationsUIService.DataXPaths);
         // The UI metadata service may not be registered in every setup; skipping it here avoids a
         // resolve failure while the data operations registration above still happens.
-        if (CommonRegistration.ThreadSafeIsRegistered<IMainUIMetadataService>(_container))
+        if (_container.ThreadSafeIsRegistered<IMainUIMetadataService>())
         {
             _container.Resolve<IMainUIMetadataService>().RegisterUIMetadataService<UIServices.AccountingRecordsUIService>(UIServices.AccountingRecordsUIService.DataXPaths);
         }

@@ -235,18 +235,18 @@ namespace Sage.PL.FK.Api.Module
 
             _container.RegisterType<IEUExportLimitsUIService, EUExportLimitsUIService>();
 
-            // These go through CommonRegistration rather than a plain RegisterType; the lifetime
+            // These go through RegisterTypeWithOurPolicy rather than a plain RegisterType; the lifetime
             // manager, where given, is passed on to it.
-            CommonRegistration.RegisterTypeWithOurPolicy<IContractorsUIService, ContractorsUIService>(_container);
+            _container.RegisterTypeWithOurPolicy<IContractorsUIService, ContractorsUIService>();
 
-            CommonRegistration.RegisterTypeWithOurPolicy<ITaxPayerSettingsRepository, TaxPayerSettingsRepository>(_container);
+            _container.RegisterTypeWithOurPolicy<ITaxPayerSettingsRepository, TaxPayerSettingsRepository>();
 
-            CommonRegistration.RegisterTypeWithOurPolicy<IDefaultContractorParameters, FkDefaultContractorParameters>(_container, new ContainerControlledLifetimeManager());
+            _container.RegisterTypeWithOurPolicy<IDefaultContractorParameters, FkDefaultContractorParameters>(new ContainerControlledLifetimeManager());
 
-            CommonRegistration.RegisterTypeWithOurPolicy<IParametersRepository, FkMetadataParametersRepository>(_container, new ContainerControlledLifetimeManager());
+            _container.RegisterTypeWithOurPolicy<IParametersRepository, FkMetadataParametersRepository>(new ContainerControlledLifetimeManager());
 
-            CommonRegistration.RegisterTypeWithOurPolicy<IWorkParametersRepository, WorkParametersRepository>(_container, new ContainerControlledLifetimeManager());
-            CommonRegistration.RegisterTypeWithOurPolicy<IFkIntegrationSettingsRepository, FkIntegrationSettingsRepository>(_container, new ContainerControlledLifetimeManager());
+            _container.RegisterTypeWithOurPolicy<IWorkParametersRepository, WorkParametersRepository>(new ContainerControlledLifetimeManager());
+            _container.RegisterTypeWithOurPolicy<IFkIntegrationSettingsRepository, FkIntegrationSettingsRepository>(new ContainerControlledLifetimeManager());
 
             _container.RegisterType<IBillingPlanAccountsRepository, BillingPlanAccountsRepository>();
 

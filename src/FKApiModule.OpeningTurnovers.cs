@@ -60,7 +60,7 @@ namespace Sage.PL.FK.Api.Module
               preallocateKind |= PreallocateKind.RevertOnClose;
 
             // One instance is preallocated and the pool never holds more than one per form.
-            _metadataViewPool.RegisterDataName( dataName, preallocateKind, preallocateCount: 1, maxPoolSize: 1 );
+            _metadataViewPool.RegisterDataName( dataName, preallocateKind, preallocateCount: AmountOfInstancesToPreallocate, maxPoolSize: 1 );
           }
         }
       }
@@ -116,9 +116,9 @@ namespace Sage.PL.FK.Api.Module
     {
       try
       {
-        var dte = _container.Resolve<IDateProvider>();
+        var dateProvider = _container.Resolve<IDateProvider>();
         // Only year id 0 opens the list; any other current year only shows a warning.
-        if( dte.GetCurrentYearId() != 0 )
+        if( dateProvider.GetCurrentYearId() != 0 )
         {
           showMessage.ShowWarning("Obroty rozpoczęcia są dostępne tylko w pierwszym roku obrotowym.");
         }
