@@ -19,7 +19,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
         private readonly Repositories.IAccountingRecordsRepository _accountingRecordsRepository;
         private readonly Services.IPopupUIService _popupUIService;
         private readonly Services.IDataMetadataService _dataMetadataService;
-        private readonly Repos.IUIMetadataRepository _uIMetadataRepository;
+        private readonly Repos.IUIMetadataRepository _uiMetadataRepository;
         private readonly Unity.IUnityContainer _unityContainer;
         private readonly Repositories.IAccountingRecordsRepositoryNote _accountingRecordsRepositoryNote;
 
@@ -27,14 +27,14 @@ namespace Sage.PL.FK.Api.Module.UIServices
             Services.IPopupUIService popupUIService,
             Repositories.IAccountingRecordsRepository accountingRecordsRepository,
             Services.IDataMetadataService dataMetadataService,
-            Repos.IUIMetadataRepository uIMetadataRepository,
+            Repos.IUIMetadataRepository uiMetadataRepository,
             Unity.IUnityContainer unityContainer,
             Repositories.IAccountingRecordsRepositoryNote accountingRecordsRepositoryNote)
         {
             this._popupUIService = popupUIService;
             this._accountingRecordsRepository = accountingRecordsRepository;
             this._dataMetadataService = dataMetadataService;
-            this._uIMetadataRepository = uIMetadataRepository;
+            this._uiMetadataRepository = uiMetadataRepository;
             this._unityContainer = unityContainer;
             this._accountingRecordsRepositoryNote = accountingRecordsRepositoryNote;
         }
@@ -67,7 +67,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
             return this._popupUIService.Show(new PopupServiceArgs
             {
                 DataMetadata = dataMetadataXml,
-                UiMetadata = this._uIMetadataRepository.GetUIMetadata("AccountNote"),
+                UiMetadata = this._uiMetadataRepository.GetUIMetadata("AccountNote"),
                 PossibleButtons = Sage.PL.Common.Interfaces.PossibleResults.OK,
                 InitialData = initialData
             }, new PopupServicePresentationArgs
@@ -110,15 +110,13 @@ namespace Sage.PL.FK.Api.Module.UIServices
                 isImportantNote = true;
             }
 
-            var xDoc = new XDocument(
+            return new XDocument(
                new XElement("AccountNote",
                    new XElement("Details", data),
                    new XElement("NoteDescription", noteDescription),
                    new XElement("RecordId", noteDTO.idExt),
                    new XElement("IsImportantNote", isImportantNote.ToString())
                )).ToString();
-
-            return xDoc;
         }
 
         private string RemoveInvalidXmlChars(string text)

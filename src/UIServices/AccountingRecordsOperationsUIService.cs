@@ -96,8 +96,8 @@ namespace Sage.PL.FK.Api.Module.UIServices {
         Subquery = request.Subquery + " AND ControlSettlement <> 2",
         RequestOwner = request.RequestOwner
       };
-      var userData = accountingRecordsCardIndexRepository.ReadSettlementIdsFor(innerRequest);
-      var ids = userData.ToArray<long>();
+      var settlementIds = accountingRecordsCardIndexRepository.ReadSettlementIdsFor(innerRequest);
+      var ids = settlementIds.ToArray();
       return fkNavigator.OpenSubmitTransactions(ids);
     }
   }

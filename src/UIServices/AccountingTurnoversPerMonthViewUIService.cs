@@ -16,7 +16,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
     /// </summary>
     internal class AccountingTurnoversPerMonthViewUIService : Services.IAccountingTurnoversPerMonthViewUIService
     {
-        private readonly static string XPath_AccountingTurnoverParameters_Account =
+        private readonly static string XPath_AccountingTurnoverPerMonthParameters_Account =
             "AccountingTurnoverPerMonthParameters".JoinWithRoot("Account");
 
         private readonly CommonServices.IServiceFactory serviceFactory;
@@ -86,15 +86,14 @@ namespace Sage.PL.FK.Api.Module.UIServices
                 // services.
                 HideAccountingParametersWindow();
                 // Single-account picker: the callback gets one account string instead of a list.
-                fkNavigator.ChooseAccountFromPlan(this, null, (id, str) =>
+                fkNavigator.ChooseAccountFromPlan(this, null, (id, account) =>
                 {
                     var changed = new Dictionary<string, object>();
-                    string account = str;
                     // A null account means nothing was picked; the window is then restored, as it
                     // is when the picker is cancelled.
                     if (account != null)
                     {
-                        changed.Add(XPath_AccountingTurnoverParameters_Account, account);
+                        changed.Add(XPath_AccountingTurnoverPerMonthParameters_Account, account);
                         // Sets the Account field and then restores the window, both on the UI
                         // thread.
                         Application.Current.Dispatcher.Invoke(() =>

@@ -62,19 +62,18 @@ namespace Sage.PL.FK.Api.Module.UIServices
                     IsMain = true,
                 });
 
-                // Despite the variable name, this holds a prefix: "PD" plus the last character of
+                // The prefix is "PD" plus the last character of
                 // the symbol. For example, "K_3" gives "PD3". Only one character is used, so
                 // symbols ending in two digits match on the final digit only.
-                var lastCharacter = "PD" + position.Symbol.Last().ToString();
+                var markerPrefix = "PD" + position.Symbol.Last().ToString();
 
-                List<AccountJpkMarkerDTO> found = null;
                 // Markers without "PB" are preferred. The PB variants are used only when no plain
                 // marker matches the prefix.
-                found = foundJpkMarkersList.Where(x => x.Shortcut.StartsWith(lastCharacter) && !x.Shortcut.Contains("PB")).ToList();
+                List<AccountJpkMarkerDTO> found = foundJpkMarkersList.Where(x => x.Shortcut.StartsWith(markerPrefix) && !x.Shortcut.Contains("PB")).ToList();
 
                 if (found == null || !found.Any())
                 {
-                    found = foundJpkMarkersList.Where(x => x.Shortcut.StartsWith(lastCharacter) && x.Shortcut.Contains("PB")).ToList();
+                    found = foundJpkMarkersList.Where(x => x.Shortcut.StartsWith(markerPrefix) && x.Shortcut.Contains("PB")).ToList();
                 }
 
                 // K_7 and K_8 never get marker rows. Each gets a single child row "<symbol>_1"

@@ -90,15 +90,15 @@ namespace Sage.PL.FK.Api.Module.UIServices
     {
       // Tree rows are mapped to service arguments so that the service does not depend on the grid
       // row type.
-      List<AccountMarkersOperationArgs> list = treeRows.Select(r => _mapper.Map<AccountMarkersOperationArgs>(r)).ToList();
+      List<AccountMarkersOperationArgs> operationArgs = treeRows.Select(r => _mapper.Map<AccountMarkersOperationArgs>(r)).ToList();
 
       List<(int AccountId, string Text, string markerKR1Text, string markerKR2Text, string PDMarkerText)> assignedMarkers =
-        _accountsMarkersService.AssignMarkersToAccounts(list, balanceArrangementId, profitAndLossArrangementId, selectedMarkers, isDeleteOperation);
+        _accountsMarkersService.AssignMarkersToAccounts(operationArgs, balanceArrangementId, profitAndLossArrangementId, selectedMarkers, isDeleteOperation);
 
-      List<string> selectedAccounts = list.Select<AccountMarkersOperationArgs, string>(d => d.Account).ToList();
+      List<string> selectedAccounts = operationArgs.Select(d => d.Account).ToList();
       // Item2 is the Text element of the returned tuple. It is compared against the selected
       // account numbers, not the account ids.
-      List<string> assignedAccounts = assignedMarkers.Select<(int, string, string, string, string), string>(d => d.Item2).ToList();
+      List<string> assignedAccounts = assignedMarkers.Select(d => d.Item2).ToList();
       ShowMessageForAssignedAccountsMarkers(selectedAccounts, assignedAccounts, selectedMarkers, isDeleteOperation);
       return assignedMarkers;
     }
@@ -136,7 +136,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
       Dictionary<string, object> valuesDict = new Dictionary<string, object>();
       // The dialog shows the "only assigned" checkbox only when the JPK settings for the current
       // year contain an arrangement.
-      valuesDict.Add("ShowOnlyAssignedCheckbox", (object)IsJpkSettingsFilled());
+      valuesDict.Add("ShowOnlyAssignedCheckbox", IsJpkSettingsFilled());
       return _popupUIService.Show("AccountsMarkersParameters", new PopupServicePresentationArgs()
       {
 
@@ -163,10 +163,10 @@ namespace Sage.PL.FK.Api.Module.UIServices
       accountJpkMarkersView.ViewModel.UnitType = accountArgs.UnitType;
       accountJpkMarkersView.ViewModel.Position1Description = accountArgs.Position1Description;
       accountJpkMarkersView.ViewModel.Position2Description = accountArgs.Position2Description;
-      accountJpkMarkersView.ViewModel.ProvidedAccountsText = string.Join(", ", (IEnumerable<string>)accountArgs.Accounts);
+      accountJpkMarkersView.ViewModel.ProvidedAccountsText = string.Join(", ", accountArgs.Accounts);
       // For KR markers the subtype selects the kind: subtype 0 means KR1 and any other value means
       // KR2.
-      accountJpkMarkersView.ViewModel.MarkerType = taxMarkers ? JpkMarkerType.MarkerPD : (accountArgs.Subtype == 0 ? JpkMarkerType.MarkerKR1 : JpkMarkerType.MarkerKR2);
+      accountJpkMarkersView.ViewModel.MarkerType = taxMarkers ? JpkMarkerType.MarkerPD : (accountArgs.Subtype == AccountSubtype.Bilans ? JpkMarkerType.MarkerKR1 : JpkMarkerType.MarkerKR2);
       accountJpkMarkersView.ViewModel.AccountType = accountArgs.AccountType;
       // KR marker overriding is always switched off in this dialog.
       accountJpkMarkersView.ViewModel.IsKRMarkersOverrideEnabled = false;
@@ -183,7 +183,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
       // The collection is loaded only after every filter property above is set, since loading may
       // depend on them.
       accountJpkMarkersView.ViewModel.LoadCollection();
-      bool? nullable = _shellNavigator.ShowDialog(accountJpkMarkersView, new FkOpenViewParams()
+      bool? dialogResult = _shellNavigator.ShowDialog(accountJpkMarkersView, new FkOpenViewParams()
       {
         OpenNewIfExists = false,
         Title = title,
@@ -192,7 +192,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
 
       // A dialog closed without a result (null) counts as false. The selected markers are returned
       // anyway, and callers should ignore them when Result is false.
-      return (nullable.GetValueOrDefault(), accountJpkMarkersView.ViewModel.SelectedKRMarker1, accountJpkMarkersView.ViewModel.SelectedKRMarker2, accountJpkMarkersView.ViewModel.SelectedPDMarker);
+      return (dialogResult.GetValueOrDefault(), accountJpkMarkersView.ViewModel.SelectedKRMarker1, accountJpkMarkersView.ViewModel.SelectedKRMarker2, accountJpkMarkersView.ViewModel.SelectedPDMarker);
     }
 
     private string SetInitialData(AccountsMarkersParameters accountsMarkersParameters = null)
@@ -209,7 +209,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
 
     public Common.Metadata.API.DTO.PopupServiceResult ShowJPK_KR_PD_Settings()
     {
-      int currentYearId = (int)_dateProvider.GetCurrentYearId();
+      int currentYearId = _dateProvider.GetCurrentYearId();
       return _popupUIService.Show("JPK_KR_PD_Settings", new PopupServicePresentationArgs()
       {
         Title = "Parametry JPK_KR_PD",
@@ -221,12 +221,12 @@ namespace Sage.PL.FK.Api.Module.UIServices
         IsSingleInstanceWindow = true
       }, new PopupServiceArgs()
       {
-        ObjectId = new int?(currentYearId),
+        ObjectId = currentYearId,
         ValuesDict = new Dictionary<string, object>()
         {
           {
             "LoadSaveDataForIdZero",
-            (object) true
+            true
           }
         },
         PossibleButtons = PossibleResults.OkCancel
@@ -236,11 +236,11 @@ namespace Sage.PL.FK.Api.Module.UIServices
     private bool IsJpkSettingsFilled()
     {
       JPK_KR_PD_Settings dto;
-      OperationResult operationResult = _metadataDTOService.Read<JPK_KR_PD_Settings>(out dto, (int)_dateProvider.GetCurrentYearId(), new Dictionary<string, object>()
+      OperationResult operationResult = _metadataDTOService.Read<JPK_KR_PD_Settings>(out dto, _dateProvider.GetCurrentYearId(), new Dictionary<string, object>()
       {
         {
           "ModuleCode",
-          (object) _applicationInfo.ModuleCode
+          _applicationInfo.ModuleCode
         }
       });
       // Settings count as filled only when the read succeeded and at least one of the balance or
@@ -280,7 +280,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
       {
         // Whether the record existed is captured before a new DTO is created below, and it decides
         // between Update and Create.
-        bool ch = accountMarkersDto != null;
+        bool isUpdate = accountMarkersDto != null;
         // After OK the note is rebuilt from the popup result, because the initial DTO holds only
         // the values from before editing.
         metadataDtoFromFactory = _metadataDTOFactory.CreateFromData<AccountNote>(popupResult.ResultData);
@@ -295,7 +295,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
         }
         accountMarkersDto.Note = metadataDtoFromFactory.NoteDescription.Value;
         accountMarkersDto.IsImportantNote = metadataDtoFromFactory.IsImportantNote.Value;
-        if (ch)
+        if (isUpdate)
           _markersRepository.Update(accountMarkersDto);
         else
           _markersRepository.Create(accountMarkersDto);
@@ -315,15 +315,15 @@ namespace Sage.PL.FK.Api.Module.UIServices
         return false;
       // This stays null when there are no messages, so a null result means "nothing shown" rather
       // than "user cancelled".
-      bool? result = new bool?();
+      bool? result = null;
       if (messages.Count > 0)
         result = _validationInfoUIService.Show(messages);
-      bool flag1 = messages.Any(x => x.Severity == MessageSeverity.Error);
-      bool flag2 = messages.Any(x => x.Severity == MessageSeverity.Warning);
+      bool hasError = messages.Any(x => x.Severity == MessageSeverity.Error);
+      bool hasWarning = messages.Any(x => x.Severity == MessageSeverity.Warning);
       // Proceed only when there was nothing to show and no error message exists, or when a warning
       // was present and the dialog returned true. If error and warning messages are mixed and the
       // user confirms, the result is still true because of the warning branch.
-      return !flag1 && !result.HasValue || flag2 && result.GetValueOrDefault();
+      return !hasError && !result.HasValue || hasWarning && result.GetValueOrDefault();
     }
 
     public bool CheckCanDeleteKRMarkersAndShowMessages(IEnumerable<TreeListNode> selectedNodes)
@@ -340,7 +340,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
           DataFieldMessage dataFieldMessage = new DataFieldMessage()
           {
-            Message = "Wybrano co najmniej jedno konto, na którym znajduje się element słownika lub kartoteki. Nie jest możliwe usunięcie znaczników z elementów słownika lub kartoteki.",
+            Message = AccountContainingDictionaryOrDirectoryItemToDelete,
             Severity = MessageSeverity.Error
           };
           messages.Add(dataFieldMessage);
@@ -356,38 +356,38 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
           DataFieldMessage dataFieldMessage = new DataFieldMessage()
           {
-            Message = "Wybrano co najmniej jedno konto znajdujące się pod słownikiem. Nie jest możliwe usunięcie znaczników z konta znajdującego się pod słownikiem.",
+            Message = AccountHasDictionaryAncestorToDelete,
             Severity = MessageSeverity.Error
           };
           messages.Add(dataFieldMessage);
           break;
         }
       }
-      bool? nullable = new bool?();
+      bool? dialogResult = null;
       if (messages.Count > 0)
-        nullable = _validationInfoUIService.Show(messages);
+        dialogResult = _validationInfoUIService.Show(messages);
       // This uses the same decision rule as CheckCanAssignMarkersToAccountsAndShowMessages. Both
       // messages added here are errors, so the method returns true only when no message was added.
-      if (!messages.Any(x => x.Severity == MessageSeverity.Error) && !nullable.HasValue)
+      if (!messages.Any(x => x.Severity == MessageSeverity.Error) && !dialogResult.HasValue)
         return true;
-      return messages.Any(x => x.Severity == MessageSeverity.Warning) && nullable.GetValueOrDefault();
+      return messages.Any(x => x.Severity == MessageSeverity.Warning) && dialogResult.GetValueOrDefault();
     }
 
     public void ShowMessageForAssignedAccountsMarkers(IEnumerable<string> selectedAccountsIds, IEnumerable<string> assignedAccountsIds, (string KR, string KR2, string PD) selectedMarkers, bool isDeleteOperation)
     {
       // The sequences are materialised once because they are enumerated several times below.
-      selectedAccountsIds = (IEnumerable<string>)selectedAccountsIds.ToList<string>();
-      assignedAccountsIds = (IEnumerable<string>)assignedAccountsIds.ToList<string>();
+      selectedAccountsIds = selectedAccountsIds.ToList();
+      assignedAccountsIds = assignedAccountsIds.ToList();
       // This is true when exactly one marker kind is an empty string and the other two are null or
       // empty. That combination is treated as a removal request when choosing the message text.
       // For example, a KR of "", a KR2 of null and a PD of null gives true.
-      bool flag = selectedMarkers.KR == string.Empty && string.IsNullOrEmpty(selectedMarkers.KR2) && string.IsNullOrEmpty(selectedMarkers.PD) || selectedMarkers.KR2 == string.Empty && string.IsNullOrEmpty(selectedMarkers.KR) && string.IsNullOrEmpty(selectedMarkers.PD) || selectedMarkers.PD == string.Empty && string.IsNullOrEmpty(selectedMarkers.KR) && string.IsNullOrEmpty(selectedMarkers.KR2);
+      bool isRemoval = selectedMarkers.KR == string.Empty && string.IsNullOrEmpty(selectedMarkers.KR2) && string.IsNullOrEmpty(selectedMarkers.PD) || selectedMarkers.KR2 == string.Empty && string.IsNullOrEmpty(selectedMarkers.KR) && string.IsNullOrEmpty(selectedMarkers.PD) || selectedMarkers.PD == string.Empty && string.IsNullOrEmpty(selectedMarkers.KR) && string.IsNullOrEmpty(selectedMarkers.KR2);
       // An error is shown when at least one selected account is missing from the assigned list and
       // PD is not an empty string. A removal of only PD markers is therefore never reported as a
       // partial failure.
       if (selectedAccountsIds.Any(id => !assignedAccountsIds.Contains(id)) && selectedAccountsIds.Where(id => !assignedAccountsIds.Contains(id)).Any(m => selectedMarkers.PD != string.Empty))
       {
-        _showMessage.ShowError(flag ? "Nie wszystkim zaznaczonym kontom zostały usunięte znaczniki." : "Nie wszystkim zaznaczonym kontom zostały nadane znaczniki.", _applicationInfo.ProductNameWithLine);
+        _showMessage.ShowError(isRemoval ? NotAllMarkersRemovedForSelectedAccounts : NotAllMarkersSavedForSelectedAccounts, _applicationInfo.ProductNameWithLine);
       }
       else
       {
@@ -395,22 +395,22 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
           // This is a plain PD removal with no KR markers involved. Any other removal also touches
           // accounts whose analytics is a dictionary or directory, and the message says so.
-          bool flag1 = selectedMarkers.PD == string.Empty && selectedMarkers.KR == null && selectedMarkers.KR2 == null;
-          _showMessage.ShowMessage(flag1 ? "Znaczniki zostały usunięte dla zaznaczonych kont." : "Znaczniki zostały usunięte dla zaznaczonych kont oraz kont, których analityką jest słownik/kartoteka.", _applicationInfo.ProductNameWithLine);
+          bool isPdOnlyRemoval = selectedMarkers.PD == string.Empty && selectedMarkers.KR == null && selectedMarkers.KR2 == null;
+          _showMessage.ShowMessage(isPdOnlyRemoval ? MarkersRemovedForSelectedAccounts : MarkersRemovedForSelectedAndForDictionaries, _applicationInfo.ProductNameWithLine);
         }
         else
         {
           // When the service returned no accounts beyond the selected ones, no lower-level
           // accounts were affected. In that case only a removal is reported and a plain save stays
           // silent. Extra returned accounts mean lower-level accounts were updated too.
-          if (!assignedAccountsIds.Except<string>(selectedAccountsIds).Any<string>())
+          if (!assignedAccountsIds.Except(selectedAccountsIds).Any())
           {
-            if (!flag)
+            if (!isRemoval)
               return;
-            _showMessage.ShowMessage("Znaczniki zostały usunięte dla zaznaczonych kont.", _applicationInfo.ProductNameWithLine);
+            _showMessage.ShowMessage(MarkersRemovedForSelectedAccounts, _applicationInfo.ProductNameWithLine);
           }
           else
-            _showMessage.ShowMessage(flag ? "Znaczniki zostały usunięte dla zaznaczonych kont oraz kont niższego poziomu." : "Znaczniki zostały zapisane dla zaznaczonych kont oraz kont niższego poziomu.", _applicationInfo.ProductNameWithLine);
+            _showMessage.ShowMessage(isRemoval ? MarkersRemovedForSelectedAndLowerLevelsAccounts : MarkersSavedForSelectedAndLowerLevelsAccounts, _applicationInfo.ProductNameWithLine);
         }
       }
     }

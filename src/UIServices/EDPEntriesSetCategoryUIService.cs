@@ -39,7 +39,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
                 });
             // A dialog closed without a result (null) counts as not confirmed, so callers only see
             // true after an explicit confirmation.
-            return result != null ? (bool)result : false;
+            return result ?? false;
         }
     }
 }

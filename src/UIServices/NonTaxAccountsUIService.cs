@@ -70,9 +70,9 @@ namespace Sage.PL.FK.Api.Module.UIServices
         this.shellNavigator.ShowViewAsync(
         () =>
         {
-            var viewDto = this.controlsFactory.Create<NonTaxAccountsParamsView>();
-            viewDto._viewModel.SetContext(includeBuffer, includeFinancialResults, periodIncreasing, period);
-            return viewDto;
+            var view = this.controlsFactory.Create<NonTaxAccountsParamsView>();
+            view._viewModel.SetContext(includeBuffer, includeFinancialResults, periodIncreasing, period);
+            return view;
         },
         new FkOpenViewParams
         {
@@ -83,17 +83,17 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
             // The check goes through the resolved INonTaxAccountsUIService rather than this
             // instance, so a registered replacement decides access.
-            var UIService = this.serviceFactory.Resolve<INonTaxAccountsUIService>();
+            var nonTaxAccountsUIService = this.serviceFactory.Resolve<INonTaxAccountsUIService>();
 
-            if (UIService.VerifyUserAccessWithMessage())
+            if (nonTaxAccountsUIService.VerifyUserAccessWithMessage())
             {
                 this.shellNavigator.ShowViewAsync(
                 () =>
                 {
-                    var viewDto = this.controlsFactory.Create<NonTaxAccountsParamsView>();
+                    var view = this.controlsFactory.Create<NonTaxAccountsParamsView>();
                     // Without explicit context the view loads its own saved settings instead.
-                    viewDto._viewModel.GetNonTaxAccountsParamsViewSettings();
-                    return viewDto;
+                    view._viewModel.GetNonTaxAccountsParamsViewSettings();
+                    return view;
                 },
                 new FkOpenViewParams
                 {

@@ -65,7 +65,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
         {
             // Remembers whether the note has to be created rather than updated when the dialog is
             // confirmed.
-            var isNoteNull = false;
+            var isNewNote = false;
             var noteDTO = this._declarationDataRepository.ReadDeclarationNoteByIdExt(declarationId);
 
             if (noteDTO == null)
@@ -78,7 +78,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
                     idExt = declarationId,
                     dane = "",
                 };
-                isNoteNull = true;
+                isNewNote = true;
             }
 
             // The original text is kept so a save and an update notification happen only when the
@@ -94,19 +94,19 @@ namespace Sage.PL.FK.Api.Module.UIServices
                 note = "";
             }
 
-            var declarationType = "";
+            var declarationPrefix = "";
 
             // Names containing "Zaliczka" get no "Deklaracja: " prefix in the title line.
             if (typeDeclarationName.Contains("Zaliczka"))
             {
-                declarationType = "";
+                declarationPrefix = "";
             }
             else
             {
-                declarationType = "Deklaracja: ";
+                declarationPrefix = "Deklaracja: ";
             }
 
-            var initialData = CreateInitialData(typeDeclarationName, period, noteDTO, declarationType);
+            var initialData = CreateInitialData(typeDeclarationName, period, noteDTO, declarationPrefix);
             var metadata = Resources.DeclarationsNotePopUpMetaData;
             var ui = Resources.DeclarationsNotePopUpUI;
 
@@ -133,7 +133,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
                     // Confirming without a change writes nothing and publishes nothing.
                     if (note != noteDTO.dane)
                     {
-                        ChangeNote(isNoteNull, noteDTO);
+                        ChangeNote(isNewNote, noteDTO);
                         // Publishing after the write lets other views listening for "AMText"
                         // refresh the changed note.
                         this._basUpdateSubscription.Publish(NoteDTOTypeName, noteDTO.id, Sage.PL.App.Interfaces.BasUpdate.OperationType.Modify);
@@ -162,9 +162,9 @@ namespace Sage.PL.FK.Api.Module.UIServices
         /// <param name="typeDeclarationName">Nazwa typu deklaracji.</param>
         /// <param name="period">Okres deklaracji.</param>
         /// <param name="noteDTO">Notatka.</param>
-        /// <param name="declarationType">Prefiks rodzaju deklaracji.</param>
+        /// <param name="declarationPrefix">Prefiks rodzaju deklaracji.</param>
         /// <returns>XML z nazwą deklaracji oraz treścią notatki.</returns>
-        private string CreateInitialData(string typeDeclarationName, string period, NotesDTO noteDTO, string declarationType)
+        private string CreateInitialData(string typeDeclarationName, string period, NotesDTO noteDTO, string declarationPrefix)
         {
             var validString = string.Empty;
 
@@ -185,7 +185,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
             var startData = new XDocument(
                 new XElement(
                     "DeclarationNote",
-                        new XElement("DeclarationName", declarationType +  typeDeclarationName + " za: " + period),
+                        new XElement("DeclarationName", declarationPrefix +  typeDeclarationName + " za: " + period),
                         new XElement("Note", validString)));
 
             return startData.ToString();
@@ -206,10 +206,10 @@ namespace Sage.PL.FK.Api.Module.UIServices
             note.dane = resultDoc.Value;
         }
 
-        private void ChangeNote(bool ifNoteNull, NotesDTO note)
+        private void ChangeNote(bool isNewNote, NotesDTO note)
         {
             // Jeżeli notatki nie było, musimy dodać notatkę do DB.
-            if (ifNoteNull)
+            if (isNewNote)
             {
                 // A note that did not exist is inserted even when the edited text is blank.
                 this._declarationDataRepository.CreateDeclarationNote(note);
@@ -229,7 +229,7 @@ namespace Sage.PL.FK.Api.Module.UIServices
                         _declarationDataRepository.DeleteDeclarationNote(note);
                     }
                 }
-                else if (!ifNoteNull)
+                else if (!isNewNote)
                 {
                     _declarationDataRepository.UpdateDeclarationNote(note);
                 }

@@ -90,9 +90,9 @@ namespace Sage.PL.FK.Api.Module.UIServices
             shellNavigator.ShowViewAsync(
                 () =>
                 {
-                    var viewDto = this.serviceFactory.Resolve<OssProcedureDataView>();
-                    viewDto.ViewModel.SetOssProcedureDataContext(data, period, year);
-                    return viewDto;
+                    var view = this.serviceFactory.Resolve<OssProcedureDataView>();
+                    view.ViewModel.SetOssProcedureDataContext(data, period, year);
+                    return view;
                 },
                 new FkOpenViewParams
                 {
@@ -123,15 +123,15 @@ namespace Sage.PL.FK.Api.Module.UIServices
             if (isValid)
             {
                 var currenciesFromBuffer = ossProcedureDataService.GetCurrenciesInQuarterlyPeriod(quarter, year).ToList();
-                var exchangeRate = ecbCurrencyRatesRepository.ReadExchangeRates(quarter, year, currenciesFromBuffer).ToList();
+                var exchangeRates = ecbCurrencyRatesRepository.ReadExchangeRates(quarter, year, currenciesFromBuffer).ToList();
 
-                currenciesFromBuffer.ForEach(curr =>
+                currenciesFromBuffer.ForEach(currency =>
                 {
                     // A currency without an ECB rate for the quarter gets rate 0 instead of
                     // failing; each currency must appear only once, because Add throws on a
                     // duplicate key.
-                    var ce = exchangeRate.FirstOrDefault(c => { return c.Currency.Equals(curr); });
-                    currencies.Add(curr, ce == null ? 0 : ce.Rate);
+                    var currencyRate = exchangeRates.FirstOrDefault(c => { return c.Currency.Equals(currency); });
+                    currencies.Add(currency, currencyRate == null ? 0 : currencyRate.Rate);
                 });
 
                 isValid = ossProcedureDataService.SaveOssDetailedData(quarter, year, includeDataFromBuffer, currencies, guid);

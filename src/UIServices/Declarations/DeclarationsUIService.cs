@@ -190,20 +190,20 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 				{
 					// Takes the first two dates in the filter as the start and end of the range.
 					// Indexing throws unless the filter holds at least two dates.
-					System.Collections.Generic.List<string> matchesOutPut = new List<string>();
+					List<string> filterDates = new List<string>();
 					// Najpierw ustawiamy wyra¿enie regularne
 					Regex regex = new Regex(@"[0-9]{4}-[0-9]{1,2}-[0-9]{1,2}");
 					// Znajdujemy wszystkie dopasowania
 					foreach (var item in regex.Matches(linkFilterCriteria.FilterString))
 					{
-						matchesOutPut.Add(item.ToString());
+						filterDates.Add(item.ToString());
 					}
 					var quarterDate = _quarterOfTheYearService.GetQuarterDateRange(DateTime.Parse(declarationPeriod));
 					DateTime startDate = quarterDate.start;
 					DateTime endDate = quarterDate.end;
 
 					//Sprawdzam czy deklaracja nleży do podanego zakresu dlatego DateTime czyli do tego kwartału
-					if (!(startDate <= DateTime.Parse(matchesOutPut[0])) || !(endDate >= DateTime.Parse(matchesOutPut[1])))
+					if (!(startDate <= DateTime.Parse(filterDates[0])) || !(endDate >= DateTime.Parse(filterDates[1])))
 					{
 						return ShowMessageCantUseDeclaration();
 					}
@@ -469,13 +469,13 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 			// e2, 12 and 25 take e3.
 			Func<int, string, string, string, string> grammar = (c, e1, e2, e3) =>
 			{
-				int div = c % 10;
-				bool vsOf5To21 = div >= 2 && !(div > 4) && !(c % 100 >= 5 && c % 100 <= 21);
+				int lastDigit = c % 10;
+				bool takesFewForm = lastDigit >= 2 && !(lastDigit > 4) && !(c % 100 >= 5 && c % 100 <= 21);
 				if (c == 1)
 				{
 					return e1;
 				}
-				else if (vsOf5To21)
+				else if (takesFewForm)
 				{
 					return e2;
 				}
@@ -505,35 +505,35 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 			if (canDeleteResult.Any(r => r.DeleteStatus == DeclarationDeleteStatus.Skipped
 			   && r.DeleteObstacle == DeclarationDeleteObstacle.Approved))
 			{
-				string sm = @"Użytkownik nie ma uprawnień do usuwania deklaracji zatwierdzonych.";
-				sm += InformationPermissionsChange;
-				summary.Add(new SummaryInformation(MessageType.Warning, sm, 600));
+				string summaryMessage = @"Użytkownik nie ma uprawnień do usuwania deklaracji zatwierdzonych.";
+				summaryMessage += InformationPermissionsChange;
+				summary.Add(new SummaryInformation(MessageType.Warning, summaryMessage, 600));
 			}
 			if (canDeleteResult.Any(r => r.DeleteStatus == DeclarationDeleteStatus.Skipped
 			   && r.DeleteObstacle == DeclarationDeleteObstacle.EDeclarationSent))
 			{
-				string sm = "Deklaracja posiada status wysłana. Takiej deklaracji nie można usunąć.";
-				summary.Add(new SummaryInformation(MessageType.Error, sm, 600));
+				string summaryMessage = "Deklaracja posiada status wysłana. Takiej deklaracji nie można usunąć.";
+				summary.Add(new SummaryInformation(MessageType.Error, summaryMessage, 600));
 			}
 			if (canDeleteResult.Any(r => r.DeleteStatus == DeclarationDeleteStatus.Skipped
 			   && r.DeleteObstacle == DeclarationDeleteObstacle.CloudEDeclarationWithEDeclaration))
 			{
-				string sm = "Nie można usunąć eDeklaracji wysłanej do eDeklaracji w Chmurze. Aby usunąć eDeklarację należy ją najpierw usunąć z eDeklaracji w Chmurze.";
-				summary.Add(new SummaryInformation(MessageType.Error, sm, 600));
+				string summaryMessage = "Nie można usunąć eDeklaracji wysłanej do eDeklaracji w Chmurze. Aby usunąć eDeklarację należy ją najpierw usunąć z eDeklaracji w Chmurze.";
+				summary.Add(new SummaryInformation(MessageType.Error, summaryMessage, 600));
 			}
 			if (canDeleteResult.Any(r => r.DeleteStatus == DeclarationDeleteStatus.Skipped
 			   && r.DeleteObstacle == DeclarationDeleteObstacle.EDecl))
 			{
-				string sm = "Użytkownik nie ma uprawnień do usuwania deklaracji powiązanej z wystawioną e-deklaracją.";
-				sm += InformationPermissionsChange;
-				summary.Add(new SummaryInformation(MessageType.Error, sm, 600));
+				string summaryMessage = "Użytkownik nie ma uprawnień do usuwania deklaracji powiązanej z wystawioną e-deklaracją.";
+				summaryMessage += InformationPermissionsChange;
+				summary.Add(new SummaryInformation(MessageType.Error, summaryMessage, 600));
 			}
 			if (canDeleteResult.Any(r => r.DeleteStatus == DeclarationDeleteStatus.Skipped
 			   && r.DeleteObstacle == DeclarationDeleteObstacle.JPK))
 			{
-				string sm = "Użytkownik nie ma uprawnień do usuwania deklaracji powiązanej z wystawionym JPK.";
-				sm += InformationPermissionsChange;
-				summary.Add(new SummaryInformation(MessageType.Error, sm, 600));
+				string summaryMessage = "Użytkownik nie ma uprawnień do usuwania deklaracji powiązanej z wystawionym JPK.";
+				summaryMessage += InformationPermissionsChange;
+				summary.Add(new SummaryInformation(MessageType.Error, summaryMessage, 600));
 			}
 			if (canDeleteResult.Any(r => r.DeleteStatus == DeclarationDeleteStatus.Skipped
 			   && r.DeleteObstacle == DeclarationDeleteObstacle.EDeclarationStoreConfirmation))
@@ -813,7 +813,7 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 		private void DeleteJPKReport(Guid jpkGuid)
 		{
 			// The JPK is looked up only by its GUID; -1 stands in the numeric id slot.
-			List<IIdentifier> idList = new List<IIdentifier> { (IIdentifier)new CIdentifier(-1, jpkGuid) };
+			List<IIdentifier> idList = new List<IIdentifier> { new CIdentifier(-1, jpkGuid) };
 			List<IDocument> documents = null;
 			DocumentsActionManager.GetDocumentsByIds(idList, out documents);
 			DocumentsWizardService.PerformDeleteDocuments(new CResult("Usuwanie dokumentów"), documents);
@@ -826,7 +826,7 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 		/// </summary>
 		public void CheckJPKReportCanBeCreated(JpkExportParams exportParams)
 		{
-			bool cancelExportProces = false;
+			bool cancelExportProcess = false;
 			if (!CheckPermissionToRDFModuleAccess(exportParams.ShowGUI)) // sprawdzanie uprawnien do modulu RDF
 			{
 				exportParams.CancelExportProces = true;
@@ -842,7 +842,7 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 					if (exportParams.ShowGUI) // jeśli nie exportujemy z GUI nie pokazujemy komunikatu tylko wysylamy nowa deklaracje 
 					{
 						ShowMessageJPKAlreadyExists();
-						cancelExportProces = true;
+						cancelExportProcess = true;
 					}
 				}
 				else if (declaration.SentToCloud)
@@ -850,7 +850,7 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 					if (exportParams.ShowGUI)
 					{
 						ShowMessageCantReplaceJpkDueStatusSentToCloud();
-						cancelExportProces = true;
+						cancelExportProcess = true;
 					}
 				}
 				else if (CheckPermissionToJPKReplace(exportParams.ShowGUI)  // sprawdzanie czy jestes superusem lub uzytkownikiem ktory 
@@ -859,22 +859,22 @@ namespace Sage.PL.FK.Api.Module.UIServices.Declarations
 						// Requires JpkGuid to be set whenever a JPK status exists; Value throws
 						// otherwise.
 						DeleteJPKReport(declaration.JpkGuid.Value);// go usuwamy
-						cancelExportProces = false; // i dzialamy dalej
+						cancelExportProcess = false; // i dzialamy dalej
 				}
 				else
 				{
-					cancelExportProces = true;
+					cancelExportProcess = true;
 				}
 			}
 			else
 			{ // czy pozwolenie na eksport jest wymagane
 				if (CheckPermissionToJPKGeneration(exportParams.ShowGUI) == false)
 				{
-					cancelExportProces = true;
+					cancelExportProcess = true;
 				}
 
 			}
-			exportParams.CancelExportProces = cancelExportProces;
+			exportParams.CancelExportProces = cancelExportProcess;
 
 
 		}
