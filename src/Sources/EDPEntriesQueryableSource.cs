@@ -62,10 +62,10 @@ namespace Sage.PL.FK.Api.Module.Sources
       base.OnFilterStringChanged();
       // Any non-null filter, even empty, selects the second query; the change is announced only
       // when the mode actually flips.
-      bool uq2 = FilterString != null;
-      if(useQuery2 != uq2)
+      bool isFilter = FilterString != null;
+      if(useQuery2 != isFilter)
       {
-        useQuery2 = uq2;
+        useQuery2 = isFilter;
         FireQueryChanged();
       }
     }

@@ -59,15 +59,13 @@ namespace Sage.PL.FK.Api.Module.Sources
 
             // The result is materialized into a list so the generated subtotal rows can be
             // appended; the grid then queries that list in memory rather than the database.
-            List<OpeningTurnoversCardIndexDTO> rowsWithSummaries = AddSummaryRows(((IQueryable<OpeningTurnoversCardIndexDTO>)queryable).ToList()).ToList();
+            List<OpeningTurnoversCardIndexDTO> rowsWithSummaries = AddSummaryRows(((IQueryable<OpeningTurnoversCardIndexDTO>)queryable).ToList());
             return rowsWithSummaries.AsQueryable();
         }
 
         private List<OpeningTurnoversCardIndexDTO> AddSummaryRows(IEnumerable<OpeningTurnoversCardIndexDTO> source)
         {
-            List<OpeningTurnoversCardIndexDTO> result;
-
-            result = source?.ToList() ?? new List<OpeningTurnoversCardIndexDTO>();
+            List<OpeningTurnoversCardIndexDTO> result = source?.ToList() ?? new List<OpeningTurnoversCardIndexDTO>();
 
             // Only non-synthetic rows are summed, so subtotals already returned by the source are
             // not counted twice.
@@ -151,7 +149,7 @@ namespace Sage.PL.FK.Api.Module.Sources
 
             // The name is taken from the current year's account plan, so a parent missing in that
             // year gets an empty name.
-            int year = (int)_dateProvider.GetCurrentYearId();
+            int year = _dateProvider.GetCurrentYearId();
             return _accountsPlanRepository.GetByYearAndAccountString(year, syntheticAccount)?.nazwa ?? string.Empty;
         }
 
