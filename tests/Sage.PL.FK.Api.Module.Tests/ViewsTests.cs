@@ -127,6 +127,16 @@ namespace Sage.PL.FK.Api.Module.Tests
 
             var entry = Assert.Single(host.Rows<EDPEntry>());
             Assert.Equal((viewModel.Context.Id, 3, "Inne"), (entry.Id, entry.AccountingRecordId, entry.Category));
+
+            var row = new EDPEntryCardIndexDTO { Id = entry.Id, AccountingRecordId = 3, Category = "Inne" };
+            var copy = row.Clone();
+            copy.Id = 0;
+            var copied = host.Container.Resolve<EditEDPEntryViewModel>();
+            copied.SetEDPContext(copy, null, null);
+            Assert.Equal((3, "Inne"), (copied.AccountingRecordId, copied.Category));
+            copied.Save();
+            Assert.Equal(new[] { (entry.Id, 3, "Inne"), (copy.Id, 3, "Inne") },
+                host.Rows<EDPEntry>().OrderBy(e => e.Id).Select(e => (e.Id, e.AccountingRecordId, e.Category)));
         }
 
         [Fact]

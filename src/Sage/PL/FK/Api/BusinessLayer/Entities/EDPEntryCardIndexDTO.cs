@@ -21,6 +21,10 @@ namespace Sage.PL.FK.Api.BusinessLayer.Entities
 
         public int? ExchangeDifferenceDocumentPosNum { get; set; }
 
+        public int AccountingRecordId { get; set; }
+
+        public string Category { get; set; }
+
         /// <summary>
         /// A copy of the row with the same values.
         /// </summary>

@@ -28,7 +28,8 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
         public DateTime? PatternDate { get; private set; }
 
         /// <summary>
-        /// Starts from the entry's data; an existing entry shows its stored record and category.
+        /// Starts from the entry's data; an existing entry shows its stored record and category,
+        /// a new one (an added, copied or pre-filled entry) the context's.
         /// </summary>
         public void SetEDPContext(EDPEntryCardIndexDTO context, DateTime? paymentDate, DateTime? patternDate)
         {
@@ -36,8 +37,8 @@ namespace Sage.PL.FK.Api.ViewLayer.ViewModel
             PaymentDate = paymentDate;
             PatternDate = patternDate;
             var entry = context.Id > 0 ? ReadEntry(context.Id) : null;
-            AccountingRecordId = entry?.AccountingRecordId ?? 0;
-            Category = entry?.Category;
+            AccountingRecordId = entry?.AccountingRecordId ?? context.AccountingRecordId;
+            Category = entry == null ? context.Category : entry.Category;
         }
 
         /// <summary>
